@@ -37,7 +37,7 @@ namespace Bramero.Vision.Lib
         {
             if (connection == null)
             {
-                using (SqlConnection connection_new = new SqlConnection(Configure.ConnectionStringMSSQL))
+                using (SqlConnection connection_new = new SqlConnection(Base.Configuration.Configure.ConnectionStringMSSQL))
                 {
                     SqlTransaction sqlTransaction = null;
                     connection_new.Open();
@@ -126,7 +126,7 @@ namespace Bramero.Vision.Lib
             SqlDataReader dr = null;
             if (connection == null)
             {
-                using (SqlConnection connection_new = new SqlConnection(Configure.ConnectionStringMSSQL))
+                using (SqlConnection connection_new = new SqlConnection(Base.Configuration.Configure.ConnectionStringMSSQL))
                 {
                     connection_new.Open();
                     DataAccess.ReconfigureConnection(connection_new);
@@ -192,7 +192,7 @@ namespace Bramero.Vision.Lib
         /// </summary>
         public static void Fill(ref DataSet ds, string query, string[] tables, SqlParameter[] param)
         {
-            using (SqlConnection cn = new SqlConnection(Configure.ConnectionStringMSSQL))
+            using (SqlConnection cn = new SqlConnection(Base.Configuration.Configure.ConnectionStringMSSQL))
             {
                 cn.Open();
                 using (SqlCommand cmd = new SqlCommand(query, cn))

@@ -523,7 +523,7 @@ namespace Bramero.Vision.Lib
                 if (myConfigure.Form.F_PivotForm)
                 {
                     string pField = "";
-                    pField = SqlHelper.ExecuteScalar(Configure.ConnectionStringMSSQL, CommandType.StoredProcedure, "SYS_Forms_GetPivotFieldsByFormID", new SqlParameter("@FormID", myConfigure.Form.F_FormID)).ToString();
+                    pField = SqlHelper.ExecuteScalar(Base.Configuration.Configure.ConnectionStringMSSQL, CommandType.StoredProcedure, "SYS_Forms_GetPivotFieldsByFormID", new SqlParameter("@FormID", myConfigure.Form.F_FormID)).ToString();
                     SQLSelectGrid = SQLSelectGrid.Replace(" main ", " main " + pField);
                     SQLSelect = SQLSelect.Replace(" main ", " main " + pField);
                 }
@@ -726,7 +726,7 @@ namespace Bramero.Vision.Lib
         {
             if (SQLGetDefaults != "")
             {
-                using (SqlConnection DBCon = new SqlConnection(Configure.ConnectionStringMSSQL))
+                using (SqlConnection DBCon = new SqlConnection(Base.Configuration.Configure.ConnectionStringMSSQL))
                 {
                     DBCon.Open();
                     DataAccess.ReconfigureConnection(DBCon);
@@ -810,7 +810,7 @@ namespace Bramero.Vision.Lib
 
             if (SQLGetFilterDefaults != "")
             {
-                using (SqlConnection DBCon = new SqlConnection(Configure.ConnectionStringMSSQL))
+                using (SqlConnection DBCon = new SqlConnection(Base.Configuration.Configure.ConnectionStringMSSQL))
                 {
                     DBCon.Open();
                     DataAccess.ReconfigureConnection(DBCon);
@@ -854,7 +854,7 @@ namespace Bramero.Vision.Lib
         {
             if (myConfigure.Form.F_ShowGrid && this.SQLGetGridColCaption != "")
             {
-                using (SqlConnection DBCon = new SqlConnection(Configure.ConnectionStringMSSQL))
+                using (SqlConnection DBCon = new SqlConnection(Base.Configuration.Configure.ConnectionStringMSSQL))
                 {
                     DBCon.Open();
                     DataAccess.ReconfigureConnection(DBCon);
@@ -916,7 +916,7 @@ namespace Bramero.Vision.Lib
             }
             if (SQLGetFieldRight != "" || SQLGetZoneRight != "")
             {
-                using (SqlConnection DBCon = new SqlConnection(Configure.ConnectionStringMSSQL))
+                using (SqlConnection DBCon = new SqlConnection(Base.Configuration.Configure.ConnectionStringMSSQL))
                 {
                     DBCon.Open();
                     DataAccess.ReconfigureConnection(DBCon);
@@ -1086,7 +1086,7 @@ namespace Bramero.Vision.Lib
             #region " ButtonRights "
             if (SQLGetButtonRight != "")
             {
-                using (SqlConnection DBCon = new SqlConnection(Configure.ConnectionStringMSSQL))
+                using (SqlConnection DBCon = new SqlConnection(Base.Configuration.Configure.ConnectionStringMSSQL))
                 {
                     DBCon.Open();
                     DataAccess.ReconfigureConnection(DBCon);
@@ -1195,7 +1195,7 @@ namespace Bramero.Vision.Lib
             List<Shareds.sRightItem> ret = new List<Shareds.sRightItem>();
             if (SQLGetTabRight != "")
             {
-                using (SqlConnection DBCon = new SqlConnection(Configure.ConnectionStringMSSQL))
+                using (SqlConnection DBCon = new SqlConnection(Base.Configuration.Configure.ConnectionStringMSSQL))
                 {
                     DBCon.Open();
                     DataAccess.ReconfigureConnection(DBCon);
@@ -1260,7 +1260,7 @@ namespace Bramero.Vision.Lib
             for (int i = 0; i < SKey.Length; i++)
             {
                 if (SKey[i] != "")
-                    this.myConfigure.QuickParam.Add(this.PKLists.Split(';')[i], KeyInBase64 ? Shareds.Base64Decode(SKey[i]) : SKey[i]);
+                    this.myConfigure.QuickParam.Add(this.PKLists.Split(';')[i], KeyInBase64 ? Base.BaseClass.Shareds.Base64Decode(SKey[i]) : SKey[i]);
                 /// jezeli mamy przypisane wartości do register variable to ustawiwamy je 
                 for (int iOther = 0; iOther < this.myConfigure.RegisteredVariable.Count; iOther++)
                 {
@@ -1271,7 +1271,7 @@ namespace Bramero.Vision.Lib
                         {
                             if (ofld.QFieldName == this.PKLists.Split(';')[i])
                             {
-                                ofld.Value = KeyInBase64 ? Shareds.Base64Decode(SKey[i]) : SKey[i];
+                                ofld.Value = KeyInBase64 ? Base.BaseClass.Shareds.Base64Decode(SKey[i]) : SKey[i];
                             }
                         }
                     }
@@ -1451,7 +1451,7 @@ namespace Bramero.Vision.Lib
 
             if (SQLSelect != "")
             {
-                using (SqlConnection DBCon = new SqlConnection(Configure.ConnectionStringMSSQL))
+                using (SqlConnection DBCon = new SqlConnection(Base.Configuration.Configure.ConnectionStringMSSQL))
                 {
                     DBCon.Open();
                     DataAccess.ReconfigureConnection(DBCon);
@@ -1989,7 +1989,7 @@ namespace Bramero.Vision.Lib
                     }
                     try
                     {
-                        using (SqlConnection DBCon = new SqlConnection(Configure.ConnectionStringMSSQL))
+                        using (SqlConnection DBCon = new SqlConnection(Base.Configuration.Configure.ConnectionStringMSSQL))
                         {
                             DBCon.Open();
                             DataAccess.ReconfigureConnection(DBCon);
@@ -2226,7 +2226,7 @@ namespace Bramero.Vision.Lib
                     }
                     try
                     {
-                        SqlHelper.FillDataset(Configure.ConnectionStringMSSQL, CommandType.Text, SQL, Dataset, new String[] { "Tree" }, Parameters.ToArray());
+                        SqlHelper.FillDataset(Base.Configuration.Configure.ConnectionStringMSSQL, CommandType.Text, SQL, Dataset, new String[] { "Tree" }, Parameters.ToArray());
                     }
                     catch (Exception err)
                     {
@@ -2567,7 +2567,7 @@ namespace Bramero.Vision.Lib
                     }
                     try
                     {
-                        SqlHelper.FillDataset(Configure.ConnectionStringMSSQL, CommandType.Text, SQL, Dataset, new String[] { "TLine" }, Parameters.ToArray());
+                        SqlHelper.FillDataset(Base.Configuration.Configure.ConnectionStringMSSQL, CommandType.Text, SQL, Dataset, new String[] { "TLine" }, Parameters.ToArray());
                     }
                     catch (Exception err)
                     {
@@ -2654,7 +2654,7 @@ namespace Bramero.Vision.Lib
                     }
                     try
                     {
-                        SqlHelper.FillDataset(Configure.ConnectionStringMSSQL, CommandType.Text, SQL, Dataset, new String[] { "CalendarResourceAdv" }, Parameters.ToArray());
+                        SqlHelper.FillDataset(Base.Configuration.Configure.ConnectionStringMSSQL, CommandType.Text, SQL, Dataset, new String[] { "CalendarResourceAdv" }, Parameters.ToArray());
                     }
                     catch (Exception err)
                     {
@@ -2680,7 +2680,7 @@ namespace Bramero.Vision.Lib
             bool wynik = true;
             if (SQLUpdate != "")
             {
-                using (SqlConnection DBCon = new SqlConnection(Configure.ConnectionStringMSSQL))
+                using (SqlConnection DBCon = new SqlConnection(Base.Configuration.Configure.ConnectionStringMSSQL))
                 {
                     DBCon.Open();
                     DataAccess.ReconfigureConnection(DBCon);
@@ -2810,7 +2810,7 @@ namespace Bramero.Vision.Lib
             bool wynik = true;
             if (SQLDelete != "")
             {
-                using (SqlConnection DBCon = new SqlConnection(Configure.ConnectionStringMSSQL))
+                using (SqlConnection DBCon = new SqlConnection(Base.Configuration.Configure.ConnectionStringMSSQL))
                 {
                     DBCon.Open();
                     DataAccess.ReconfigureConnection(DBCon);
