@@ -233,7 +233,9 @@ namespace Bramero.Messenger.Data
 		/// caller.
 		/// </summary>
 		public enum Status { ToSend=0, Sended=1, SendedToConfirm=2, ReceivedConfirm=3, SendedConfirm=4, Error=5, Received=6, GenReport=7, ReceivedStatus=8,
-			SendedWithConfirm=9, SendedOK=10, SendedNOOK=11, ReceivedToConfirm=12, Delivered=13, SentNotConfirm=14, InProgress=15, ToCheck=16 };
+			SendedWithConfirm=9, SendedOK=10, SendedNOOK=11, ReceivedToConfirm=12, Delivered=13, SentNotConfirm=14, InProgress=15, ToCheck=16,
+			ACCEPTED=17, Accepted=18, Bad=19, Błąd=20, CONFIRM=21, Cancelled=22, Completed=23, ERROR=24, NEW=25, Nowy=26, Odebrany=27, Odeslany=28, Prepared=29, Przetworzony=30, Qued=31, RECEIVED=32, RECV=33, REJECT=34, Recieved=35, Recieving=36, Report=37, SEND=38,
+			SENT=39, SENT_SNMP=40, SENT_eMAIL=41, Send=42, SendedNotify=43, SendedWaiting=44, Sending=45, Sent=46, ToConfirm=47, Undelivered=48, WAITING=49, WAIT_CONFIRM=50, Wait=51, delivered=52, delivery_error=53, eError=54, eMCreate=55, eNew=56, eReceived=57, eSent=58, sent=59 };
 		#endregion
 
 		#region Constructors

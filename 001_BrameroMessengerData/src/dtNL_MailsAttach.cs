@@ -47,7 +47,7 @@ namespace Bramero.Messenger.Data
 			get {return this.pF_ContentId;}
 			set {this.pF_ContentId = value;}		}
 
-		public static dtNL_MailsAttach DB_Update(string _MailID, string _FileID2, string _ContentId)
+		public static dtNL_MailsAttach DB_Update(string _MailID, string _FileID2, string _ContentId = null)
 		{
 			SqlParameter prm_FileID2=new SqlParameter();
 				prm_FileID2.ParameterName="@FileID2";

@@ -20,6 +20,15 @@ namespace Bramero.Messenger.Data
       /// </summary>
       Mail = 0,    //Profil pocztowy
       WebSMS = 1,  //Profil WebSMS
+      WebSMS_T = 2,  //Profil bramki SMS "T"
+      WebSMS_T2 = 3, //Profil bramki SMS "T2"
+      Ftp = 4,     //Profil FTP
+      SFtp = 5,    //Profil SFTP
+      File = 6,    //Profil udziału plików
+      SNMP = 7,    //Profil SNMP
+      FCM = 8,     //Profil powiadomień push
+      VData = 9,   //Profil VisionData
+      Addin = 10,  //Profil dodatku
     }
     #endregion
 
