@@ -90,8 +90,8 @@ namespace Bramero.Messenger.Lib
 
         /// <summary>
         /// Polecenie z poczty (temat ARESCMD:) w postaci "nazwa;klucz=wartość;...", bez względu na wielkość liter.
-        /// elog: e = adres odbiorcy (domyślnie nadawca), d = ile godzin wstecz zaczyna się szukany log,
-        /// p = ile godzin logu od tego czasu; odpowiedź z plikiem logu trafia do kolejki profilu.
+        /// elog: e = adres odbiorcy (domyślnie nadawca), d = log z ostatnich d godzin, p = najwyżej tyle plików logu
+        /// (od pliku z początkiem tego okresu); odpowiedź z plikami logu trafia do kolejki wysyłki profilu.
         /// </summary>
         public void CommandHandler(string profileId, string command, string sender)
         {
@@ -109,57 +109,70 @@ namespace Bramero.Messenger.Lib
                 return;
             }
             string to = args.ContainsKey("e") ? args["e"] : sender;
-            int hoursBack = args.ContainsKey("d") ? int.Parse(args["d"]) : 0;
-            int hours = args.ContainsKey("p") ? int.Parse(args["p"]) : 1;
-            DateTime when = DateTime.Now.AddHours(-hoursBack);
+            int hours = args.ContainsKey("d") ? int.Parse(args["d"]) : 1;
+            int maxFiles = args.ContainsKey("p") ? int.Parse(args["p"]) : 1;
+            DateTime when = DateTime.Now.AddHours(-hours);
 
-            string logFile = findLogEx(when, hours);
-            string body = logFile.Length == 0
+            List<string> logs = logFiles();
+            int first = logs.IndexOf(findLogEx(when, hours));
+            string body = first < 0
                 ? string.Format("Brak logu od {0:yyyy-MM-dd HH:mm}", when)
-                : string.Format("Log {0} od {1:yyyy-MM-dd HH:mm}:<br/>{2}", Path.GetFileName(logFile), when, findLogExLine(logFile, when, hours));
-            dtNL_Mails reply = dtNL_Mails.DB_Update("", to, "ELOG " + Environment.MachineName, body, dtNL_Mails.Status.ToSend.ToString(), false, "", profileId, DateTime.Now);
-            if (logFile.Length == 0) return;
+                : string.Format("Log od {0:yyyy-MM-dd HH:mm}:<br/>{1}", when, findLogExLine(logs[first], when, hours));
+            dtNL_Mails reply = new dtNL_Mails { F_MailID = "", F_Recipient = to, F_Subject = "ELOG " + Environment.MachineName, F_HtmlBody = body,
+                F_Status = dtNL_Mails.Status.ToSend.ToString(), F_ProfileID = profileId, F_SendDate = DateTime.Now, F_CREDATE = DateTime.Now }.DB_Update();
 
-            dtSYFiles file = new dtSYFiles();
-            file.F_FileID2 = Guid.NewGuid().ToString();
-            file.F_FileName = Path.GetFileName(logFile);
-            file.F_FileContentType = "text/plain";
-            using (FileStream fs = new FileStream(logFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-            using (MemoryStream ms = new MemoryStream())
+            for (int i = first; i >= 0 && i < logs.Count && i < first + maxFiles; i++)
             {
-                fs.CopyTo(ms);
-                file.F_img = ms.ToArray();
+                dtSYFiles file = new dtSYFiles();
+                file.F_FileID2 = Guid.NewGuid().ToString();
+                file.F_FileName = Path.GetFileName(logs[i]);
+                file.F_FileContentType = "text/plain";
+                using (FileStream fs = new FileStream(logs[i], FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                using (MemoryStream ms = new MemoryStream())
+                {
+                    fs.CopyTo(ms);
+                    file.F_img = ms.ToArray();
+                }
+                file.F_FileSize = file.F_img.Length;
+                file.F_ID = "";
+                file.F_TableName = "";
+                file.F_Alt = "";
+                file.F_CreateDate = DateTime.Now;
+                file.F_CREUSER = string.Format("VC.{0}", profileId);
+                file.DB_Update2();
+                dtNL_MailsAttach.DB_Update(reply.F_MailID, file.F_FileID2);
             }
-            file.F_FileSize = file.F_img.Length;
-            file.F_ID = "";
-            file.F_TableName = "";
-            file.F_Alt = "";
-            file.F_CreateDate = DateTime.Now;
-            file.F_CREUSER = string.Format("VC.{0}", profileId);
-            file.DB_Update2();
-            dtNL_MailsAttach.DB_Update(reply.F_MailID, file.F_FileID2);
         }
 
         /// <summary>
-        /// Zwraca plik logu (bieżący lub z LogArchive), w którym są wpisy z godzin [when, when + n);
-        /// pusty tekst, gdy takiego nie ma. Archiwum nosi w nazwie czas rotacji, czyli czas swojego ostatniego wpisu.
+        /// Pliki logu od najstarszego: archiwa z LogArchive (nazwa niesie czas rotacji, czyli czas ich ostatniego wpisu), potem bieżący.
         /// </summary>
-        public string findLogEx(DateTime when, int n)
+        List<string> logFiles()
         {
             List<string> files = new List<string>();
             string archive = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LogArchive");
             if (Directory.Exists(archive))
                 files.AddRange(Directory.GetFiles(archive, Shareds.LogName + "_*.log"));
             files.Sort(StringComparer.Ordinal);
-            files.Add(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Shareds.LogName + ".log"));
-            foreach (string file in files)
-                if (File.Exists(file) && findLogExLine(file, when, n).Length > 0)
+            string current = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, Shareds.LogName + ".log");
+            if (File.Exists(current)) files.Add(current);
+            return files;
+        }
+
+        /// <summary>
+        /// Zwraca plik logu (z LogArchive lub bieżący), w którym zaczynają się wpisy z okresu [when, when + n godzin];
+        /// pusty tekst, gdy takiego nie ma.
+        /// </summary>
+        public string findLogEx(DateTime when, int n)
+        {
+            foreach (string file in logFiles())
+                if (findLogExLine(file, when, n).Length > 0)
                     return file;
             return "";
         }
 
         /// <summary>
-        /// Zwraca pierwszą linię pliku logu z czasem w [when, when + n godzin); pusty tekst, gdy jej nie ma.
+        /// Zwraca pierwszą linię pliku logu z czasem w [when, when + n godzin]; pusty tekst, gdy jej nie ma.
         /// </summary>
         public string findLogExLine(string logFilePath, DateTime when, int n)
         {
@@ -172,7 +185,7 @@ namespace Bramero.Messenger.Lib
                     DateTime stamp;
                     if (line.Length >= Shareds.LogTimeFormat.Length
                         && DateTime.TryParseExact(line.Substring(0, Shareds.LogTimeFormat.Length), Shareds.LogTimeFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out stamp)
-                        && stamp >= when && stamp < when.AddHours(n))
+                        && stamp >= when && stamp <= when.AddHours(n))
                         return line;
                 }
             }

@@ -201,7 +201,7 @@ namespace Bramero.Crystal.Reports
         {
             CanShowForm = false;
             Forms.frmViever objfrmViever = new Forms.frmViever((IARxReport)this);
-            return objfrmViever.ReportObject.ExportToStream(vOutputFormat);
+            return objfrmViever.ReportObject.ExportToStream((ExportFormatType)vOutputFormat);
         }
 
         /// <summary>
