@@ -38,8 +38,8 @@ namespace Bramero.Messenger.Lib
         }
 
         /// <summary>
-        /// Krok raportów profilu (F_RPTEnabled): odczytuje wiadomości profilu ze statusem GenReport.
-        /// Samo generowanie raportów jeszcze nie istnieje, więc wiadomości zostają w tym statusie i są tylko zgłaszane w logu.
+        /// Krok raportów profilu (F_RPTEnabled): dla każdej wiadomości ze statusem GenReport generuje raport PDF
+        /// (szablon F_Source, parametry F_Options), dołącza go (SYFiles + NL_MailsAttach) i ustawia status ToSend.
         /// </summary>
         public void genReports()
         {
