@@ -268,7 +268,7 @@ namespace LibJPK
                             }
                         }
                     }
-
+                    oTask.F_Status = dtJPK_Task.TaskStatus.SendedNotConfirmed.ToString();
                     oTask.F_TaskRunStatus = "FINISH";
                     oTask.DB_Update();
 
@@ -345,7 +345,7 @@ namespace LibJPK
 
                 RestClient oRestClient = new RestClient(url);
                 var cert = new X509Certificate2();
-                cert.Import(oCRT.F_img);
+                cert = new X509Certificate2(oCRT.F_img); // Import(byte[]) throws PlatformNotSupportedException on Mono
                 oRestClient.ClientCertificates = new X509CertificateCollection();
                 oRestClient.ClientCertificates.Add(cert);
 
@@ -360,6 +360,7 @@ namespace LibJPK
                     item.F_UPO = response.Upo;
                     item.F_UPOStatusCode = response.Code;
                     item.F_UPOStatusDesc = response.Description;
+                    if (!string.IsNullOrEmpty(response.Upo)) item.F_TaskItemStatus = "Confirmed";
                     item.DB_Update();
                 }
             }
@@ -388,7 +389,7 @@ namespace LibJPK
 
                 RestClient oRestClient = new RestClient(url);
                 var cert = new X509Certificate2();
-                cert.Import(Cert);
+                cert = new X509Certificate2(Cert); // Import(byte[]) throws PlatformNotSupportedException on Mono
                 oRestClient.ClientCertificates = new X509CertificateCollection();
                 oRestClient.ClientCertificates.Add(cert);
 
@@ -453,11 +454,11 @@ namespace LibJPK
 
                             throw new Exception("Błąd wysyłki pliku");
                         }
-
-                        // Runs once per file inside the upload loop, so FinishUpload is posted
-                        // after each file with the blob names added so far. If a file's PUT
-                        // returns neither 201 nor 400, no blob name is added and the confirm call
-                        // still happens.
+                    }
+                        // Runs once after the upload loop, with the blob names of the parts the
+                        // storage accepted. If a part's PUT returns neither 201 nor 400, its blob
+                        // name is missing and the confirm call still happens (the gateway then
+                        // refuses it).
                         if (ConfirmSend(oFinishUpload, Cert, task, item))
                         {
                             item.F_TaskItemStatus = dtJPK_Task.TaskStatus.SendedNotConfirmed.ToString();
@@ -471,7 +472,7 @@ namespace LibJPK
                             throw new Exception("Błąd wysyłki");
                         }
 
-                    }
+
 
                 }
                 else if (oInitResponse.StatusCode == HttpStatusCode.BadRequest)
@@ -517,7 +518,7 @@ namespace LibJPK
 
             RestClient oRestClient = new RestClient(url);
             var cert = new X509Certificate2();
-            cert.Import(Cert);
+            cert = new X509Certificate2(Cert); // Import(byte[]) throws PlatformNotSupportedException on Mono
             oRestClient.ClientCertificates = new X509CertificateCollection();
             oRestClient.ClientCertificates.Add(cert);
 

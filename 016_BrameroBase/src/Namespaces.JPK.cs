@@ -1,11 +1,7 @@
-// LibJPK (010) imports these namespaces of the base library without using a member of them; a
-// namespace exists for the compiler only while it holds a type, so each holds this marker.
+// LibJPK (010) imports this namespace of the base library without using a member of it; a
+// namespace exists for the compiler only while it holds a type, so it holds this marker.
+// (Bramero.Base.Tools, which LibJPK imports too, holds PdfSign.)
 namespace Bramero.Base.Service
-{
-    internal static class LibJPKImport { }
-}
-
-namespace Bramero.Base.Tools
 {
     internal static class LibJPKImport { }
 }
