@@ -425,9 +425,9 @@ namespace Bramero.Messenger.Lib
 			// The trailing separator makes "C:\share" reject siblings like "C:\share2" in the
 			// prefix test below.
 			string root = Path.GetFullPath( baseDir + "\\" );
-			if( !root.EndsWith( "\\" ) )
+			if( !root.EndsWith( Path.DirectorySeparatorChar.ToString() ) )
 			{
-				root += "\\";
+				root += Path.DirectorySeparatorChar;
 			}
 			string full = Path.GetFullPath( path );
 			// Comparison ignores case because Windows paths are case-insensitive.

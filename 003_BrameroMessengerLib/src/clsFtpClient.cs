@@ -142,7 +142,7 @@ namespace Bramero.Messenger.Lib
                 toLog("Oczekiwanie na zakończenie obsługi FTP...");
             toLog("oczekiwanie na zatrzymanie wątku...", Shareds.eMsgType.eDebug);
             // This polls every 500 ms with no time limit until the worker thread ends.
-            if (myThread != null && myThread.ThreadState != System.Threading.ThreadState.Stopped)
+            if (myThread != null && myThread.IsAlive)
             {
                 do
                 {

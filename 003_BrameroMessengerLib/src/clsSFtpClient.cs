@@ -31,6 +31,8 @@ namespace Bramero.Messenger.Lib
         
         public eStatus MyStatus = eStatus.Stoped;
 
+        public string MyProfileID;
+
         dtNL_MailsProfiles pSettings;
 
         System.Timers.Timer myTimer;
@@ -48,6 +50,7 @@ namespace Bramero.Messenger.Lib
         public clsSFtpClient(dtNL_MailsProfiles rSettings)
         {
             pSettings = rSettings;
+            MyProfileID = pSettings.F_ProfileID;
             myThread = new Thread(mainProcess);
             MyStatus = eStatus.Stoped;
         }
@@ -60,7 +63,7 @@ namespace Bramero.Messenger.Lib
         {
             if (pSettings == null)
             {
-                pSettings = dtNL_MailsProfiles.DB_GetByID(pSettings.F_ProfileID);
+                pSettings = dtNL_MailsProfiles.DB_GetByID(MyProfileID);
             }
 
             toLog("Uruchamianie...");
@@ -178,7 +181,7 @@ namespace Bramero.Messenger.Lib
             }
 
             toLog("oczekiwanie na zatrzymanie wątku...", Shareds.eMsgType.eDebug);
-            if (myThread != null && myThread.ThreadState != System.Threading.ThreadState.Stopped)
+            if (myThread != null && myThread.IsAlive)
             {
                 do
                 {
