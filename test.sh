@@ -1,5 +1,7 @@
 #!/bin/bash
-# Builds the whole solution and runs every test under Mono (WinForms under Xvfb).
+# Builds the whole solution (the stand-ins in stubs/ with it) and runs every test under Mono
+# (WinForms under Xvfb). Each test assembly that needs the database starts its own SQL Server
+# stand-in with every part's sql/*.sql (tests/Shared/SqlStandIn.cs).
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all

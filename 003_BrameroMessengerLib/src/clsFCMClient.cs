@@ -32,7 +32,8 @@ namespace Bramero.Messenger.Lib
             // The profile's user name and password fields carry the FCM sender id and server key
             // for this worker.
             gcmConfig = new GcmConfiguration(pSettings.F_UserName, pSettings.F_Password, null);
-            gcmConfig.GcmUrl = "https://fcm.googleapis.com/fcm/send";
+            // The send address comes from the setting VC.<ProfileID>/GcmUrl, by default the FCM service.
+            gcmConfig.GcmUrl = (string)Shareds.getSetting("VC." + MyProfileID, "GcmUrl", "https://fcm.googleapis.com/fcm/send");
             myThread = new System.Threading.Thread(mainProcess);
             MyStatus = eStatus.Stoped;
         }
@@ -100,7 +101,6 @@ namespace Bramero.Messenger.Lib
                     gcmBroker = new GcmServiceBroker(gcmConfig);
                     gcmBroker.OnNotificationFailed += GcmBroker_OnNotificationFailed;
                     gcmBroker.OnNotificationSucceeded += GcmBroker_OnNotificationSucceeded;
-                    gcmBroker.Start();
                     int ttl = 0;
                     for (int i = 0; i < aToSend.Length; i++)
                     {
@@ -238,7 +238,10 @@ namespace Bramero.Messenger.Lib
                             }
                         }
                     }
-                    // The broker is stopped after the whole batch has been queued.
+                    // The broker starts sending only after the whole batch has been queued and
+                    // written back as Qued above, so the callbacks' Sent or Bad is the last write;
+                    // Stop waits until every notification has been sent and reported.
+                    gcmBroker.Start();
                     gcmBroker.Stop();
                     aTemp = null;
                 }

@@ -139,7 +139,7 @@ namespace Bramero.Messenger.Lib
                                     _port = 0;
                                     // Splitting on both CR and LF with empty entries removed
                                     // accepts CRLF and LF line endings alike.
-                                    _lines = dsSMS.F_HtmlBody.Split(Environment.NewLine.ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+                                    _lines = dsSMS.F_HtmlBody.Split("\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
                                     variables = new List<Variable>();
                                     //uzupełnianie związanych z podłączeniem
                                     for (int i1 = 0; i1 < _lines.Length; i1++)
@@ -152,7 +152,7 @@ namespace Bramero.Messenger.Lib
                                             }
                                         }
                                         else if (_lines[i1].StartsWith("COM=")) _community = _lines[i1].Substring(4);
-                                        else if (_lines[i1].StartsWith("PORT=")) _port = Convert.ToInt16(_lines[i1].Substring(5).Trim());
+                                        else if (_lines[i1].StartsWith("PORT=")) _port = Convert.ToInt32(_lines[i1].Substring(5).Trim());
                                         else if (dsSMS.F_Subject.ToUpper() == "SNMP:GET" || dsSMS.F_Subject.ToUpper() == "SNMP:WALK")
                                         //dodanie zmiennje do listy podczas "GET" albo "WALK"
                                         //OID jako string, jak jest błędne to zgłasza blad

@@ -56,7 +56,16 @@ namespace SqlServerStandIn
             cmd.ExecuteNonQuery();
         }
 
-        public int TypeIndex(SqlType t) { lock (types) { types.Add(t); return types.Count - 1; } }
+        public int TypeIndex(SqlType t)
+        {
+            lock (types)
+            {
+                int i = types.FindIndex(x => x.ToString() == t.ToString());
+                if (i >= 0) return i;
+                types.Add(t);
+                return types.Count - 1;
+            }
+        }
 
         /// <summary>Runs one request of a session; while another session has a transaction open, waits for its end.</summary>
         public void Serve(Session s, Action work)
@@ -86,37 +95,10 @@ namespace SqlServerStandIn
         void Functions()
         {
             Conn.CreateFunction("getdate", () => SqlType.FormatDate(SqlType.Round300(DateTime.Now)), false);
-            Conn.CreateFunction("getutcdate", () => SqlType.FormatDate(SqlType.Round300(DateTime.UtcNow)), false);
             Conn.CreateFunction("newid", () => Guid.NewGuid().ToString("D").ToUpperInvariant(), false);
-            Conn.CreateFunction("upper", (object s) => N(s) is string str ? str.ToUpperInvariant() : N(s), true);
-            Conn.CreateFunction("lower", (object s) => N(s) is string str ? str.ToLowerInvariant() : N(s), true);
             Conn.CreateFunction("tsql_add", (object a, object b) => G(() => Add(N(a), N(b))), true);
-            Conn.CreateFunction("tsql_div", (object a, object b) => G(() => Div(N(a), N(b))), true);
             Conn.CreateFunction("tsql_cast", (object v, long t, object style, long fromDate) => G(() => Cast(N(v), types[(int)t], N(style), fromDate != 0)), true);
-            Conn.CreateFunction("right", (object s, object n) => N(s) is string str && N(n) != null ? str.Substring(Math.Max(0, str.Length - (int)Math.Max(0, Convert.ToInt64(n)))) : null, true);
-            Conn.CreateFunction("replicate", (object s, object n) => N(s) is string str && N(n) != null ? string.Concat(Enumerable.Repeat(str, (int)Math.Max(0, Convert.ToInt64(n)))) : null, true);
-            Conn.CreateFunction("space", (object n) => N(n) != null ? new string(' ', (int)Convert.ToInt64(n)) : null, true);
-            Conn.CreateFunction("charindex", (object[] a) =>
-            {
-                if (N(a[0]) == null || N(a[1]) == null) return (object)null;
-                int start = a.Length > 2 && N(a[2]) != null ? Math.Max(1, (int)Convert.ToInt64(a[2])) : 1;
-                string s = Convert.ToString(a[1], CultureInfo.InvariantCulture);
-                return start > s.Length ? 0L : (long)(s.IndexOf(Convert.ToString(a[0], CultureInfo.InvariantCulture), start - 1, StringComparison.OrdinalIgnoreCase) + 1);
-            }, true);
-            Conn.CreateFunction("year", (object d) => G(() => N(d) == null ? null : (object)(long)Date(d).Year), true);
-            Conn.CreateFunction("month", (object d) => G(() => N(d) == null ? null : (object)(long)Date(d).Month), true);
-            Conn.CreateFunction("day", (object d) => G(() => N(d) == null ? null : (object)(long)Date(d).Day), true);
-            Conn.CreateFunction("dateadd", (string part, object n, object d) => G(() => N(n) == null || N(d) == null ? null : SqlType.FormatDate(DateAdd(part, Convert.ToDouble(n), Date(d)))), true);
-            Conn.CreateFunction("datediff", (string part, object a, object b) => G(() => N(a) == null || N(b) == null ? null : (object)DateDiff(part, Date(a), Date(b))), true);
-            Conn.CreateFunction("datepart", (string part, object d) => G(() => N(d) == null ? null : (object)DatePart(part, Date(d))), true);
-            Conn.CreateFunction("object_id", (object[] a) =>
-            {
-                string n = Convert.ToString(N(a[0]))?.Split('.').Last().Trim('[', ']').ToLowerInvariant();
-                return n != null && (Tables.ContainsKey(n) || Procs.ContainsKey(n)) ? (object)(long)(n.GetHashCode() & 0x3fffffff) : null;
-            }, false);
         }
-
-        static DateTime Date(object v) => v is string s ? SqlType.ParseDate(s) : new DateTime(1900, 1, 1).AddDays(Convert.ToDouble(v));
 
         static object Add(object a, object b)
         {
@@ -126,15 +108,6 @@ namespace SqlServerStandIn
             a = Num(a); b = Num(b);
             if (a is long la && b is long lb) return la + lb;
             return Convert.ToDouble(a) + Convert.ToDouble(b);
-        }
-
-        static object Div(object a, object b)
-        {
-            if (a == null || b == null) return null;
-            a = Num(a); b = Num(b);
-            if (Convert.ToDouble(b) == 0) throw new TsqlException(8134, "Divide by zero error encountered.");
-            if (a is long la && b is long lb) return la / lb;
-            return Convert.ToDouble(a) / Convert.ToDouble(b);
         }
 
         static object Num(object v)
@@ -164,47 +137,6 @@ namespace SqlServerStandIn
                 return t.Coerce(d);
             return t.Coerce(v);
         }
-
-        static string Part(string p) => p switch
-        {
-            "yy" or "yyyy" => "year", "qq" or "q" => "quarter", "mm" or "m" => "month", "dy" or "y" => "dayofyear", "dd" or "d" => "day",
-            "wk" or "ww" => "week", "dw" or "w" => "weekday", "hh" => "hour", "mi" or "n" => "minute", "ss" or "s" => "second", "ms" => "millisecond", _ => p
-        };
-
-        static DateTime DateAdd(string part, double n, DateTime d)
-        {
-            int i = (int)n;
-            return Part(part) switch
-            {
-                "year" => d.AddYears(i), "quarter" => d.AddMonths(3 * i), "month" => d.AddMonths(i), "dayofyear" or "day" or "weekday" => d.AddDays(i),
-                "week" => d.AddDays(7 * i), "hour" => d.AddHours(i), "minute" => d.AddMinutes(i), "second" => d.AddSeconds(i),
-                "millisecond" => d.AddMilliseconds(i), _ => throw new TsqlException(155, $"'{part}' is not a recognized dateadd option.")
-            };
-        }
-
-        static long DateDiff(string part, DateTime a, DateTime b)
-        {
-            DateTime T(DateTime x, long ticks) => new DateTime(x.Ticks - x.Ticks % ticks);
-            return Part(part) switch
-            {
-                "year" => b.Year - a.Year, "quarter" => (b.Year - a.Year) * 4 + (b.Month - 1) / 3 - (a.Month - 1) / 3,
-                "month" => (b.Year - a.Year) * 12 + b.Month - a.Month, "dayofyear" or "day" or "weekday" => (long)(b.Date - a.Date).TotalDays,
-                "week" => (long)((b.Date.AddDays(-(int)b.DayOfWeek) - a.Date.AddDays(-(int)a.DayOfWeek)).TotalDays / 7),
-                "hour" => (long)(T(b, TimeSpan.TicksPerHour) - T(a, TimeSpan.TicksPerHour)).TotalHours,
-                "minute" => (long)(T(b, TimeSpan.TicksPerMinute) - T(a, TimeSpan.TicksPerMinute)).TotalMinutes,
-                "second" => (long)(T(b, TimeSpan.TicksPerSecond) - T(a, TimeSpan.TicksPerSecond)).TotalSeconds,
-                "millisecond" => (long)(T(b, TimeSpan.TicksPerMillisecond) - T(a, TimeSpan.TicksPerMillisecond)).TotalMilliseconds,
-                _ => throw new TsqlException(155, $"'{part}' is not a recognized datediff option.")
-            };
-        }
-
-        static long DatePart(string part, DateTime d) => Part(part) switch
-        {
-            "year" => d.Year, "quarter" => (d.Month - 1) / 3 + 1, "month" => d.Month, "dayofyear" => d.DayOfYear, "day" => d.Day,
-            "week" => CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(d, CalendarWeekRule.FirstDay, DayOfWeek.Sunday),
-            "weekday" => (int)d.DayOfWeek + 1, "hour" => d.Hour, "minute" => d.Minute, "second" => d.Second, "millisecond" => d.Millisecond,
-            _ => throw new TsqlException(155, $"'{part}' is not a recognized datepart option.")
-        };
 
         // ---------------- DDL ----------------
         void Log(string name, string sql)
@@ -283,20 +215,12 @@ namespace SqlServerStandIn
             }
             if (pk.Count > 0) parts.Add("PRIMARY KEY (" + string.Join(", ", pk.Select(Translator.Q)) + ")");
             parts.AddRange(extra);
-            bool temp = name.StartsWith("#");
-            Run($"CREATE {(temp ? "TEMP " : "")}TABLE {Translator.Q(name)} (\n  {string.Join(",\n  ", parts)}\n)");
+            Run($"CREATE TABLE {Translator.Q(name)} (\n  {string.Join(",\n  ", parts)}\n)");
             if (identityTrigger != null) Run(identityTrigger);
             var seed = ct.Definition.ColumnDefinitions.FirstOrDefault(c => c.IdentityOptions?.IdentitySeed != null)?.IdentityOptions.IdentitySeed;
-            if (seed != null && !temp) Run($"INSERT INTO sqlite_sequence (name, seq) VALUES ({Translator.Lit(name)}, {long.Parse(Translator.Text(seed).Trim('(', ')', ' ')) - 1})");
+            if (seed != null) Run($"INSERT INTO sqlite_sequence (name, seq) VALUES ({Translator.Lit(name)}, {long.Parse(Translator.Text(seed).Trim('(', ')', ' ')) - 1})");
             Register(ct);
-            if (!temp) Log(name.ToLowerInvariant(), Translator.Text(ct));
-        }
-
-        public void CreateIndex(CreateIndexStatement ci)
-        {
-            string table = ci.OnName.BaseIdentifier.Value;
-            Run($"CREATE {(ci.Unique ? "UNIQUE " : "")}INDEX {Translator.Q(table + "_" + ci.Name.Value)} ON {Translator.Q(table)} ("
-                + string.Join(", ", ci.Columns.Select(c => Translator.Q(c.Column.MultiPartIdentifier.Identifiers.Last().Value) + (c.SortOrder == SortOrder.Descending ? " DESC" : ""))) + ")");
+            Log(name.ToLowerInvariant(), Translator.Text(ct));
         }
 
         public void CreateProc(ProcedureStatementBody p)
@@ -308,19 +232,6 @@ namespace SqlServerStandIn
             Procs[name] = p;
             Unlog(name);
             Log(name, "CREATE PROCEDURE" + Translator.Text(p).Substring(Translator.Text(p).IndexOf(' ', Translator.Text(p).IndexOf("PROC", StringComparison.OrdinalIgnoreCase))));
-        }
-
-        public void Drop(DropObjectsStatement d)
-        {
-            foreach (var o in d.Objects)
-            {
-                string name = Name(o);
-                bool found = d is DropTableStatement ? Tables.Remove(name) : Procs.Remove(name);
-                if (!found && !d.IsIfExists)
-                    throw new TsqlException(3701, $"Cannot drop the {(d is DropTableStatement ? "table" : "procedure")} '{o.BaseIdentifier.Value}', because it does not exist or you do not have permission.");
-                if (found && d is DropTableStatement) Run("DROP TABLE " + Translator.Q(o.BaseIdentifier.Value));
-                if (found) Unlog(name);
-            }
         }
     }
 }

@@ -15,21 +15,18 @@ namespace SqlServerStandIn
     {
         public int TranCount; public long TranId, NextTranId = 1;
         public object Identity; public long RowCount; public bool NoCount;
-        public readonly List<string> Savepoints = new List<string>();
     }
 
     class Scope
     {
         public readonly Dictionary<string, Var> Vars = new Dictionary<string, Var>(StringComparer.OrdinalIgnoreCase);
         public object ScopeIdentity; public int ReturnValue; public string Proc;
-        public TsqlException Caught;   // the error a CATCH block handles
-        public int TryDepth;
     }
 
     /// <summary>An argument of a procedure call (RPC or EXEC).</summary>
     class Arg { public string Name; public object Value; public SqlType Type; public bool Output, Default; public object Result; }
 
-    enum Flow { Next, Return, Break, Continue }
+    enum Flow { Next, Return }
 
     class Executor
     {
@@ -46,7 +43,7 @@ namespace SqlServerStandIn
         {
             var sc = new Scope();
             try { foreach (var b in Parse(sql).Batches) Block(b.Statements, sc, false); }
-            catch (Exception e) when (Error(e, sc)) { output.Done(false, 0, null, error: true); }
+            catch (Exception e) { Error(e, sc); output.Done(false, 0, null, error: true); }
         }
 
         /// <summary>An RPC of a stored procedure; the output arguments get their values (Arg.Result).</summary>
@@ -54,7 +51,7 @@ namespace SqlServerStandIn
         {
             var sc = new Scope { Proc = proc };
             try { return Proc(proc, args, sc); }
-            catch (Exception e) when (Error(e, sc)) { return -6; }
+            catch (Exception e) { Error(e, sc); return -6; }
         }
 
         /// <summary>sp_executesql: the statement runs with the arguments as its variables.</summary>
@@ -64,15 +61,14 @@ namespace SqlServerStandIn
             foreach (var a in args)
                 sc.Vars[a.Name.TrimStart('@')] = new Var { Type = a.Type, Value = a.Type.Coerce(a.Value) };
             try { foreach (var b in Parse(sql).Batches) Block(b.Statements, sc, true); }
-            catch (Exception e) when (Error(e, sc)) { }
+            catch (Exception e) { Error(e, sc); }
             foreach (var a in args) if (a.Output) a.Result = sc.Vars[a.Name.TrimStart('@')].Value;
         }
 
-        bool Error(Exception e, Scope sc)
+        void Error(Exception e, Scope sc)
         {
             var te = Tsql(e);
             output.Error(te.Number, te.Class, te.Message, sc.Proc, line);
-            return true;
         }
 
         static TsqlException Tsql(Exception e) => e switch
@@ -171,55 +167,27 @@ namespace SqlServerStandIn
                     if (True(i.Predicate, sc)) return Exec(i.ThenStatement, sc, inProc);
                     if (i.ElseStatement != null) return Exec(i.ElseStatement, sc, inProc);
                     break;
-                case WhileStatement w:
-                    while (True(w.Predicate, sc))
-                    {
-                        var f = Exec(w.Statement, sc, inProc);
-                        if (f == Flow.Break) break;
-                        if (f == Flow.Return) return f;
-                    }
-                    break;
-                case BreakStatement: return Flow.Break;
-                case ContinueStatement: return Flow.Continue;
                 case BeginEndBlockStatement b: return Block(b.StatementList.Statements, sc, inProc);
                 case ReturnStatement r:
                     sc.ReturnValue = r.Expression != null ? (int)(long)(SqlType.Int.Coerce(Eval(r.Expression, sc)) ?? 0L) : 0;
                     return Flow.Return;
                 case ExecuteStatement e: Execute(e.ExecuteSpecification, sc); break;
                 case RaiseErrorStatement re: RaiseError(re, sc); break;
-                case ThrowStatement th:
-                    if (th.ErrorNumber == null) throw sc.Caught ?? new TsqlException(10704, "To rethrow an error, a THROW statement must be used inside a CATCH block.");
-                    throw new TsqlException((int)(long)SqlType.Int.Coerce(Eval(th.ErrorNumber, sc)), Convert.ToString(Eval(th.Message, sc)));
-                case PrintStatement pr: output.Error(0, 0, Convert.ToString(SqlType.NVarCharMax.Coerce(Eval(pr.Expression, sc))), sc.Proc, line); break;
-                case TryCatchStatement tc:
-                    sc.TryDepth++;
-                    try { return Block(tc.TryStatements.Statements, sc, inProc); }
-                    catch (Exception ex)
-                    {
-                        sc.TryDepth--;
-                        var prev = sc.Caught; sc.Caught = Tsql(ex);
-                        try { return Block(tc.CatchStatements.Statements, sc, inProc); } finally { sc.Caught = prev; sc.TryDepth++; }
-                    }
-                    finally { sc.TryDepth--; }
                 case BeginTransactionStatement: Begin(); break;
                 case CommitTransactionStatement: Commit(); break;
-                case RollbackTransactionStatement rb: Rollback(rb.Name?.Value); break;
-                case SaveTransactionStatement sv: Save(sv.Name.Value); break;
+                case RollbackTransactionStatement: Rollback(); break;
                 case PredicateSetStatement ps:
                     if ((ps.Options & SetOptions.NoCount) != 0) s.NoCount = ps.IsOn;
                     break;
-                case SetOnOffStatement: case SetCommandStatement: case SetTransactionIsolationLevelStatement: case UseStatement: case GrantStatement:
+                case SetOnOffStatement: case SetCommandStatement: case SetTransactionIsolationLevelStatement: case UseStatement:
                     break;
                 case CreateTableStatement ct: eng.CreateTable(ct); break;
-                case CreateIndexStatement ci: eng.CreateIndex(ci); break;
                 case ProcedureStatementBody pb:
                     foreach (var pp in pb.Parameters) { SqlType.From(pp.DataType); if (pp.Value != null) ExprSql(pp.Value); }
                     Check(pb.StatementList.Statements);
                     line = st.StartLine;
                     eng.CreateProc(pb);
                     break;
-                case DropTableStatement dt: eng.Drop(dt); break;
-                case DropProcedureStatement dp: eng.Drop(dp); break;
                 default: throw NotSup(st);
             }
             return Flow.Next;
@@ -291,19 +259,15 @@ namespace SqlServerStandIn
                     case DeclareVariableStatement d: foreach (var v in d.Declarations) { SqlType.From(v.DataType); if (v.Value != null) ExprSql(v.Value); } break;
                     case SetVariableStatement set: if (set.Expression == null) throw NotSup(st); ExprSql(set.Expression); break;
                     case IfStatement i: BoolSql(i.Predicate); Check(new[] { i.ThenStatement }); if (i.ElseStatement != null) Check(new[] { i.ElseStatement }); break;
-                    case WhileStatement w: BoolSql(w.Predicate); Check(new[] { w.Statement }); break;
                     case BeginEndBlockStatement b: Check(b.StatementList.Statements); break;
-                    case TryCatchStatement tc: Check(tc.TryStatements.Statements); Check(tc.CatchStatements.Statements); break;
                     case ReturnStatement r: if (r.Expression != null) ExprSql(r.Expression); break;
                     case ExecuteStatement e:
-                        if (e.ExecuteSpecification.ExecutableEntity is ExecutableProcedureReference pr)
-                            foreach (var p in pr.Parameters) if (!(p.ParameterValue is DefaultLiteral)) ExprSql(p.ParameterValue);
+                        var pr = e.ExecuteSpecification.ExecutableEntity as ExecutableProcedureReference ?? throw NotSup(st);
+                        foreach (var p in pr.Parameters) if (!(p.ParameterValue is DefaultLiteral)) ExprSql(p.ParameterValue);
                         break;
                     case RaiseErrorStatement re: foreach (var p in new[] { re.FirstParameter, re.SecondParameter, re.ThirdParameter }.Concat(re.OptionalParameters)) if (p != null) ExprSql(p); break;
-                    case PrintStatement pr2: ExprSql(pr2.Expression); break;
-                    case ThrowStatement: case BreakStatement: case ContinueStatement: case TransactionStatement: case SetOnOffStatement:
-                    case SetCommandStatement: case SetTransactionIsolationLevelStatement: case CreateTableStatement: case CreateIndexStatement:
-                    case DropTableStatement: case DropProcedureStatement:
+                    case BeginTransactionStatement: case CommitTransactionStatement: case RollbackTransactionStatement: case SetOnOffStatement:
+                    case SetCommandStatement: case SetTransactionIsolationLevelStatement: case CreateTableStatement:
                         break;
                     default: throw NotSup(st);
                 }
@@ -322,13 +286,9 @@ namespace SqlServerStandIn
         {
             if (p.StartsWith("@v_"))
                 return sc.Vars.TryGetValue(p.Substring(3), out var v) ? v.Value : throw Undeclared("@" + p.Substring(3));
-            var te = sc.Caught;
             return p.Substring(3) switch
             {
                 "rowcount" => s.RowCount, "identity" => s.Identity, "scope_identity" => sc.ScopeIdentity, "trancount" => (long)s.TranCount,
-                "error" => 0L, "spid" => 51L, "version" => "Microsoft SQL Server stand-in (SQLite)", "servername" => "localhost",
-                "error_message" => te?.Message, "error_number" => (object)(long?)te?.Number, "error_severity" => (object)(long?)te?.Class,
-                "error_state" => te == null ? null : 1L, "error_line" => te == null ? null : (long)line, "error_procedure" => te == null ? null : sc.Proc,
                 _ => throw new TsqlException(137, $"Must declare the scalar variable \"@@{p.Substring(3)}\".", 15)
             };
         }
@@ -436,13 +396,6 @@ namespace SqlServerStandIn
         // ---------------- EXEC, RAISERROR ----------------
         void Execute(ExecuteSpecification spec, Scope sc)
         {
-            if (spec.ExecutableEntity is ExecutableStringList sl)
-            {
-                string sql = string.Concat(sl.Strings.Select(x => Convert.ToString(Eval(x, sc))));
-                var inner = new Scope { Proc = sc.Proc };
-                foreach (var b in Parse(sql).Batches) Block(b.Statements, inner, true);
-                return;
-            }
             var pr = spec.ExecutableEntity as ExecutableProcedureReference ?? throw NotSup(spec);
             if (pr.ProcedureReference.ProcedureReference == null) throw NotSup(spec);
             var args = pr.Parameters.Select(p => new Arg
@@ -466,7 +419,6 @@ namespace SqlServerStandIn
             var args = re.OptionalParameters.Select(p => Eval(p, sc)).ToList();
             string msg = first is long id ? $"Error {id} raised." : Format(Convert.ToString(first), args);
             int number = first is long n2 ? (int)n2 : 50000;
-            if (severity > 10 && sc.TryDepth > 0) throw new TsqlException(number, msg, (byte)severity);
             output.Error(number, (byte)Math.Min(severity, 25), msg, sc.Proc, line);
         }
 
@@ -494,29 +446,15 @@ namespace SqlServerStandIn
             if (s.TranCount == 0) throw new TsqlException(3902, "The COMMIT TRANSACTION request has no corresponding BEGIN TRANSACTION.");
             if (--s.TranCount > 0) return;
             eng.Run("COMMIT");
-            s.Savepoints.Clear();
             output.EnvChange(9, new byte[0], BitConverter.GetBytes(s.TranId));
         }
 
-        public void Rollback(string name)
+        public void Rollback()
         {
             if (s.TranCount == 0) throw new TsqlException(3903, "The ROLLBACK TRANSACTION request has no corresponding BEGIN TRANSACTION.");
-            if (name != null && s.Savepoints.Contains(name, StringComparer.OrdinalIgnoreCase))
-            {
-                eng.Run("ROLLBACK TO " + Translator.Q(name));
-                return;
-            }
             eng.Run("ROLLBACK");
             s.TranCount = 0;
-            s.Savepoints.Clear();
             output.EnvChange(10, new byte[0], BitConverter.GetBytes(s.TranId));
-        }
-
-        public void Save(string name)
-        {
-            if (s.TranCount == 0) throw new TsqlException(628, "Cannot issue SAVE TRANSACTION when there is no active transaction.");
-            eng.Run("SAVEPOINT " + Translator.Q(name));
-            s.Savepoints.Add(name);
         }
     }
 }

@@ -123,7 +123,6 @@ namespace SqlServerStandIn
                     var d = ParseDate(s);
                     if (Name == "date") return d.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture);
                     if (Name == "datetime") d = Round300(d);
-                    if (Name == "smalldatetime") d = new System.DateTime(d.Ticks - d.Ticks % TimeSpan.TicksPerMinute).AddMinutes(d.Second >= 30 ? 1 : 0);
                     return FormatDate(d);
                 }
                 if (v is long or double) return FormatDate(new System.DateTime(1900, 1, 1).AddDays(Convert.ToDouble(v)));

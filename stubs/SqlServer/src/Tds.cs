@@ -316,7 +316,7 @@ namespace SqlServerStandIn
             finally
             {
                 ns.Dispose();
-                if (s.TranCount > 0) try { eng.Serve(s, () => new Executor(eng, s, new Response()).Rollback(null)); } catch (TsqlException) { }
+                if (s.TranCount > 0) try { eng.Serve(s, () => new Executor(eng, s, new Response()).Rollback()); } catch (TsqlException) { }
             }
         }
 
@@ -363,7 +363,7 @@ namespace SqlServerStandIn
             var resp = new Response();
             if ((status & 0x08) != 0 && type is 0x01 or 0x03 or 0x0E)   // RESETCONNECTION: the pool hands the connection on
             {
-                if (s.TranCount > 0) eng.Serve(s, () => new Executor(eng, s, new Response()).Rollback(null));
+                if (s.TranCount > 0) eng.Serve(s, () => new Executor(eng, s, new Response()).Rollback());
                 s.NoCount = false;
                 resp.EnvChange(18, new byte[0], new byte[0]);
             }
@@ -474,9 +474,8 @@ namespace SqlServerStandIn
             {
                 case 5: r.Byte(); r.Unicode(r.Byte()); ex.Begin(); break;
                 case 7: r.Unicode(r.Byte()); ex.Commit(); break;
-                case 8: { string name = r.Unicode(r.Byte()); ex.Rollback(name.Length > 0 ? name : null); break; }
-                case 9: ex.Save(r.Unicode(r.Byte())); break;
-                default: throw new TsqlException(50000, "Distributed transactions are not supported by the stand-in.");
+                case 8: r.Unicode(r.Byte()); ex.Rollback(); break;
+                default: throw new TsqlException(50000, "Only BEGIN, COMMIT and ROLLBACK transaction requests are supported by the stand-in.");
             }
             resp.Done(false, 0, null);
         }

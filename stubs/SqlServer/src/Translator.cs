@@ -69,18 +69,13 @@ namespace SqlServerStandIn
                     return (u.UnaryExpressionType == UnaryExpressionType.Negative ? "-" : u.UnaryExpressionType == UnaryExpressionType.BitwiseNot ? "~" : "+") + Expr(u.Expression);
                 case BinaryExpression b: return Binary(b);
                 case FunctionCall f: return Function(f);
-                case ParameterlessCall pc:
-                    if (pc.ParameterlessCallType == ParameterlessCallType.CurrentTimestamp) return "getdate()";
-                    return "'sa'";
-                case LeftFunctionCall lf: return "substr(" + Expr(lf.Parameters[0]) + ", 1, " + Expr(lf.Parameters[1]) + ")";
-                case RightFunctionCall rf: return "right(" + Expr(rf.Parameters[0]) + ", " + Expr(rf.Parameters[1]) + ")";
+                case ParameterlessCall pc when pc.ParameterlessCallType == ParameterlessCallType.CurrentTimestamp: return "getdate()";
                 case CastCall cc: return Cast(cc.Parameter, SqlType.From(cc.DataType), null);
                 case TryCastCall tc: return Cast(tc.Parameter, SqlType.From(tc.DataType), null);
                 case ConvertCall cv: return Cast(cv.Parameter, SqlType.From(cv.DataType), cv.Style);
                 case TryConvertCall tv: return Cast(tv.Parameter, SqlType.From(tv.DataType), tv.Style);
                 case CoalesceExpression co: return "coalesce(" + string.Join(", ", co.Expressions.Select(Expr)) + ")";
                 case NullIfExpression ni: return "nullif(" + Expr(ni.FirstExpression) + ", " + Expr(ni.SecondExpression) + ")";
-                case IIfCall ii: return "(CASE WHEN " + Bool(ii.Predicate) + " THEN " + Expr(ii.ThenExpression) + " ELSE " + Expr(ii.ElseExpression) + " END)";
                 case SearchedCaseExpression sc:
                     return "(CASE" + string.Concat(sc.WhenClauses.Select(w => " WHEN " + Bool(w.WhenExpression) + " THEN " + Expr(w.ThenExpression)))
                         + (sc.ElseExpression != null ? " ELSE " + Expr(sc.ElseExpression) : "") + " END)";
@@ -104,11 +99,10 @@ namespace SqlServerStandIn
                     return "tsql_add(" + l + ", " + r + ")";
                 case BinaryExpressionType.Subtract: return "(" + l + " - " + r + ")";
                 case BinaryExpressionType.Multiply: return "(" + l + " * " + r + ")";
-                case BinaryExpressionType.Divide: return "tsql_div(" + l + ", " + r + ")";
+                case BinaryExpressionType.Divide: return "(" + l + " / " + r + ")";
                 case BinaryExpressionType.Modulo: return "(" + l + " % " + r + ")";
                 case BinaryExpressionType.BitwiseAnd: return "(" + l + " & " + r + ")";
                 case BinaryExpressionType.BitwiseOr: return "(" + l + " | " + r + ")";
-                case BinaryExpressionType.BitwiseXor: return "((" + l + " | " + r + ") - (" + l + " & " + r + "))";
             }
             throw NotSup(b);
         }
@@ -124,34 +118,17 @@ namespace SqlServerStandIn
             if (f.CallTarget != null) throw NotSup(f);
             string name = f.FunctionName.Value.ToLowerInvariant();
             var a = f.Parameters;
-            string A(int i) => Expr(a[i]);
-            string all() => string.Join(", ", a.Select(Expr));
-            string datepart() => Lit(a[0] is ColumnReferenceExpression c ? c.MultiPartIdentifier.Identifiers.Last().Value.ToLowerInvariant() : ((Literal)a[0]).Value.ToLowerInvariant());
+            if (f.OverClause != null) throw NotSup(f);
+            string all = string.Join(", ", a.Select(Expr));
             switch (name)
             {
-                case "getdate": case "sysdatetime": return "getdate()";
-                case "getutcdate": case "sysutcdatetime": return "getutcdate()";
-                case "isnull": return "ifnull(" + all() + ")";
-                case "len": return "length(rtrim(" + A(0) + "))";
-                case "substring": return "substr(" + all() + ")";
-                case "left": return "substr(" + A(0) + ", 1, " + A(1) + ")";
+                case "getdate": return "getdate()";
+                case "newid": return "newid()";
+                case "isnull": return "ifnull(" + all + ")";
                 case "scope_identity": return Param("@g_scope_identity");
-                case "db_name": return "'Bramero'";
-                case "dateadd": return "dateadd(" + datepart() + ", " + A(1) + ", " + A(2) + ")";
-                case "datediff": return "datediff(" + datepart() + ", " + A(1) + ", " + A(2) + ")";
-                case "datepart": return "datepart(" + datepart() + ", " + A(1) + ")";
-                case "error_message": case "error_number": case "error_severity": case "error_state": case "error_procedure": case "error_line":
-                    return Param("@g_" + name);
             }
-            string args = (f.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "") + all();
-            string over = "";
-            if (f.OverClause != null)
-            {
-                var o = f.OverClause;
-                over = " OVER (" + (o.Partitions.Count > 0 ? "PARTITION BY " + string.Join(", ", o.Partitions.Select(Expr)) : "")
-                    + (o.OrderByClause != null ? OrderBy(o.OrderByClause) : "") + ")";
-            }
-            return (name == "count_big" ? "count" : name) + "(" + args + ")" + over;
+            // aggregates and the functions SQLite has under the same name (COUNT, MAX, UPPER, ...)
+            return name + "(" + (f.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "") + all + ")";
         }
 
         // ---------------- conditions ----------------
@@ -190,8 +167,8 @@ namespace SqlServerStandIn
         // ---------------- queries ----------------
         public string Query(QueryExpression q)
         {
+            if (q.OffsetClause != null || q.ForClause != null) throw NotSup(q);
             string order = q.OrderByClause != null ? OrderBy(q.OrderByClause) : "";
-            string offset = q.OffsetClause != null ? " LIMIT " + Expr(q.OffsetClause.FetchExpression) + " OFFSET " + Expr(q.OffsetClause.OffsetExpression) : "";
             switch (q)
             {
                 case QuerySpecification qs:
@@ -213,7 +190,6 @@ namespace SqlServerStandIn
                             if (qs.TopRowFilter.Percent) throw NotSup(qs.TopRowFilter);
                             sb.Append(" LIMIT ").Append(Expr(qs.TopRowFilter.Expression));
                         }
-                        sb.Append(offset);
                         return sb.ToString();
                     }
                     finally { scopes.RemoveAt(scopes.Count - 1); }
@@ -223,9 +199,9 @@ namespace SqlServerStandIn
                         BinaryQueryExpressionType.Union => bq.All ? " UNION ALL " : " UNION ",
                         BinaryQueryExpressionType.Except => " EXCEPT ", _ => " INTERSECT "
                     };
-                    return Member(bq.FirstQueryExpression) + op + Member(bq.SecondQueryExpression) + order + offset;
+                    return Member(bq.FirstQueryExpression) + op + Member(bq.SecondQueryExpression) + order;
                 case QueryParenthesisExpression qp:
-                    return "SELECT * FROM (" + Query(qp.QueryExpression) + ")" + order + offset;
+                    return "SELECT * FROM (" + Query(qp.QueryExpression) + ")" + order;
             }
             throw NotSup(q);
         }
@@ -261,7 +237,6 @@ namespace SqlServerStandIn
             switch (r)
             {
                 case NamedTableReference n:
-                    if (n.SchemaObject.SchemaIdentifier != null && n.SchemaObject.SchemaIdentifier.Value.Equals("sys", StringComparison.OrdinalIgnoreCase)) throw NotSup(r);
                     return Q(TableName(n.SchemaObject)) + (n.Alias != null ? " AS " + Q(n.Alias.Value) : "");
                 case QualifiedJoin j:
                     string kind = j.QualifiedJoinType switch
@@ -412,13 +387,10 @@ namespace SqlServerStandIn
                 case BinaryLiteral: return SqlType.VarBinaryMax;
                 case VariableReference v: return varType?.Invoke(v.Name);
                 case GlobalVariableExpression g:
-                    string gn = g.Name.ToLowerInvariant();
-                    return gn == "@@identity" ? new SqlType("numeric", 0, 38, 0) : gn == "@@version" || gn == "@@servername" ? SqlType.NVarChar : SqlType.Int;
+                    return g.Name.Equals("@@identity", StringComparison.OrdinalIgnoreCase) ? new SqlType("numeric", 0, 38, 0) : SqlType.Int;
                 case ColumnReferenceExpression c when c.ColumnType == ColumnType.Regular: return ColumnType_(c);
                 case ParenthesisExpression p: return TypeOf(p.Expression);
                 case UnaryExpression u: return TypeOf(u.Expression);
-                case LeftFunctionCall lf: return TypeOf(lf.Parameters[0]) is SqlType lt && lt.IsString ? lt : SqlType.NVarChar;
-                case RightFunctionCall rf: return TypeOf(rf.Parameters[0]) is SqlType rt && rt.IsString ? rt : SqlType.NVarChar;
                 case CastCall cc: return SqlType.From(cc.DataType);
                 case ConvertCall cv: return SqlType.From(cv.DataType);
                 case TryCastCall tc: return SqlType.From(tc.DataType);
@@ -426,7 +398,6 @@ namespace SqlServerStandIn
                 case ParameterlessCall: return SqlType.DateTime;
                 case CoalesceExpression co: return co.Expressions.Select(TypeOf).FirstOrDefault(t => t != null);
                 case NullIfExpression ni: return TypeOf(ni.FirstExpression);
-                case IIfCall ii: return TypeOf(ii.ThenExpression) ?? TypeOf(ii.ElseExpression);
                 case SearchedCaseExpression sc: return sc.WhenClauses.Select(w => TypeOf(w.ThenExpression)).Append(TypeOf(sc.ElseExpression)).FirstOrDefault(t => t != null);
                 case SimpleCaseExpression sc: return sc.WhenClauses.Select(w => TypeOf(w.ThenExpression)).Append(TypeOf(sc.ElseExpression)).FirstOrDefault(t => t != null);
                 case ScalarSubquery sq: return SelectTypes(sq.QueryExpression)?.FirstOrDefault();
@@ -443,18 +414,13 @@ namespace SqlServerStandIn
                     SqlType A(int i) => i < a.Count ? TypeOf(a[i]) : null;
                     switch (f.FunctionName.Value.ToLowerInvariant())
                     {
-                        case "getdate": case "getutcdate": case "sysdatetime": case "sysutcdatetime": return SqlType.DateTime;
+                        case "getdate": return SqlType.DateTime;
                         case "newid": return SqlType.Guid;
                         case "isnull": return A(0) ?? A(1);
-                        case "count": case "len": case "charindex": case "datediff": case "datepart": case "year": case "month": case "day":
-                        case "object_id": case "error_number": case "error_severity": case "error_state": case "error_line": case "row_number": case "rank": return SqlType.Int;
-                        case "count_big": return SqlType.BigInt;
-                        case "sum": case "min": case "max": case "avg": case "abs": case "round": case "floor": case "ceiling": return A(0);
-                        case "upper": case "lower": case "ltrim": case "rtrim": case "trim": case "replace": case "substring": case "left": case "right": case "replicate":
-                            var st = A(0); return st != null && st.IsString ? st : SqlType.NVarChar;
-                        case "dateadd": return A(2) ?? SqlType.DateTime;
+                        case "count": return SqlType.Int;
+                        case "sum": case "min": case "max": case "avg": return A(0);
+                        case "upper": case "lower": case "ltrim": case "rtrim": case "replace": var st = A(0); return st != null && st.IsString ? st : SqlType.NVarChar;
                         case "scope_identity": return new SqlType("numeric", 0, 38, 0);
-                        case "db_name": case "error_message": case "error_procedure": return SqlType.NVarChar;
                     }
                     return null;
             }
