@@ -113,7 +113,7 @@ namespace RestAPIExe
             passKey = Shareds.getSetting($"{Environment.MachineName}.{this.ProfileID}", "PassKey", passKey).ToString(); ;
             AuthAsJson = (bool)Shareds.getSetting($"{Environment.MachineName}.{this.ProfileID}", "AuthenticateAsJson", AuthAsJson);
             _item = item;
-            doSendAsync();
+            doSendAsync().Wait();
             sw.Stop();
             Shareds.ToLog($"[doSend] MailID = '{_item.F_MailID}' zrobione w {sw.ElapsedMilliseconds / (decimal)1000:F}s", eMsgType.eDebugTime);
         }

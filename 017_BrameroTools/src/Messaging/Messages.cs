@@ -15,12 +15,21 @@ namespace Bramero.Tools.Messaging
         const long LogMaxSize = 256000;
         static readonly object logLock = new object();
 
-        /// <summary>Program, którego nazwa nadaje nazwę plikowi logu (zwykle Assembly.GetEntryAssembly()).</summary>
-        public static Assembly MyAssembly { get; set; }
+        static Assembly pMyAssembly;
+
+        /// <summary>
+        /// Program, którego nazwa nadaje nazwę plikowi logu (zwykle Assembly.GetEntryAssembly()); gdy go nie
+        /// ustawiono albo proces nie ma programu wejściowego (np. domena hosta testów), ta biblioteka.
+        /// </summary>
+        public static Assembly MyAssembly
+        {
+            get { return pMyAssembly ?? typeof(Messages).Assembly; }
+            set { pMyAssembly = value; }
+        }
 
         public static void ToLog(string vText)
         {
-            string name = MyAssembly != null ? MyAssembly.GetName().Name : "Bramero.Tools";
+            string name = MyAssembly.GetName().Name;
             string line = string.Format("{0} {1}", DateTime.Now.ToString(LogTimeFormat, System.Globalization.CultureInfo.InvariantCulture), vText);
             lock (logLock)
             {
@@ -45,7 +54,7 @@ namespace Bramero.Tools.Messaging
         /// <summary>Wyjątek do logu jako wpis [E] z nazwą i wersją MyAssembly.</summary>
         public static void Error(Exception ex)
         {
-            ToLog(string.Format("[E] {0} {1}: {2}", MyAssembly != null ? MyAssembly.GetName().Name : "", MyAssembly != null ? MyAssembly.GetName().Version.ToString() : "", ex));
+            ToLog(string.Format("[E] {0} {1}: {2}", MyAssembly.GetName().Name, MyAssembly.GetName().Version, ex));
         }
     }
 }
