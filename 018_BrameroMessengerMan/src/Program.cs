@@ -1,16 +1,31 @@
 using System;
 using System.Threading;
+using System.Windows.Forms;
 using Bramero.Messenger.Lib;
 
 namespace Bramero.Messenger.Man
 {
     /// <summary>
     /// Start usługi: tworzy Starter, uruchamia go i czeka na Ctrl+C, koniec wejścia lub SIGTERM, potem go zatrzymuje.
+    /// Z przełącznikiem otwiera okno zamiast usługi: /sms (frmSMS) albo /view &lt;ProfileID&gt; (frmViewMsg);
+    /// okna same wczytują Settings.cfm (Shareds.MySettings) przy otwarciu.
     /// </summary>
     static class Program
     {
+        [STAThread]
         static int Main(string[] args)
         {
+            if (args.Length == 1 && args[0] == "/sms")
+            {
+                Application.Run(new frmSMS());
+                return 0;
+            }
+            if (args.Length == 2 && args[0] == "/view")
+            {
+                Application.Run(new frmViewMsg { Profile = args[1] });
+                return 0;
+            }
+
             Starter starter = new Starter();
             starter.Start();
 
