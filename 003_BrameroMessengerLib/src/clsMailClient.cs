@@ -99,6 +99,21 @@ namespace Bramero.Messenger.Lib
         }
 
         /// <summary>
+        /// Tworzy wątek procesu, listę widzianych UID, klienta SMTP (MailKit) i listę nagłówków podpisu DKIM.
+        /// Profil (MyProfileID ustawiany po utworzeniu) wczytuje Start.
+        /// </summary>
+        public clsMailClient()
+        {
+            myThread = new Thread(mainProcess);
+            seenUids = new List<string>();
+            headersToSign = new MimeKit.HeaderId[] { MimeKit.HeaderId.From, MimeKit.HeaderId.To, MimeKit.HeaderId.Subject, MimeKit.HeaderId.Date, MimeKit.HeaderId.MessageId };
+            mySMTPkit = new MailKit.Net.Smtp.SmtpClient();
+            mySMTPkit.Authenticated += MySMTPkit_Authenticated;
+            mySMTPkit.Connected += MySMTPkit_Connected;
+            mySMTPkit.MessageSent += MySMTPkit_MessageSent;
+        }
+
+        /// <summary>
         /// Uruchamia wątek procesu wysyłania i odbioru
         /// </summary>
         public void Start()
@@ -107,6 +122,9 @@ namespace Bramero.Messenger.Lib
             {
                 pSettings = dtNL_MailsProfiles.DB_GetByID(this.MyProfileID);
             }
+            SMTPUserName = pSettings.F_UserNameSMTP;
+            SMTPPassword = pSettings.F_PasswordSMTP;
+            mailKitSec = (pSettings.F_SSL ? MailKit.Security.SecureSocketOptions.Auto : MailKit.Security.SecureSocketOptions.None);
             toLog(string.Format("[{0}] Uruchamianie...", this.MyProfileID));
             if (pSettings.F_EnabLeSQLJOB == false)
                 toLog(string.Format("[{0}] SQLJOB wyłączone", this.MyProfileID), Shareds.eMsgType.eWarning);
@@ -575,6 +593,7 @@ namespace Bramero.Messenger.Lib
                                     using (ICSharpCode.SharpZipLib.Zip.ZipOutputStream zipStream = new ICSharpCode.SharpZipLib.Zip.ZipOutputStream(zipOutput))
                                     {
                                         zipStream.SetLevel(6);
+                                        zipStream.Password = d.F_ZipPassword;
                                         byte[] buffer = new byte[4096];
                                         for (int j = 0; j < dt.Length; j++)
                                         {
@@ -587,7 +606,7 @@ namespace Bramero.Messenger.Lib
 
                                                     ICSharpCode.SharpZipLib.Zip.ZipEntry zipNewEntry = new ICSharpCode.SharpZipLib.Zip.ZipEntry(attachName);
                                                     zipNewEntry.DateTime = DateTime.Now;
-                                                    zipNewEntry.AESKeySize = 256;
+                                                    if (zipStream.Password != null) zipNewEntry.AESKeySize = 256;
                                                     zipStream.PutNextEntry(zipNewEntry);
                                                     zipStream.Write(dtSYFile.F_img, 0, dtSYFile.F_img.Length);
 
@@ -1125,7 +1144,7 @@ namespace Bramero.Messenger.Lib
 
                         if (MessageCount < GetMailTOP)
                             nr_kolejny_MSG = 1;
-                        else nr_kolejny_MSG = MessageCount - GetMailTOP;
+                        else nr_kolejny_MSG = MessageCount - GetMailTOP + 1;
 
                         for (int i = MessageCount; i >= nr_kolejny_MSG; i--)
                         {
@@ -1383,6 +1402,8 @@ namespace Bramero.Messenger.Lib
                 }
                 finally
                 {
+                    if (pKlient != null && pKlient.IsConnected)
+                        pKlient.Disconnect(true);
                     if (pKlient != null)
                         pKlient.Dispose();
                     pKlient = null;
