@@ -400,13 +400,10 @@ namespace Bramero.Messenger.Lib
                                 if (!string.IsNullOrEmpty(pSettings.F_DisplayName)) cert = Shareds.FindCertificate(pSettings.F_DisplayName);
                                 if (!string.IsNullOrEmpty(pSettings.F_FromEmail)) cert = new System.Security.Cryptography.X509Certificates.X509Certificate2(pSettings.F_FromEmail);
                                 if (cert != null) request.ClientCertificates.Add(cert);
-                                request.GetResponse();
+                                using (request.GetResponse()) // closed after the read below, which frees the connection for the next request
                                 
                                 responseString = new System.IO.StreamReader(request.GetResponse().GetResponseStream()).ReadToEnd();
-                                // The row is marked ACCEPTED, not SENT. The status query only
-                                // picks up SENT rows, so these rows are not queried by this
-                                // client.
-                                row.F_Status = dtNL_Mails.Status.ACCEPTED.ToString();
+                                row.F_Status = dtNL_Mails.Status.SENT.ToString();
                                 row.F_SendDate = DateTime.Now;
                                 row.F_SendReport = responseString;
                                 row.DB_Update();
@@ -449,7 +446,7 @@ namespace Bramero.Messenger.Lib
                 if (!string.IsNullOrEmpty(pSettings.F_FromEmail)) cert = new System.Security.Cryptography.X509Certificates.X509Certificate2(pSettings.F_FromEmail);
                 if (cert != null) request.ClientCertificates.Add(cert);                
                 
-                request.GetResponse();
+                using (request.GetResponse()) // closed after the read below, which frees the connection for the next request
                 
                 responseString = new System.IO.StreamReader(((HttpWebResponse)request.GetResponse()).GetResponseStream()).ReadToEnd();                
 
@@ -508,13 +505,13 @@ namespace Bramero.Messenger.Lib
                                 // as the message ID. In clsVDataClient the same field holds two
                                 // ';'-separated commands, so what it means depends on the client
                                 // type.
-                                request = (HttpWebRequest)WebRequest.Create(pSettings.F_SQLJOBQuery.Replace("{0}", row.F_MessageID));
+                                request = (HttpWebRequest)WebRequest.Create(pSettings.F_SQLJOBQuery.Replace("{0}", row.F_SendReport));
 
                                 if (!string.IsNullOrEmpty(pSettings.F_UserName)) request.Credentials = new NetworkCredential(pSettings.F_UserName, DataProtection.UnprotectData(pSettings.F_Password));
                                 if (!string.IsNullOrEmpty(pSettings.F_DisplayName)) cert = Shareds.FindCertificate(pSettings.F_DisplayName);
                                 if (!string.IsNullOrEmpty(pSettings.F_FromEmail)) cert = new System.Security.Cryptography.X509Certificates.X509Certificate2(pSettings.F_FromEmail);
                                 if (cert != null) request.ClientCertificates.Add(cert);
-                                request.GetResponse();
+                                using (request.GetResponse()) // closed after the read below, which frees the connection for the next request
                                 
                                 responseString = new System.IO.StreamReader(request.GetResponse().GetResponseStream()).ReadToEnd();
                                 
