@@ -395,9 +395,9 @@ namespace Bramero.Vision.Lib
         private int Scale = -1;
         public DbTypeParser(string dbtypeStr) {
             dbtypeStr = dbtypeStr.Trim();
-            // This comparison is case-sensitive and runs before the parenthesis parsing, so "text"
+            // This comparison ignores case and runs before the parenthesis parsing, so "Text"
             // becomes nvarchar with Size -2.
-            if (dbtypeStr == "ntext" || dbtypeStr == "text") {
+            if (dbtypeStr.ToLower() == "ntext" || dbtypeStr.ToLower() == "text") {
                 dbtypeStr = "nvarchar(max)";
             }
             if (dbtypeStr.IndexOf('(') > 0)

@@ -2113,6 +2113,7 @@ namespace Bramero.Vision.Lib
                     /// Grid dataspy
                     if (this.DataspyKey != "")
                     {
+                        AddToParameter(ref Parameters, new SqlParameter("@_DATASPY", this.DataspyKey));
                         /// Dataspy filtruje po PARENT_KEY
                         dtVS_DataSpy wdr = dtVS_DataSpy.DB_GetByID(this.DataspyKey);
                         if (wdr != null && wdr.F_OutputWhere != "")
@@ -2340,6 +2341,7 @@ namespace Bramero.Vision.Lib
                     /// Grid dataspy
                     if (this.DataspyKey != "")
                     {
+                        AddToParameter(ref Parameters, new SqlParameter("@_DATASPY", this.DataspyKey));
                         /// Dataspy filtruje po PARENT_KEY
                         dtVS_DataSpy wdr = dtVS_DataSpy.DB_GetByID(this.DataspyKey);
                         if (wdr != null && wdr.F_OutputWhere != "")

@@ -15,12 +15,14 @@ namespace SqlServerStandIn
     {
         public int TranCount; public long TranId, NextTranId = 1;
         public object Identity; public long RowCount; public bool NoCount;
+        public bool FmtOnly; public string BulkTable;   // SET FMTONLY ON: SELECTs give their columns only; the table of the last INSERT BULK
     }
 
     class Scope
     {
         public readonly Dictionary<string, Var> Vars = new Dictionary<string, Var>(StringComparer.OrdinalIgnoreCase);
         public object ScopeIdentity; public int ReturnValue; public string Proc;
+        public TsqlException Caught; public int CaughtLine;   // the error a CATCH block handles, and its line
     }
 
     /// <summary>An argument of a procedure call (RPC or EXEC).</summary>
@@ -34,8 +36,9 @@ namespace SqlServerStandIn
         static readonly ConditionalWeakTable<TSqlFragment, Translated> cache = new ConditionalWeakTable<TSqlFragment, Translated>();
         static readonly Dictionary<string, TSqlScript> parsed = new Dictionary<string, TSqlScript>();
         int line;
+        int tryDepth;   // TRY blocks open in this request: an error (RAISERROR too) goes to the CATCH block
 
-        public Executor(Engine eng, Session s, Response output) { this.eng = eng; this.s = s; this.output = output; }
+        public Executor(Engine eng, Session s, Response output) { this.eng = eng; this.s = s; this.output = output; Functions(eng); }
 
         // ---------------- entry points ----------------
         /// <summary>A SQL batch: its errors go to the client as ERROR tokens and end the batch.</summary>
@@ -96,6 +99,7 @@ namespace SqlServerStandIn
         int Proc(string name, List<Arg> args, Scope caller)
         {
             string key = name.Split('.').Last().Trim('[', ']').ToLowerInvariant();
+            if (key == "sp_tablecollations_100") { BulkCopy.TableCollations(eng, args, output); return 0; }
             if (!eng.Procs.TryGetValue(key, out var p)) throw new TsqlException(2812, $"Could not find stored procedure '{name}'.");
             var sc = new Scope { Proc = p.ProcedureReference.Name.BaseIdentifier.Value };
             var used = new HashSet<Arg>();
@@ -173,15 +177,29 @@ namespace SqlServerStandIn
                     return Flow.Return;
                 case ExecuteStatement e: Execute(e.ExecuteSpecification, sc); break;
                 case RaiseErrorStatement re: RaiseError(re, sc); break;
+                case TryCatchStatement tc:
+                    tryDepth++;
+                    try { return Block(tc.TryStatements.Statements, sc, inProc); }
+                    catch (Exception ex) when (!(ex is TsqlException te0 && te0.Class >= 20))
+                    {
+                        tryDepth--;
+                        var prev = (sc.Caught, sc.CaughtLine);
+                        sc.Caught = Tsql(ex); sc.CaughtLine = line;
+                        try { return Block(tc.CatchStatements.Statements, sc, inProc); }
+                        finally { (sc.Caught, sc.CaughtLine) = prev; tryDepth++; }
+                    }
+                    finally { tryDepth--; }
                 case BeginTransactionStatement: Begin(); break;
                 case CommitTransactionStatement: Commit(); break;
                 case RollbackTransactionStatement: Rollback(); break;
                 case PredicateSetStatement ps:
                     if ((ps.Options & SetOptions.NoCount) != 0) s.NoCount = ps.IsOn;
+                    if ((ps.Options & SetOptions.FmtOnly) != 0) s.FmtOnly = ps.IsOn;
                     break;
                 case SetOnOffStatement: case SetCommandStatement: case SetTransactionIsolationLevelStatement: case UseStatement:
                     break;
-                case CreateTableStatement ct: eng.CreateTable(ct); break;
+                case InsertBulkStatement ib: s.BulkTable = ib.To.BaseIdentifier.Value; output.Done(inProc, 0, null); break;
+                case CreateTableStatement ct: eng.CreateTable(ct); RowVersion(ct); break;
                 case ProcedureStatementBody pb:
                     foreach (var pp in pb.Parameters) { SqlType.From(pp.DataType); if (pp.Value != null) ExprSql(pp.Value); }
                     Check(pb.StatementList.Statements);
@@ -260,6 +278,7 @@ namespace SqlServerStandIn
                     case SetVariableStatement set: if (set.Expression == null) throw NotSup(st); ExprSql(set.Expression); break;
                     case IfStatement i: BoolSql(i.Predicate); Check(new[] { i.ThenStatement }); if (i.ElseStatement != null) Check(new[] { i.ElseStatement }); break;
                     case BeginEndBlockStatement b: Check(b.StatementList.Statements); break;
+                    case TryCatchStatement tc: Check(tc.TryStatements.Statements); Check(tc.CatchStatements.Statements); break;
                     case ReturnStatement r: if (r.Expression != null) ExprSql(r.Expression); break;
                     case ExecuteStatement e:
                         var pr = e.ExecuteSpecification.ExecutableEntity as ExecutableProcedureReference ?? throw NotSup(st);
@@ -286,9 +305,12 @@ namespace SqlServerStandIn
         {
             if (p.StartsWith("@v_"))
                 return sc.Vars.TryGetValue(p.Substring(3), out var v) ? v.Value : throw Undeclared("@" + p.Substring(3));
+            var te = sc.Caught;
             return p.Substring(3) switch
             {
                 "rowcount" => s.RowCount, "identity" => s.Identity, "scope_identity" => sc.ScopeIdentity, "trancount" => (long)s.TranCount,
+                "error_message" => te?.Message, "error_number" => (object)(long?)te?.Number, "error_severity" => (object)(long?)te?.Class,
+                "error_state" => te == null ? null : 1L, "error_line" => te == null ? null : (long)sc.CaughtLine, "error_procedure" => te == null ? null : sc.Proc,
                 _ => throw new TsqlException(137, $"Must declare the scalar variable \"@@{p.Substring(3)}\".", 15)
             };
         }
@@ -365,6 +387,7 @@ namespace SqlServerStandIn
                 }
                 return 0;
             });
+            if (s.FmtOnly) rows.Clear();
             s.RowCount = rows.Count;
             if (sel.QueryExpression is QuerySpecification qs && qs.SelectElements.Any(e => e is SelectSetVariable))
             {
@@ -393,6 +416,52 @@ namespace SqlServerStandIn
             };
         }
 
+        // ---------------- rowversion, DATEADD ----------------
+        /// <summary>
+        /// A rowversion (timestamp) column gets a new database-wide number on every insert and update of its
+        /// row (triggers over a counter kept in SQLite); it goes to the client as binary(8).
+        /// </summary>
+        void RowVersion(CreateTableStatement ct)
+        {
+            string table = ct.SchemaObjectName.BaseIdentifier.Value;
+            foreach (var c in eng.Tables[table.ToLowerInvariant()].Cols.Where(c => c.Type.Name is "timestamp" or "rowversion"))
+            {
+                c.Type.Length = 8;
+                eng.Run("CREATE TABLE IF NOT EXISTS __standin_rowversion (v INTEGER NOT NULL)");
+                eng.Run("INSERT INTO __standin_rowversion (v) SELECT 0 WHERE NOT EXISTS (SELECT 1 FROM __standin_rowversion)");
+                string set = $"BEGIN UPDATE __standin_rowversion SET v = v + 1; UPDATE {Translator.Q(table)} SET {Translator.Q(c.Name)} = (SELECT v FROM __standin_rowversion) WHERE rowid = NEW.rowid; END";
+                eng.Run($"CREATE TRIGGER {Translator.Q(table + "_" + c.Name + "_ins")} AFTER INSERT ON {Translator.Q(table)} {set}");
+                eng.Run($"CREATE TRIGGER {Translator.Q(table + "_" + c.Name + "_upd")} AFTER UPDATE ON {Translator.Q(table)} {set}");
+            }
+        }
+
+        static readonly ConditionalWeakTable<Engine, object> withFunctions = new ConditionalWeakTable<Engine, object>();
+
+        /// <summary>The T-SQL functions the translation calls that the engine does not register itself (DATEADD).</summary>
+        static void Functions(Engine eng)
+        {
+            lock (withFunctions)
+            {
+                if (withFunctions.TryGetValue(eng, out _)) return;
+                withFunctions.Add(eng, new object());
+            }
+            eng.Conn.CreateFunction("tsql_dateadd", (string part, object n, object d) =>
+            {
+                if (n == null || n is DBNull || d == null || d is DBNull) return null;
+                var t = d is string ds ? SqlType.ParseDate(ds) : new DateTime(1900, 1, 1).AddDays(Convert.ToDouble(d));
+                int i = Convert.ToInt32(n);
+                t = part switch
+                {
+                    "year" or "yy" or "yyyy" => t.AddYears(i), "quarter" or "qq" or "q" => t.AddMonths(3 * i), "month" or "mm" or "m" => t.AddMonths(i),
+                    "day" or "dd" or "d" or "dayofyear" or "dy" or "y" or "weekday" or "dw" or "w" => t.AddDays(i), "week" or "wk" or "ww" => t.AddDays(7 * i),
+                    "hour" or "hh" => t.AddHours(i), "minute" or "mi" or "n" => t.AddMinutes(i), "second" or "ss" or "s" => t.AddSeconds(i),
+                    "millisecond" or "ms" => t.AddMilliseconds(i),
+                    _ => throw new TsqlException(155, $"'{part}' is not a recognized dateadd option.")
+                };
+                return SqlType.FormatDate(t);
+            }, true);
+        }
+
         // ---------------- EXEC, RAISERROR ----------------
         void Execute(ExecuteSpecification spec, Scope sc)
         {
@@ -419,6 +488,7 @@ namespace SqlServerStandIn
             var args = re.OptionalParameters.Select(p => Eval(p, sc)).ToList();
             string msg = first is long id ? $"Error {id} raised." : Format(Convert.ToString(first), args);
             int number = first is long n2 ? (int)n2 : 50000;
+            if (severity > 10 && tryDepth > 0) throw new TsqlException(number, msg, (byte)Math.Min(severity, 25));
             output.Error(number, (byte)Math.Min(severity, 25), msg, sc.Proc, line);
         }
 

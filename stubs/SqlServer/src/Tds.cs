@@ -364,7 +364,7 @@ namespace SqlServerStandIn
             if ((status & 0x08) != 0 && type is 0x01 or 0x03 or 0x0E)   // RESETCONNECTION: the pool hands the connection on
             {
                 if (s.TranCount > 0) eng.Serve(s, () => new Executor(eng, s, new Response()).Rollback());
-                s.NoCount = false;
+                s.NoCount = false; s.FmtOnly = false;
                 resp.EnvChange(18, new byte[0], new byte[0]);
             }
             switch (type)
@@ -381,6 +381,7 @@ namespace SqlServerStandIn
                 }
                 case 0x03: Guard(resp, () => Rpc(payload, resp), true); break;
                 case 0x0E: Guard(resp, () => Transaction(payload, resp), false); break;
+                case 0x07: Guard(resp, () => BulkCopy.Load(eng, s, payload, resp), false); break;
                 default: throw new IOException("unknown TDS packet type " + type);
             }
             Send(resp.Finish());

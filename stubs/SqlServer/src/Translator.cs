@@ -118,7 +118,10 @@ namespace SqlServerStandIn
             if (f.CallTarget != null) throw NotSup(f);
             string name = f.FunctionName.Value.ToLowerInvariant();
             var a = f.Parameters;
-            if (f.OverClause != null) throw NotSup(f);
+            if (f.OverClause != null) return Over(f, name);
+            if (name == "dateadd" && a.Count == 3 && (a[0] is IdentifierLiteral || a[0] is ColumnReferenceExpression))   // the date part is a keyword
+                return "tsql_dateadd(" + Lit((a[0] is IdentifierLiteral il ? il.Value : ((ColumnReferenceExpression)a[0]).MultiPartIdentifier.Identifiers.Last().Value).ToLowerInvariant())
+                    + ", " + Expr(a[1]) + ", " + Expr(a[2]) + ")";
             string all = string.Join(", ", a.Select(Expr));
             switch (name)
             {
@@ -126,9 +129,23 @@ namespace SqlServerStandIn
                 case "newid": return "newid()";
                 case "isnull": return "ifnull(" + all + ")";
                 case "scope_identity": return Param("@g_scope_identity");
+                // the error a CATCH block handles (NULL outside one)
+                case "error_message": case "error_number": case "error_severity": case "error_state": case "error_line": case "error_procedure":
+                    return Param("@g_" + name);
             }
             // aggregates and the functions SQLite has under the same name (COUNT, MAX, UPPER, ...)
             return name + "(" + (f.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "") + all + ")";
+        }
+
+        /// <summary>A ranking or aggregate function over a window (ROW_NUMBER() OVER (ORDER BY ...), COUNT(*) OVER ()); SQLite has the same syntax.</summary>
+        string Over(FunctionCall f, string name)
+        {
+            var o = f.OverClause;
+            if (o.WindowFrameClause != null || f.UniqueRowFilter == UniqueRowFilter.Distinct) throw NotSup(f);
+            var parts = new List<string>();
+            if (o.Partitions != null && o.Partitions.Count > 0) parts.Add("PARTITION BY " + string.Join(", ", o.Partitions.Select(Expr)));
+            if (o.OrderByClause != null) parts.Add(OrderBy(o.OrderByClause).Trim());
+            return name + "(" + string.Join(", ", f.Parameters.Select(Expr)) + ") OVER (" + string.Join(" ", parts) + ")";
         }
 
         // ---------------- conditions ----------------
@@ -417,7 +434,11 @@ namespace SqlServerStandIn
                         case "getdate": return SqlType.DateTime;
                         case "newid": return SqlType.Guid;
                         case "isnull": return A(0) ?? A(1);
-                        case "count": return SqlType.Int;
+                        case "count": case "error_number": case "error_severity": case "error_state": case "error_line": return SqlType.Int;
+                        case "row_number": return SqlType.BigInt;
+                        case "error_message": return SqlType.NVarChar;
+                        case "error_procedure": return new SqlType("nvarchar", 128);
+                        case "dateadd": return A(2);
                         case "sum": case "min": case "max": case "avg": return A(0);
                         case "upper": case "lower": case "ltrim": case "rtrim": case "replace": var st = A(0); return st != null && st.IsString ? st : SqlType.NVarChar;
                         case "scope_identity": return new SqlType("numeric", 0, 38, 0);
