@@ -70,7 +70,7 @@ namespace ZalnoVo {
 
                 dr["OrderSN"] = order.sn;
                 // This second Guid replaces the one assigned above, so each order row keeps only
-                // this value. The order lines use order.id instead, not this Guid.
+                // this value; the order lines take it as their OrderID.
                 dr["OrderID"] = Guid.NewGuid();
                 dr["OrderType"] = order.wholesale;
                 dr["Status"] = order.order_details.status;
@@ -134,9 +134,8 @@ namespace ZalnoVo {
                 foreach (productType item in order.order_details.products) {
                     DataRow r = BufferDataSet.Tables["OrderLine"].NewRow();
                     r["OrderLineID"] = item.id;
-                    // Lines are linked to their order by the shop's order id and OrderSN, not by
-                    // the Guid written to the order row.
-                    r["OrderID"] = order.id;
+                    // Lines are linked to their order by the Guid written to the order row.
+                    r["OrderID"] = dr["OrderID"];
                     r["ItemIndex"] = item.code;
                     r["ItemName"] = item.name;
                     r["ItemPriceGross"] = item.order_price;

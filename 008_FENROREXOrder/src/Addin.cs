@@ -77,6 +77,7 @@ namespace FENROREXOrder
 
 				// stažení objednávek
 				fenrorexCon.GetOrders(ref LastCheckDate, FENROREXUserName, FENROREXPassword, IAISMTP);
+				dtSYSettings.SetValue(sName, LastCheckDate.ToString(), "FENROREX");
 			}
 			catch (Exception)
 			{

@@ -1,5 +1,5 @@
 using Bramero.Base.Configuration;
-using ZalnoVo.FENROREXUpdateInsertProduct;
+using static ZalnoVo.FENROREXUpdateInsertProduct;
 using Bramero.Messenger.Data;
 using Bramero.Messenger.Interface;
 using System;

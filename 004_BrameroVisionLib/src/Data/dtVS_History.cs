@@ -167,7 +167,7 @@ namespace Bramero.Vision.Lib.Data
         {
             SqlParameter[] ExecPars = new SqlParameter[5]{                 
                 new SqlParameter("@UserID", _UserID == null ? (object)DBNull.Value : (object)_UserID),
-                new SqlParameter("@DepID", _DepID == null ? (object)DBNull.Value : (object)_DepID),
+                new SqlParameter("@DepartmentID", _DepID == null ? (object)DBNull.Value : (object)_DepID),
                 new SqlParameter("@Url", _Url == null ? (object)DBNull.Value : (object)_Url),
                 new SqlParameter("@Method", _Method ),                
                 new SqlParameter("@EventSource", _EventSource ),                

@@ -1,0 +1,53 @@
+using System;
+using System.Data;
+using System.Linq;
+using Microsoft.VisualStudio.TestTools.UnitTesting;
+using static ShopTest.ShopHost;
+
+namespace ShopTest
+{
+    /// <summary>
+    /// FENROREXOrder (008): each receive cycle fetches the shop's ready and cancelled orders changed since
+    /// the setting FENROREX.LastCheckDate (a month back at first), bulk-copies them with their lines into
+    /// FENROREX_Order / FENROREX_OrderLine, and keeps the import time as the next start.
+    /// </summary>
+    [TestClass]
+    public class FENROREXOrderTest
+    {
+        [TestCleanup]
+        public void Cleanup() { SwitchOffProfiles(); }
+
+        static int Cycles(string profileId) =>
+            Query("SELECT MailID FROM NL_Mails WHERE ProfileID = @p0 AND MailID LIKE 'get_%'", profileId).Rows.Count;
+
+        static DataTable LastCheck() =>
+            Query("SELECT SettingValue FROM SYSettings WHERE ModuleCode = 'FENROREX' AND KeyCode = 'FENROREX.LastCheckDate'");
+
+        [TestMethod, Timeout(60000)]
+        public void OrdersAreImportedWithTheirLinesOnce()
+        {
+            DateTime started = DateTime.Now.AddSeconds(-1);
+            Profile("SHOP1", "FENROREXOrder", false, true, Password);
+
+            // Three receive cycles: the first imports, the next two start from the saved import time.
+            Run(() => LastCheck().Rows.Count > 0 && Cycles("SHOP1") >= 3);
+
+            DataTable orders = Query("SELECT OrderSN, Status, CustomerFullName, DeliveryCity FROM FENROREX_Order ORDER BY OrderSN");
+            CollectionAssert.AreEqual(new[] { 1001, 1002 }, orders.Rows.Cast<DataRow>().Select(r => (int)r["OrderSN"]).ToArray(),
+                "the ready and the cancelled order of the last month, each once");
+            Assert.AreEqual("canceled", orders.Rows[1]["Status"]);
+            Assert.AreEqual("Zalno sp. z o.o.", orders.Rows[0]["CustomerFullName"]);
+            Assert.AreEqual("Kraków", orders.Rows[0]["DeliveryCity"]);
+
+            DataTable lines = Query("SELECT l.OrderSN, l.ItemIndex, l.QTY, o.OrderSN AS OfOrder FROM FENROREX_OrderLine l "
+                + "LEFT JOIN FENROREX_Order o ON o.OrderID = l.OrderID ORDER BY l.OrderSN, l.ItemIndex");
+            Assert.AreEqual(3, lines.Rows.Count);
+            foreach (DataRow line in lines.Rows)
+                Assert.AreEqual(line["OrderSN"], line["OfOrder"], "a line belongs to its order row");
+            Assert.AreEqual("KOS-01", lines.Rows[0]["ItemIndex"]);
+            Assert.AreEqual(2m, (decimal)lines.Rows[0]["QTY"]);
+
+            Assert.IsTrue(Convert.ToDateTime(LastCheck().Rows[0][0]) >= started.AddSeconds(-1), "the import time is kept for the next run");
+        }
+    }
+}
