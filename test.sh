@@ -6,4 +6,10 @@ set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build Bramero.slnx -v q -nologo
-xvfb-run -a dotnet test Bramero.slnx --no-build -nologo
+log=$(mktemp)
+trap 'rm -f "$log"' EXIT
+status=0
+xvfb-run -a dotnet test Bramero.slnx --no-build -nologo 2>&1 | tee "$log" || status=$?
+# one closing line for all test assemblies
+grep -oE 'Failed: +[0-9]+, Passed: +[0-9]+' "$log" | awk '{f+=$2; p+=$4} END {print p " passed, " f " failed"}'
+exit $status
