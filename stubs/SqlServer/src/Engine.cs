@@ -217,6 +217,11 @@ namespace SqlServerStandIn
             parts.AddRange(extra);
             Run($"CREATE TABLE {Translator.Q(name)} (\n  {string.Join(",\n  ", parts)}\n)");
             if (identityTrigger != null) Run(identityTrigger);
+            // a date column keeps the day only (SQL Server drops the time of a datetime stored in it)
+            foreach (var c in ct.Definition.ColumnDefinitions.Where(c => SqlType.From(c.DataType).Name == "date"))
+                foreach (var (suffix, ev) in new[] { ("date_ins", "INSERT"), ("date_upd", "UPDATE OF " + Translator.Q(c.ColumnIdentifier.Value)) })
+                    Run($"CREATE TRIGGER {Translator.Q(name + "_" + c.ColumnIdentifier.Value + "_" + suffix)} AFTER {ev} ON {Translator.Q(name)} BEGIN UPDATE {Translator.Q(name)} "
+                        + $"SET {Translator.Q(c.ColumnIdentifier.Value)} = substr(NEW.{Translator.Q(c.ColumnIdentifier.Value)}, 1, 10) WHERE rowid = NEW.rowid; END");
             var seed = ct.Definition.ColumnDefinitions.FirstOrDefault(c => c.IdentityOptions?.IdentitySeed != null)?.IdentityOptions.IdentitySeed;
             if (seed != null) Run($"INSERT INTO sqlite_sequence (name, seq) VALUES ({Translator.Lit(name)}, {long.Parse(Translator.Text(seed).Trim('(', ')', ' ')) - 1})");
             Register(ct);
