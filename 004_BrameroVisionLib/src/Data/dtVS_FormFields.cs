@@ -3324,6 +3324,8 @@ namespace Bramero.Vision.Lib.Data
 						
 						new SqlParameter("@DynGridColCaption", _DynGridColCaption),
 						
+						new SqlParameter("@SrcControlID", _SrcControlID!= null? (object)_SrcControlID :DBNull.Value),
+						
 						new SqlParameter("@SkipExcelExport", _SkipExcelExport),
 						
 						new SqlParameter("@ExcelSummary", _ExcelSummary),

@@ -18,6 +18,7 @@ namespace SqlServerStandIn
         public readonly SqliteConnection Conn;
         public readonly Dictionary<string, Table> Tables = new Dictionary<string, Table>();
         public readonly Dictionary<string, ProcedureStatementBody> Procs = new Dictionary<string, ProcedureStatementBody>();
+        public readonly Catalog Catalog;
         readonly List<SqlType> types = new List<SqlType>();
         readonly object gate = new object();
         Session owner;   // the session whose transaction is open: the others wait for its end
@@ -27,6 +28,7 @@ namespace SqlServerStandIn
             Conn = new SqliteConnection(file == null ? "Data Source=standin;Mode=Memory;Cache=Shared" : "Data Source=" + file);
             Conn.Open();
             Functions();
+            Catalog = new Catalog(this);
             Run("CREATE TABLE IF NOT EXISTS __standin_ddl (seq INTEGER PRIMARY KEY, name TEXT, sql TEXT)");
             // A file kept from an earlier run: its tables and procedures come back into the catalog.
             using var cmd = Conn.CreateCommand();
@@ -167,6 +169,7 @@ namespace SqlServerStandIn
                 t.Cols.Add(new Column { Name = c.ColumnIdentifier.Value, Type = SqlType.From(c.DataType), Identity = c.IdentityOptions != null });
             }
             Tables[t.Name.ToLowerInvariant()] = t;
+            Catalog.Add(ct, t);
             return t;
         }
 

@@ -39,7 +39,8 @@ namespace SqlServerStandIn
 
         public static string Q(string name) => "[" + name.Replace("]", "]]") + "]";
         public static string Lit(string s) => "'" + s.Replace("'", "''") + "'";
-        public static string TableName(SchemaObjectName n) => n.BaseIdentifier.Value;
+        public static string TableName(SchemaObjectName n) =>
+            Catalog.IsCatalogSchema(n.SchemaIdentifier?.Value) ? n.SchemaIdentifier.Value.ToUpperInvariant() + "." + n.BaseIdentifier.Value.ToUpperInvariant() : n.BaseIdentifier.Value;
         public static string VarParam(string varName) => "@v_" + varName.TrimStart('@').ToLowerInvariant();
 
         string Param(string p) { parms.Add(p); return p; }
@@ -128,6 +129,7 @@ namespace SqlServerStandIn
                 case "getdate": return "getdate()";
                 case "newid": return "newid()";
                 case "isnull": return "ifnull(" + all + ")";
+                case "len": return "length(rtrim(" + all + "))";
                 case "scope_identity": return Param("@g_scope_identity");
                 // the error a CATCH block handles (NULL outside one)
                 case "error_message": case "error_number": case "error_severity": case "error_state": case "error_line": case "error_procedure":
@@ -434,7 +436,7 @@ namespace SqlServerStandIn
                         case "getdate": return SqlType.DateTime;
                         case "newid": return SqlType.Guid;
                         case "isnull": return A(0) ?? A(1);
-                        case "count": case "error_number": case "error_severity": case "error_state": case "error_line": return SqlType.Int;
+                        case "count": case "len": case "error_number": case "error_severity": case "error_state": case "error_line": return SqlType.Int;
                         case "row_number": return SqlType.BigInt;
                         case "error_message": return SqlType.NVarChar;
                         case "error_procedure": return new SqlType("nvarchar", 128);
