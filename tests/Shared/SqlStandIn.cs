@@ -31,10 +31,7 @@ namespace TestShared
                 .Where(d => Directory.Exists(Path.Combine(d, "sql")))
                 .SelectMany(d => Directory.GetFiles(Path.Combine(d, "sql"), "*.sql").OrderBy(f => f, StringComparer.Ordinal))
                 .Select(f => "\"" + f + "\""));
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            int port = FreePort();
             server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port + " :memory: " + scripts) { UseShellExecute = false, RedirectStandardOutput = true });
             for (string line = ""; line != "ready"; line = server.StandardOutput.ReadLine())
                 if (line == null) throw new InvalidOperationException("the SQL stand-in did not start");
@@ -42,6 +39,16 @@ namespace TestShared
             Bramero.Base.Configuration.Configure.ConnectionStringMSSQL = ConnectionString;
             File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings.cfm"),
                 "Debug=1\nSQLServerName=127.0.0.1," + port + "\nSQLDatabase=Bramero\nSQLUsername=sa\nSQLPassword=sa\n");
+        }
+
+        /// <summary>A free TCP port on loopback, for a server a test starts.</summary>
+        public static int FreePort()
+        {
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            return port;
         }
 
         public static void Stop()

@@ -58,14 +58,6 @@ namespace AddinsBTest
             }
         }
 
-        public static int FreePort()
-        {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            return port;
-        }
 
         /// <summary>Runs a program to its end; its standard output (and error).</summary>
         public static string Command(string file, string arguments, out int exitCode)

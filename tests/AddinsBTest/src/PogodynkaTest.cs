@@ -34,7 +34,7 @@ namespace AddinsBTest
             string yesterday = string.Join(",", Enumerable.Range(0, 24).Select(h => (h / 2 - 8).ToString()));
             File.WriteAllText(data, "{\"keys\":[\"" + Key + "\"],\"cities\":[{\"name\":\"Jasionna\",\"row\":409,\"col\":234,\"days\":{\""
                 + DateTime.Now.ToString("yyyy-MM-dd") + "\":[" + today + "],\"" + DateTime.Now.AddDays(-1).ToString("yyyy-MM-dd") + "\":[" + yesterday + "]}}]}");
-            int port = FreePort();
+            int port = SqlStandIn.FreePort();
             api = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port + " \"" + data + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
             for (string line = ""; line != "ready"; line = api.StandardOutput.ReadLine())
                 if (line == null) throw new InvalidOperationException("the weather stand-in did not start");

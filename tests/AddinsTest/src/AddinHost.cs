@@ -69,14 +69,6 @@ namespace AddinsTest
             return SqlHelper.ExecuteScalar(SqlStandIn.ConnectionString, CommandType.Text, sql, new SqlParameter("@p0", value));
         }
 
-        public static int FreePort()
-        {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            return port;
-        }
 
         /// <summary>Rows the add-in's doGet stored for the profile (MailID get_...).</summary>
         public static dtNL_Mails[] Received(string profileId)

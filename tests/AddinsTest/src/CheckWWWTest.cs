@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using Bramero.Messenger.Data;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using TestShared;
 using static AddinsTest.AddinHost;
 
 namespace AddinsTest
@@ -29,7 +30,7 @@ namespace AddinsTest
             // The add-in reads the body as ISO-8859-2.
             File.WriteAllBytes(Path.Combine(root, "status_jan.txt"), Encoding.GetEncoding("iso-8859-2").GetBytes("Serwis dostępny"));
             File.WriteAllText(Path.Combine(root, "status.txt"), "OK");
-            port = FreePort();
+            port = SqlStandIn.FreePort();
             web = Process.Start(new ProcessStartInfo("python3", "-m http.server " + port + " --bind 127.0.0.1 --directory \"" + root + "\"")
                 { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true });
             web.BeginErrorReadLine();
@@ -75,7 +76,7 @@ namespace AddinsTest
         [TestMethod, Timeout(60000)]
         public void UnreachableAddressIsRecordedAsErrorOnRow()
         {
-            Profile("WWW3", "CheckWWW", true, "http://127.0.0.1:" + FreePort() + "/{0}");
+            Profile("WWW3", "CheckWWW", true, "http://127.0.0.1:" + SqlStandIn.FreePort() + "/{0}");
             string mailId = Queue("WWW3", "jan");
 
             Run(() => dtNL_Mails.DB_GetByID(mailId).F_ErrorCount > 0);

@@ -27,7 +27,7 @@ namespace AddinsTest
         {
             string dll = new[] { "Release", "Debug" }.Select(c => Path.Combine(SqlStandIn.Root, "stubs", "RestApi", "bin", c, "RestApi.dll")).FirstOrDefault(File.Exists);
             if (dll == null) throw new FileNotFoundException("build stubs/RestApi first");
-            int port = FreePort();
+            int port = SqlStandIn.FreePort();
             api = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port + " jan:tajne ola:haslo:" + PassKey) { UseShellExecute = false, RedirectStandardOutput = true });
             for (string line = ""; line != "ready"; line = api.StandardOutput.ReadLine())
                 if (line == null) throw new InvalidOperationException("the REST API stand-in did not start");

@@ -63,9 +63,7 @@ namespace JpkTest
             GatewayPem = File.ReadAllBytes(Path.Combine(Dir, "gateway.pem"));
             ClientCrt = File.ReadAllBytes(Path.Combine(Dir, "client.crt"));
 
-            int port;
-            TcpListener free = new TcpListener(System.Net.IPAddress.Loopback, 0);
-            free.Start(); port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port; free.Stop();
+            int port = SqlStandIn.FreePort();
             Gateway = Process.Start(new ProcessStartInfo("dotnet", "\"" + GatewayDll() + "\" " + port + " \"" + Path.Combine(Dir, "gateway.key") + "\"") { UseShellExecute = false });
             for (int i = 0; ; i++)
             {

@@ -46,8 +46,8 @@ namespace MailTest
         {
             dir = Path.Combine(Path.GetTempPath(), "MailTest_" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Directory.CreateDirectory(Path.Combine(dir, "run"));
-            smtpPort = FreePort();
-            pop3Port = FreePort();
+            smtpPort = SqlStandIn.FreePort();
+            pop3Port = SqlStandIn.FreePort();
 
             smtp = Process.Start(new ProcessStartInfo("/usr/bin/python3", string.Format("\"{0}\" {1} \"{2}\" {3} {4}",
                 Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "smtp_server.py"), smtpPort, Path.Combine(dir, "sent"), SmtpUser, SmtpPassword))
@@ -318,13 +318,5 @@ namespace MailTest
 
         static int Count(string text, string part) { return text.Split(new[] { part }, StringSplitOptions.None).Length - 1; }
 
-        static int FreePort()
-        {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            return port;
-        }
     }
 }

@@ -44,7 +44,7 @@ namespace ShopTest
                     Order("A-0900", 900, "ready", DateTime.Now.AddMonths(-2), Line(503, "CZ-03", "Czapka", 49, 1, "U"))),
                 ["products"] = new JArray(new JObject { ["productId"] = 900, ["productDisplayedCode"] = "OLD-900" })
             }.ToString());
-            int port = FreePort();
+            int port = SqlStandIn.FreePort();
             shop = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port + " " + Login + " " + Password + " \"" + seed + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
             for (string line = ""; line != "ready"; line = shop.StandardOutput.ReadLine())
                 if (line == null) throw new InvalidOperationException("the shop stand-in did not start");
@@ -154,14 +154,6 @@ namespace ShopTest
             }
         }
 
-        static int FreePort()
-        {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            return port;
-        }
 
         /// <summary>After each test: no profile stays active for the next Starter.</summary>
         public static void SwitchOffProfiles() { SqlStandIn.Sql("UPDATE NL_MailsProfiles SET IsActive = 0"); }

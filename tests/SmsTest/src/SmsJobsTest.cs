@@ -36,10 +36,7 @@ namespace SmsTest
         {
             string dll = new[] { "Release", "Debug" }.Select(c => Path.Combine(SqlStandIn.Root, "stubs", "SmsGateway", "bin", c, "SmsGateway.dll")).FirstOrDefault(File.Exists);
             if (dll == null) throw new FileNotFoundException("build stubs/SmsGateway first");
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            int port = SqlStandIn.FreePort();
             // a message counts as delivered 1 s after the gateway accepted it
             gateway = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port + " 1000") { UseShellExecute = false, RedirectStandardOutput = true });
             for (string line = ""; line != "ready"; line = gateway.StandardOutput.ReadLine())

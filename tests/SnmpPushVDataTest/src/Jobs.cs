@@ -79,14 +79,6 @@ namespace SnmpPushVDataTest
             }
         }
 
-        public static int FreeTcpPort()
-        {
-            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
-            return port;
-        }
 
         public static int FreeUdpPort()
         {

@@ -25,7 +25,7 @@ namespace SnmpPushVDataTest
         [ClassInitialize]
         public static void StartEndpoint(TestContext context)
         {
-            int port = Jobs.FreeTcpPort();
+            int port = SqlStandIn.FreePort();
             endpoint = Jobs.StartStandIn("FcmEndpoint", port, ServerKey, "telefon-1", "telefon-2");
             url = "http://127.0.0.1:" + port + "/";
         }

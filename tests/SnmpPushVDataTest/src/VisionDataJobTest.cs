@@ -5,6 +5,7 @@ using System.Linq;
 using Bramero.Messenger.Lib;
 using Bramero.Messenger.Lib.VisionData;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
+using TestShared;
 
 namespace SnmpPushVDataTest
 {
@@ -23,7 +24,7 @@ namespace SnmpPushVDataTest
         [ClassInitialize]
         public static void StartService(TestContext context)
         {
-            int port = Jobs.FreeTcpPort();
+            int port = SqlStandIn.FreePort();
             service = Jobs.StartStandIn("VisionDataService", port, User, Password);
             url = "http://127.0.0.1:" + port + "/";
         }
