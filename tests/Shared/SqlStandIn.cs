@@ -21,6 +21,18 @@ namespace TestShared
 
         public static void Start()
         {
+            server = Launch(out ConnectionString);
+            Bramero.Base.Configuration.Configure.ConnectionStringMSSQL = ConnectionString;
+            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings.cfm"),
+                "Debug=1\nSQLServerName=" + new SqlConnectionStringBuilder(ConnectionString).DataSource + "\nSQLDatabase=Bramero\nSQLUsername=sa\nSQLPassword=sa\n");
+        }
+
+        /// <summary>
+        /// Starts one more private stand-in with the same scripts (a fresh database, e.g. where an exported
+        /// script is run) and gives its connection string; the caller kills the process.
+        /// </summary>
+        public static Process Launch(out string connectionString)
+        {
             DirectoryInfo root = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
             while (!File.Exists(Path.Combine(root.FullName, "Bramero.slnx"))) root = root.Parent;
             Root = root.FullName;
@@ -32,13 +44,11 @@ namespace TestShared
                 .SelectMany(d => Directory.GetFiles(Path.Combine(d, "sql"), "*.sql").OrderBy(f => f, StringComparer.Ordinal))
                 .Select(f => "\"" + f + "\""));
             int port = FreePort();
-            server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port + " :memory: " + scripts) { UseShellExecute = false, RedirectStandardOutput = true });
-            for (string line = ""; line != "ready"; line = server.StandardOutput.ReadLine())
+            Process p = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port + " :memory: " + scripts) { UseShellExecute = false, RedirectStandardOutput = true });
+            for (string line = ""; line != "ready"; line = p.StandardOutput.ReadLine())
                 if (line == null) throw new InvalidOperationException("the SQL stand-in did not start");
-            ConnectionString = "Data Source=127.0.0.1," + port + ";Initial Catalog=Bramero;User ID=sa;Password=sa;";
-            Bramero.Base.Configuration.Configure.ConnectionStringMSSQL = ConnectionString;
-            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings.cfm"),
-                "Debug=1\nSQLServerName=127.0.0.1," + port + "\nSQLDatabase=Bramero\nSQLUsername=sa\nSQLPassword=sa\n");
+            connectionString = "Data Source=127.0.0.1," + port + ";Initial Catalog=Bramero;User ID=sa;Password=sa;";
+            return p;
         }
 
         /// <summary>A free TCP port on loopback, for a server a test starts.</summary>

@@ -38,7 +38,7 @@ namespace SqlServerStandIn
             foreach (var text in ddl)
                 foreach (var st in Parse(text).Batches.SelectMany(b => b.Statements))
                     if (st is CreateTableStatement ct) Register(ct);
-                    else if (st is ProcedureStatementBody pb) Procs[Name(pb.ProcedureReference.Name)] = pb;
+                    else if (st is ProcedureStatementBody pb) { Procs[Name(pb.ProcedureReference.Name)] = pb; Catalog.AddProc(pb.ProcedureReference.Name.BaseIdentifier.Value, text); }
         }
 
         public static string Name(SchemaObjectName n) => n.BaseIdentifier.Value.ToLowerInvariant();
@@ -228,7 +228,30 @@ namespace SqlServerStandIn
             var seed = ct.Definition.ColumnDefinitions.FirstOrDefault(c => c.IdentityOptions?.IdentitySeed != null)?.IdentityOptions.IdentitySeed;
             if (seed != null) Run($"INSERT INTO sqlite_sequence (name, seq) VALUES ({Translator.Lit(name)}, {long.Parse(Translator.Text(seed).Trim('(', ')', ' ')) - 1})");
             Register(ct);
-            Log(name.ToLowerInvariant(), Translator.Text(ct));
+            if (!name.StartsWith("#")) Log(name.ToLowerInvariant(), Translator.Text(ct));   // a temporary table does not outlive the stand-in
+        }
+
+        /// <summary>DROP TABLE: the table, its triggers and its rows in the catalog views.</summary>
+        public void DropTable(SchemaObjectName n)
+        {
+            string name = n.BaseIdentifier.Value;
+            if (!Tables.TryGetValue(name.ToLowerInvariant(), out var t) || Catalog.IsCatalogSchema(n.SchemaIdentifier?.Value))
+                throw new TsqlException(3701, $"Cannot drop the table '{name}', because it does not exist or you do not have permission.", 11);
+            Run($"DROP TABLE {Translator.Q(t.Name)}");
+            Tables.Remove(name.ToLowerInvariant());
+            Catalog.Remove(t.Name);
+            Unlog(name.ToLowerInvariant());
+        }
+
+        /// <summary>DROP PROCEDURE.</summary>
+        public void DropProc(SchemaObjectName n)
+        {
+            string name = Name(n);
+            if (!Procs.TryGetValue(name, out var p))
+                throw new TsqlException(3701, $"Cannot drop the procedure '{n.BaseIdentifier.Value}', because it does not exist or you do not have permission.", 11);
+            Procs.Remove(name);
+            Catalog.Remove(p.ProcedureReference.Name.BaseIdentifier.Value);
+            Unlog(name);
         }
 
         public void CreateProc(ProcedureStatementBody p)
@@ -239,7 +262,9 @@ namespace SqlServerStandIn
                 throw new TsqlException(208, $"Invalid object name '{p.ProcedureReference.Name.BaseIdentifier.Value}'.");
             Procs[name] = p;
             Unlog(name);
-            Log(name, "CREATE PROCEDURE" + Translator.Text(p).Substring(Translator.Text(p).IndexOf(' ', Translator.Text(p).IndexOf("PROC", StringComparison.OrdinalIgnoreCase))));
+            string text = "CREATE PROCEDURE" + Translator.Text(p).Substring(Translator.Text(p).IndexOf(' ', Translator.Text(p).IndexOf("PROC", StringComparison.OrdinalIgnoreCase)));
+            Log(name, text);
+            Catalog.AddProc(p.ProcedureReference.Name.BaseIdentifier.Value, text);
         }
     }
 }

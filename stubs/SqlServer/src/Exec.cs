@@ -16,6 +16,7 @@ namespace SqlServerStandIn
         public int TranCount; public long TranId, NextTranId = 1;
         public object Identity; public long RowCount; public bool NoCount;
         public bool FmtOnly; public string BulkTable;   // SET FMTONLY ON: SELECTs give their columns only; the table of the last INSERT BULK
+        public bool Browse;                             // SET NO_BROWSETABLE ON: results name their base tables and key columns
     }
 
     class Scope
@@ -100,6 +101,7 @@ namespace SqlServerStandIn
         {
             string key = name.Split('.').Last().Trim('[', ']').ToLowerInvariant();
             if (key == "sp_tablecollations_100") { BulkCopy.TableCollations(eng, args, output); return 0; }
+            if (key == "xp_msver") { MsVer(args); return 0; }
             if (!eng.Procs.TryGetValue(key, out var p)) throw new TsqlException(2812, $"Could not find stored procedure '{name}'.");
             var sc = new Scope { Proc = p.ProcedureReference.Name.BaseIdentifier.Value };
             var used = new HashSet<Arg>();
@@ -148,6 +150,7 @@ namespace SqlServerStandIn
             switch (st)
             {
                 case SelectStatement sel: Select(sel, sc, inProc); break;
+                case InsertStatement ie when ie.InsertSpecification.InsertSource is ExecuteInsertSource src: InsertExec(ie.InsertSpecification, src, sc, inProc); break;
                 case InsertStatement ins:
                     string table = (ins.InsertSpecification.Target as NamedTableReference)?.SchemaObject.BaseIdentifier.Value.ToLowerInvariant();
                     Change(InsertSql(ins), sc, inProc, 0xC3,
@@ -195,11 +198,18 @@ namespace SqlServerStandIn
                 case PredicateSetStatement ps:
                     if ((ps.Options & SetOptions.NoCount) != 0) s.NoCount = ps.IsOn;
                     if ((ps.Options & SetOptions.FmtOnly) != 0) s.FmtOnly = ps.IsOn;
+                    if ((ps.Options & SetOptions.NoBrowsetable) != 0) s.Browse = ps.IsOn;
                     break;
                 case SetOnOffStatement: case SetCommandStatement: case SetTransactionIsolationLevelStatement: case UseStatement:
                     break;
                 case InsertBulkStatement ib: s.BulkTable = ib.To.BaseIdentifier.Value; output.Done(inProc, 0, null); break;
                 case CreateTableStatement ct: eng.CreateTable(ct); RowVersion(ct); break;
+                case DropTableStatement dt:
+                    foreach (var o in dt.Objects) if (!dt.IsIfExists || eng.Tables.ContainsKey(o.BaseIdentifier.Value.ToLowerInvariant())) eng.DropTable(o);
+                    break;
+                case DropProcedureStatement dp:
+                    foreach (var o in dp.Objects) if (!dp.IsIfExists || eng.Procs.ContainsKey(Engine.Name(o))) eng.DropProc(o);
+                    break;
                 case ProcedureStatementBody pb:
                     foreach (var pp in pb.Parameters) { SqlType.From(pp.DataType); if (pp.Value != null) ExprSql(pp.Value); }
                     Check(pb.StatementList.Statements);
@@ -360,6 +370,7 @@ namespace SqlServerStandIn
             using var cmd = Command(SelectSql(sel), sc);
             var rows = new List<object[]>();
             var names = new List<string>(); var types = new List<SqlType>();
+            List<(string table, string column, bool key, bool notNull)> browse = null;
             Run(() =>
             {
                 using var r = cmd.ExecuteReader();
@@ -385,6 +396,20 @@ namespace SqlServerStandIn
                     }
                     types.Add(type ?? FromValues(rows, i));
                 }
+                if (s.Browse)
+                {
+                    schema ??= r.GetSchemaTable();
+                    browse = new List<(string, string, bool, bool)>();
+                    for (int i = 0; i < r.FieldCount; i++)
+                    {
+                        string bt = schema.Rows[i]["BaseTableName"] as string, bc = schema.Rows[i]["BaseColumnName"] as string;
+                        var col = bt != null && bc != null && eng.Tables.TryGetValue(bt.ToLowerInvariant(), out var tab)
+                            ? tab.Cols.FirstOrDefault(c => c.Name.Equals(bc, StringComparison.OrdinalIgnoreCase)) : null;
+                        if (col == null) { browse.Add((null, null, false, false)); continue; }
+                        var (key, notNull) = eng.Catalog.ColumnInfo(eng.Tables[bt.ToLowerInvariant()].Name, col.Name);
+                        browse.Add((eng.Tables[bt.ToLowerInvariant()].Name, col.Name, key, notNull));
+                    }
+                }
                 return 0;
             });
             if (s.FmtOnly) rows.Clear();
@@ -399,8 +424,42 @@ namespace SqlServerStandIn
             }
             for (int i = 0; i < types.Count; i++)   // a stored string longer than its declared size still goes out whole
                 if (types[i].IsString && types[i].Length > 0 && rows.Any(r => r[i] is string x && x.Length > types[i].Length)) types[i] = SqlType.NVarCharMax;
-            output.Rows(names, types, rows);
+            output.Rows(names, types, rows, browse);
             output.Done(inProc, 0xC1, s.NoCount ? (long?)null : rows.Count);
+        }
+
+        /// <summary>INSERT [INTO] t [(columns)] EXEC ...: the rows of the procedure's result sets go into t.</summary>
+        void InsertExec(InsertSpecification ins, ExecuteInsertSource src, Scope sc, bool inProc)
+        {
+            var target = ins.Target as NamedTableReference ?? throw NotSup(ins.Target);
+            string table = Translator.TableName(target.SchemaObject);
+            if (!eng.Tables.TryGetValue(table.ToLowerInvariant(), out var t)) throw new TsqlException(208, $"Invalid object name '{table}'.");
+            var cols = ins.Columns.Count == 0 ? t.Cols.Where(c => !c.Identity).ToList() : ins.Columns.Select(c => t.Cols.FirstOrDefault(x =>
+                x.Name.Equals(c.MultiPartIdentifier.Identifiers.Last().Value, StringComparison.OrdinalIgnoreCase)) ?? throw new TsqlException(207, $"Invalid column name '{c.MultiPartIdentifier.Identifiers.Last().Value}'.")).ToList();
+            var capture = new Response { Captured = new List<object[]>() };
+            new Executor(eng, s, capture).Execute(src.Execute, sc);
+            if (capture.Errors.Count > 0) throw new TsqlException(50000, capture.Errors[0]);
+            foreach (var row in capture.Captured)
+            {
+                if (row.Length != cols.Count) throw new TsqlException(213, "Column name or number of supplied values does not match table definition.");
+                using var cmd = eng.Conn.CreateCommand();
+                cmd.CommandText = $"INSERT INTO {Translator.Q(t.Name)} ({string.Join(", ", cols.Select(c => Translator.Q(c.Name)))}) VALUES ({string.Join(", ", cols.Select((c, i) => "$p" + i))})";
+                for (int i = 0; i < cols.Count; i++) cmd.Parameters.AddWithValue("$p" + i, cols[i].Type.Coerce(row[i]) ?? DBNull.Value);
+                Run(() => cmd.ExecuteNonQuery());
+            }
+            s.RowCount = capture.Captured.Count;
+            output.Done(inProc, 0xC3, s.NoCount ? (long?)null : capture.Captured.Count);
+        }
+
+        /// <summary>master.dbo.xp_msver: the server's version (as LOGINACK gives it), when no argument or ProductVersion is asked for.</summary>
+        void MsVer(List<Arg> args)
+        {
+            var all = new List<object[]> { new object[] { 2L, "ProductVersion", 12L << 16, "12.0.2000.0" } };
+            var wanted = args.Select(a => Convert.ToString(a.Value)).ToList();
+            var rows = all.Where(r => wanted.Count == 0 || wanted.Any(w => w.Equals((string)r[1], StringComparison.OrdinalIgnoreCase))).ToList();
+            output.Rows(new List<string> { "Index", "Name", "Internal_Value", "Character_Value" },
+                new List<SqlType> { SqlType.Int, new SqlType("nvarchar", 128), SqlType.Int, new SqlType("nvarchar", 255) }, rows);
+            output.Done(true, 0xC1, rows.Count);
         }
 
         static SqlType FromValues(List<object[]> rows, int i)

@@ -19,6 +19,7 @@ namespace SqlServerStandIn
         readonly BinaryWriter w;
         long lastDone = -1;    // where the last DONE token's status is, to clear its MORE bit at the end
         public readonly List<string> Errors = new List<string>();
+        public List<object[]> Captured;   // INSERT ... EXEC: the rows of the result sets are kept here instead of sent
         public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };   // SQL_Latin1_General_CP1_CI_AS
 
         public Response() { w = new BinaryWriter(ms, Encoding.Unicode); }
@@ -90,10 +91,29 @@ namespace SqlServerStandIn
             TypeInfo(t); Value(t, value);
         }
 
-        public void Rows(List<string> names, List<SqlType> types, List<object[]> rows)
+        /// <summary>A result set; in browse mode (browse given) with the base table and key flag of each column (TABNAME, COLINFO).</summary>
+        public void Rows(List<string> names, List<SqlType> types, List<object[]> rows, List<(string table, string column, bool key, bool notNull)> browse = null)
         {
+            if (Captured != null) { Captured.AddRange(rows); return; }
             w.Write((byte)0x81); w.Write((ushort)names.Count);
-            for (int i = 0; i < names.Count; i++) { w.Write(0); w.Write((ushort)0x09); TypeInfo(types[i]); BVarchar(names[i]); }
+            for (int i = 0; i < names.Count; i++) { w.Write(0); w.Write((ushort)(browse != null && browse[i].notNull ? 0x08 : 0x09)); TypeInfo(types[i]); BVarchar(names[i]); }
+            if (browse != null)
+            {
+                var tables = browse.Where(b => b.table != null).Select(b => b.table).Distinct().ToList();
+                var tab = new MemoryStream(); var tw = new BinaryWriter(tab, Encoding.Unicode);
+                foreach (var t in tables) { tw.Write((byte)1); tw.Write((ushort)t.Length); tw.Write(Encoding.Unicode.GetBytes(t)); }
+                w.Write((byte)0xA4); w.Write((ushort)tab.Length); w.Write(tab.ToArray());
+                var info = new MemoryStream(); var iw = new BinaryWriter(info, Encoding.Unicode);
+                for (int i = 0; i < browse.Count; i++)
+                {
+                    var b = browse[i];
+                    bool renamed = b.table != null && b.column != names[i];
+                    iw.Write((byte)(i + 1)); iw.Write((byte)(b.table == null ? 0 : tables.IndexOf(b.table) + 1));
+                    iw.Write((byte)(b.table == null ? 0x04 : (b.key ? 0x08 : 0) | (renamed ? 0x20 : 0)));
+                    if (renamed) { iw.Write((byte)b.column.Length); iw.Write(Encoding.Unicode.GetBytes(b.column)); }
+                }
+                w.Write((byte)0xA5); w.Write((ushort)info.Length); w.Write(info.ToArray());
+            }
             foreach (var r in rows)
             {
                 w.Write((byte)0xD1);
@@ -364,7 +384,7 @@ namespace SqlServerStandIn
             if ((status & 0x08) != 0 && type is 0x01 or 0x03 or 0x0E)   // RESETCONNECTION: the pool hands the connection on
             {
                 if (s.TranCount > 0) eng.Serve(s, () => new Executor(eng, s, new Response()).Rollback());
-                s.NoCount = false; s.FmtOnly = false;
+                s.NoCount = false; s.FmtOnly = false; s.Browse = false;
                 resp.EnvChange(18, new byte[0], new byte[0]);
             }
             switch (type)

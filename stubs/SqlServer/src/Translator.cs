@@ -61,6 +61,7 @@ namespace SqlServerStandIn
                 case RealLiteral r: return r.Value;
                 case MoneyLiteral m: return m.Value.TrimStart('$');
                 case StringLiteral s: return Lit(s.Value);
+                case IdentifierLiteral il: return Lit(il.Value);   // EXEC p ProductVersion: a bare word is a string
                 case NullLiteral: return "NULL";
                 case BinaryLiteral b: return "X'" + b.Value.Substring(2) + (b.Value.Length % 2 == 1 ? "0" : "") + "'";
                 case VariableReference v: return Param(VarParam(v.Name));
@@ -131,6 +132,7 @@ namespace SqlServerStandIn
                 case "isnull": return "ifnull(" + all + ")";
                 case "len": return "length(rtrim(" + all + "))";
                 case "scope_identity": return Param("@g_scope_identity");
+                case "charindex" when a.Count == 2: return "instr(lower(" + Expr(a[1]) + "), lower(" + Expr(a[0]) + "))";   // the collation ignores case
                 // the error a CATCH block handles (NULL outside one)
                 case "error_message": case "error_number": case "error_severity": case "error_state": case "error_line": case "error_procedure":
                     return Param("@g_" + name);
