@@ -12,31 +12,14 @@ namespace Bramero.Tools.DataAccess
         public static object ExecuteScalar(string connectionString, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
         {
             using (SqlConnection connection = new SqlConnection(connectionString))
-            using (SqlCommand command = new SqlCommand(commandText, connection))
-            {
-                command.CommandType = commandType;
-                if (commandParameters != null) command.Parameters.AddRange(commandParameters);
-                connection.Open();
-                object result = command.ExecuteScalar();
-                // the parameters can then be added to another command
-                command.Parameters.Clear();
-                return result;
-            }
+                return ExecuteScalar(connection, commandType, commandText, commandParameters);
         }
 
         /// <summary>The number of rows affected.</summary>
         public static int ExecuteNonQuery(string connectionString, CommandType commandType, string commandText, params SqlParameter[] commandParameters)
         {
             using (SqlConnection connection = new SqlConnection(connectionString))
-            using (SqlCommand command = new SqlCommand(commandText, connection))
-            {
-                command.CommandType = commandType;
-                if (commandParameters != null) command.Parameters.AddRange(commandParameters);
-                connection.Open();
-                int result = command.ExecuteNonQuery();
-                command.Parameters.Clear();
-                return result;
-            }
+                return ExecuteNonQuery(connection, commandType, commandText, commandParameters);
         }
     }
 }
