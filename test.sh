@@ -7,9 +7,25 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build Bramero.slnx -v q -nologo
 log=$(mktemp)
-trap 'rm -f "$log"' EXIT
 status=0
-xvfb-run -a dotnet test Bramero.slnx --no-build -nologo 2>&1 | tee "$log" || status=$?
+# WinForms needs a display: a private Xvfb on a free number, no cookie; its log is shown if it does
+# not come up, and the next number is tried
+n=99
+trap 'rm -f "$log" "$log.x"' EXIT
+for try in 1 2 3 4 5; do
+    while [ -e /tmp/.X$n-lock ] || [ -e /tmp/.X11-unix/X$n ]; do n=$((n + 1)); done
+    Xvfb :$n -screen 0 1280x1024x24 -nolisten tcp >"$log.x" 2>&1 &
+    xvfb=$!
+    for i in $(seq 100); do [ -S /tmp/.X11-unix/X$n ] || ! kill -0 $xvfb 2>/dev/null && break; sleep 0.1; done
+    kill -0 $xvfb 2>/dev/null && break
+    echo "Xvfb :$n did not start:"; cat "$log.x"; n=$((n + 1))
+done
+kill -0 $xvfb 2>/dev/null || exit 1
+trap 'kill $xvfb 2>/dev/null; rm -f "$log" "$log.x"' EXIT
+[ -S /tmp/.X11-unix/X$n ] || { echo "Xvfb :$n has no socket file yet:"; cat "$log.x"; }
+export DISPLAY=:$n
+unset XAUTHORITY
+dotnet test Bramero.slnx --no-build -nologo 2>&1 | tee "$log" || status=$?
 # one closing line for all test assemblies
 grep -oE 'Failed: +[0-9]+, Passed: +[0-9]+' "$log" | awk '{f+=$2; p+=$4} END {print p " passed, " f " failed"}'
 exit $status
