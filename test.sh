@@ -11,7 +11,8 @@ status=0
 # WinForms needs a display: a private Xvfb on a free number, no cookie; its log is shown if it does
 # not come up, and the next number is tried
 n=99
-trap 'rm -f "$log" "$log.x"' EXIT
+xvfb=
+trap 'kill $xvfb 2>/dev/null; rm -f "$log" "$log.x"' EXIT
 for try in 1 2 3 4 5; do
     while [ -e /tmp/.X$n-lock ] || [ -e /tmp/.X11-unix/X$n ]; do n=$((n + 1)); done
     Xvfb :$n -screen 0 1280x1024x24 -nolisten tcp >"$log.x" 2>&1 &
@@ -21,7 +22,6 @@ for try in 1 2 3 4 5; do
     echo "Xvfb :$n did not start:"; cat "$log.x"; n=$((n + 1))
 done
 kill -0 $xvfb 2>/dev/null || exit 1
-trap 'kill $xvfb 2>/dev/null; rm -f "$log" "$log.x"' EXIT
 [ -S /tmp/.X11-unix/X$n ] || { echo "Xvfb :$n has no socket file yet:"; cat "$log.x"; }
 export DISPLAY=:$n
 unset XAUTHORITY
