@@ -1,7 +1,7 @@
 #!/bin/bash
 # Starts the messenger: the SQL Server stand-in (stubs/SqlServer) on 127.0.0.1,14330 with every
 # part's schema and the sample profile of 018_BrameroMessengerMan/run/seed.sql, then
-# Bramero.Messenger.Man.exe under Mono. It stops on Ctrl+C, end of input or SIGTERM.
+# Bramero.Messenger.Man.exe under Mono. It stops on Ctrl+C or SIGTERM.
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all

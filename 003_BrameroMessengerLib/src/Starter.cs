@@ -109,8 +109,8 @@ namespace Bramero.Messenger.Lib
                 return;
             }
             string to = args.ContainsKey("e") ? args["e"] : sender;
-            int hours = args.ContainsKey("d") ? int.Parse(args["d"]) : 1;
-            int maxFiles = args.ContainsKey("p") ? int.Parse(args["p"]) : 1;
+            int hours = args.ContainsKey("d") && int.TryParse(args["d"], out int d) ? d : 1;
+            int maxFiles = args.ContainsKey("p") && int.TryParse(args["p"], out int p) ? p : 1;
             DateTime when = DateTime.Now.AddHours(-hours);
 
             List<string> logs = logFiles();

@@ -1207,9 +1207,12 @@ namespace Bramero.Messenger.Lib
                                 HashName = lguid.ToString();
 
                                 if (pMail.HtmlBody != null)
+                                {
                                     HtmlBody = pMail.HtmlBody.ToString();
-                                else
-                                    HtmlBody = pMail.Body.ToString();
+                                    isHtmlBody = true;
+                                }
+                                else if (pMail.TextBody != null)
+                                    HtmlBody = pMail.TextBody;
 
                                 int iAttach = 0;
                                 foreach (MimeKit.MimeEntity attachment in pMail.Attachments)

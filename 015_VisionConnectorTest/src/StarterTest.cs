@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using Bramero.Messenger.Lib;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
@@ -44,6 +45,31 @@ namespace VisionConnectorTest
             Assert.IsFalse(written.Contains("[VD3]"));
             StringAssert.Contains(written, "[VD1] Zatrzymany");
             StringAssert.Contains(written, "[VD2] Zatrzymany");
+        }
+
+        [TestMethod, Timeout(60000)]
+        public void ProgramWithItsInputAtAnEndRunsUntilSigterm()
+        {
+            SqlStandIn.Sql("INSERT INTO NL_MailsProfiles (ProfileID, IsActive, ProfileType, SQLJOBQuery, CheckPeriod, CheckInterval) VALUES ('VD4', 1, 'VData', 'put;get', 'S', 1)");
+            SqlStandIn.Sql("INSERT INTO NL_MailsProfilesComp (ProfileID, CompName) VALUES ('VD4', @p0)", Environment.MachineName);
+            string log = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Bramero.Messenger.Man.log");
+            long from = File.Exists(log) ? new FileInfo(log).Length : 0;
+
+            // As a service manager or nohup starts it: its standard input is at an end from the start.
+            Process man = Process.Start(new ProcessStartInfo("mono", "Bramero.Messenger.Man.exe") { UseShellExecute = false, RedirectStandardInput = true, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory });
+            man.StandardInput.Close();
+            Assert.IsFalse(man.WaitForExit(5000), "the program stopped when its input ended");
+
+            Process.Start("kill", "-TERM " + man.Id).WaitForExit();
+            Assert.IsTrue(man.WaitForExit(30000));
+            Assert.AreEqual(0, man.ExitCode);
+            using (FileStream fs = new FileStream(log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                fs.Position = from;
+                string written = new StreamReader(fs).ReadToEnd();
+                StringAssert.Contains(written, "[VD4] clsVDataClient uruchomiony");
+                StringAssert.Contains(written, "Stop");
+            }
         }
     }
 }

@@ -6,7 +6,7 @@ using Bramero.Messenger.Lib;
 namespace Bramero.Messenger.Man
 {
     /// <summary>
-    /// Start usługi: tworzy Starter, uruchamia go i czeka na Ctrl+C, koniec wejścia lub SIGTERM, potem go zatrzymuje.
+    /// Start usługi: tworzy Starter, uruchamia go i czeka na Ctrl+C lub SIGTERM (koniec wejścia go nie zatrzymuje, jak usługi), potem go zatrzymuje.
     /// Z przełącznikiem otwiera okno zamiast usługi: /sms (frmSMS) albo /view &lt;ProfileID&gt; (frmViewMsg);
     /// okna same wczytują Settings.cfm (Shareds.MySettings) przy otwarciu.
     /// </summary>
@@ -32,7 +32,6 @@ namespace Bramero.Messenger.Man
             ManualResetEvent stop = new ManualResetEvent(false);
             Console.CancelKeyPress += (s, e) => { e.Cancel = true; stop.Set(); };
             new Thread(() => { Mono.Unix.UnixSignal.WaitAny(new[] { new Mono.Unix.UnixSignal(Mono.Unix.Native.Signum.SIGTERM) }); stop.Set(); }) { IsBackground = true }.Start();
-            new Thread(() => { while (Console.In.ReadLine() != null) { } stop.Set(); }) { IsBackground = true }.Start();
             stop.WaitOne();
 
             starter.Stop();

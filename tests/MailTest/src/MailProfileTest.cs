@@ -30,7 +30,7 @@ namespace MailTest
     public class MailProfileTest
     {
         const string SmtpUser = "vc", SmtpPassword = "smtp-secret", Pop3Password = "pop3-secret";
-        static readonly string[] Pop3Users = { "keep", "del", "cmd", "bad" };
+        static readonly string[] Pop3Users = { "keep", "del", "cmd", "bad", "nan" };
         static string dir, dovecotConf;
         static int smtpPort, pop3Port;
         static Process smtp, dovecot;
@@ -192,6 +192,7 @@ namespace MailTest
             Assert.AreEqual("Received", withFile.F_Status);
             Assert.AreEqual("nadawca@example.com", withFile.F_Recipient);
             StringAssert.Contains(withFile.F_HtmlBody, "Raport w załączniku");
+            Assert.AreEqual("HTML", withFile.F_DeliveryReport);
             dtSYFiles file = dtSYFiles.DB_GetByID2(dtNL_MailsAttach.DB_GetByMailID(withFile.F_MailID).Single().F_FileID2);
             Assert.AreEqual("raport.bin", file.F_FileName);
             CollectionAssert.AreEqual(report, file.F_img);
@@ -224,6 +225,33 @@ namespace MailTest
             dtNL_Mails[] rows = dtNL_Mails.DB_GetByProfileID("MC");
             Assert.AreEqual("Sended", rows.Single(m => m.F_Subject == "ELOG " + Environment.MachineName).F_Status);
             Assert.AreEqual("Received", rows.Single(m => m.F_Subject.StartsWith("ARESCMD:")).F_Status);
+        }
+
+        [TestMethod, Timeout(90000)]
+        public void CommandWithAWrongNumberIsStoredOnceAndThePlainTextMailBehindItInTheSamePass()
+        {
+            Profile("MN", true, "nan", Pop3Password, false);
+            Deliver("nan", Mail("ARESCMD: elog;d=dwie;p=1", "", null, null));
+            TextPart plain = new TextPart("plain");
+            plain.SetText("utf-8", "Zażółć gęślą jaźń");
+            plain.ContentTransferEncoding = ContentEncoding.QuotedPrintable;
+            MimeMessage behind = Mail("Zwykły tekst", "", null, null);
+            behind.Body = plain;
+            Deliver("nan", behind);
+            long from = LogLength();
+
+            Starter starter = new Starter();
+            starter.Start();
+            for (int i = 0; i < 100 && !LogSince(from).Contains("[MN.getMailsKit] Zakończono"); i++)
+                Thread.Sleep(200);
+            starter.Stop();
+
+            dtNL_Mails[] rows = dtNL_Mails.DB_GetByProfileID("MN");
+            Assert.AreEqual(1, rows.Count(m => m.F_Subject.StartsWith("ARESCMD:")));
+            dtNL_Mails text = rows.Single(m => m.F_Subject == "Zwykły tekst");
+            Assert.AreEqual("Zażółć gęślą jaźń", text.F_HtmlBody);
+            Assert.AreEqual("", text.F_DeliveryReport);
+            Assert.AreEqual(0, MailboxFiles("nan"));
         }
 
         [TestMethod, Timeout(90000)]
