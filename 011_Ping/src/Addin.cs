@@ -79,7 +79,7 @@ namespace Ping
                 result = "Status:" + reply.Status.ToString() + "\r";
                 result += "Address: " + reply.Address?.ToString() + "\r";
                 result += "Roundtrip Time: " + reply.RoundtripTime.ToString() + "\r";
-                if (reply.Options != null)
+                if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
                 {
                     result += "TTL (Time To Live): " + reply.Options.Ttl.ToString() + "\r";
                     item.F_Status = dtNL_Mails.Status.delivered.ToString();
@@ -131,7 +131,7 @@ namespace Ping
                 result = "Status:" + reply.Status.ToString() + "\r";
                 result += "Address: " + reply.Address?.ToString() + "\r";
                 result += "Roundtrip Time: " + reply.RoundtripTime.ToString() + "\r";
-                if (reply.Options != null)
+                if (reply.Status == System.Net.NetworkInformation.IPStatus.Success)
                 {
                     result += "TTL (Time To Live): " + reply.Options.Ttl.ToString() + "\r";
                     item.F_Status = dtNL_Mails.Status.sent.ToString();

@@ -1,6 +1,6 @@
 // PrinterBase.RawPrinterHelper: sends bytes to a printer unchanged (the spooler's RAW datatype). On
-// this machine the printer is a CUPS queue, and the bytes go to it as a raw job through CUPS's own
-// client: `lp -d <queue> -o raw`, with the bytes on its standard input.
+// this machine the printer is a CUPS queue, and the bytes go to it through CUPS's own client:
+// `lp -d <queue>`, with the bytes on its standard input; CUPS types them and filters them for the queue.
 using System;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
@@ -17,7 +17,7 @@ namespace PrinterBase
         {
             byte[] bytes = new byte[dwCount];
             Marshal.Copy(pBytes, bytes, 0, dwCount);
-            ProcessStartInfo info = new ProcessStartInfo("lp", string.Format("-d \"{0}\" -o raw", szPrinterName))
+            ProcessStartInfo info = new ProcessStartInfo("lp", string.Format("-d \"{0}\"", szPrinterName))
             {
                 UseShellExecute = false,
                 RedirectStandardInput = true,

@@ -44,16 +44,20 @@ namespace PrinterBase
             return new PrinterSettings().PrinterName;
         }
 
+        static readonly object installedLock = new object();
+
         /// <summary>
         /// Czy drukarka o podanej nazwie jest zainstalowana (jest wśród kolejek, które widzi system).
+        /// Kolejki wylicza jeden wątek naraz: Mono nie wylicza ich równolegle z kilku profili.
         /// </summary>
         public static bool PrinterStatus(string printerName)
         {
-            foreach (string installed in PrinterSettings.InstalledPrinters)
-            {
-                if (installed == printerName)
-                    return true;
-            }
+            lock (installedLock)
+                foreach (string installed in PrinterSettings.InstalledPrinters)
+                {
+                    if (installed == printerName)
+                        return true;
+                }
             return false;
         }
     }

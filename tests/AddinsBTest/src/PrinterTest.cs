@@ -53,7 +53,16 @@ namespace AddinsBTest
         public void Cleanup() { SwitchOffProfiles(); }
 
         [TestMethod, Timeout(60000)]
-        public void RawSendsAttachmentToQueue() { PrintsAttachment("DRUK1", "RAW", "Printed"); }
+        public void RawSendsAttachmentToQueue()
+        {
+            PrintsAttachment("DRUK1", "RAW", "Printed");
+            // cups-pdf writes the finished job to ~/PDF/<title>-job_<id>.pdf: its page holds the PDF's text
+            int rc, job = Command("lpstat", "-W all -o " + QueueName, out rc).Split('\n').Where(l => l.StartsWith(QueueName + "-"))
+                .Max(l => int.Parse(l.Substring(QueueName.Length + 1).Split(' ')[0]));
+            for (int i = 0; i < 100 && Command("lpstat", "-o " + QueueName, out rc).Contains(QueueName + "-" + job + " "); i++) Thread.Sleep(100);
+            string output = Directory.GetFiles(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "PDF"), "*-job_" + job + ".pdf").Single();
+            StringAssert.Contains(Command("gs", "-q -dNOPAUSE -dBATCH -sDEVICE=txtwrite -sOutputFile=- \"" + output + "\"", out rc), "Faktura FV/RAW");
+        }
 
         [TestMethod, Timeout(60000)]
         public void SpireSendsAttachmentToQueue() { PrintsAttachment("DRUK2", "SPR", ""); }
