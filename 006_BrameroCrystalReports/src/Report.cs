@@ -402,7 +402,7 @@ namespace Bramero.Crystal.Reports
         /// converted to the field's type. Any failure is rethrown as a plain Exception whose
         /// message depends on vTryStep. The original exception is not kept.
         /// </summary>
-        private void SetParameters(ref ReportDocument rReportObject)
+        internal void SetParameters(ref ReportDocument rReportObject)
         {
             short I = default;
             int vTryStep
@@ -426,10 +426,10 @@ namespace Bramero.Crystal.Reports
                     vTryStep = 1;
                     paramDef = rReportObject.DataDefinition.ParameterFields[I];
                     vTryStep = 2;
-                    // && binds tighter than |, so this reads as (name longer than 3 and starting
+                    // && binds tighter than ||, so this reads as (name longer than 3 and starting
                     // with "pm-", any case) or linked. Such parameters are skipped. A name that is
-                    // exactly "pm-" is not skipped, and IsLinked is evaluated for every parameter.
-                    if (Conversions.ToDouble(Conversions.ToString(paramDef.ParameterFieldName.Length)) > 3d && Operators.CompareString(paramDef.ParameterFieldName.Substring(0, 3).ToLower(), "pm-", false) == 0 | paramDef.IsLinked())
+                    // exactly "pm-" is not skipped.
+                    if (Conversions.ToDouble(Conversions.ToString(paramDef.ParameterFieldName.Length)) > 3d && Operators.CompareString(paramDef.ParameterFieldName.Substring(0, 3).ToLower(), "pm-", false) == 0 || paramDef.IsLinked())
                     {
                         chkParam = false;
                     }
@@ -556,7 +556,7 @@ namespace Bramero.Crystal.Reports
             {
                 paramDef = rpt.DataDefinition.ParameterFields[(int)i];
                 bool chkParam = true;
-                if (checked((short)paramDef.ParameterFieldName.Length) > 3 && Operators.CompareString(paramDef.ParameterFieldName.Substring(0, 3).ToLower(), "pm-", false) == 0 | paramDef.IsLinked())
+                if (checked((short)paramDef.ParameterFieldName.Length) > 3 && Operators.CompareString(paramDef.ParameterFieldName.Substring(0, 3).ToLower(), "pm-", false) == 0 || paramDef.IsLinked())
                 {
                     chkParam = false;
                 }

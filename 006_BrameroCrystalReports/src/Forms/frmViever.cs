@@ -18,8 +18,7 @@ namespace Bramero.Crystal.Reports.Forms
             Report vRpt = (Report)vReport;
             ReportObject.Load(vRpt.FilePath);
             vRpt.SetDatabaseConnection(ref ReportObject);
-            foreach (Report.Param vParam in vRpt.GetParameterNames())
-                ReportObject.SetParameterValue(vParam.ParamFieldName, vRpt.GetParamValue(vParam.ParamFieldName));
+            vRpt.SetParameters(ref ReportObject);
             if (vRpt.CanShowForm)
             {
                 Text = vRpt.FilePath;

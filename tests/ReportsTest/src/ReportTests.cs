@@ -15,7 +15,7 @@ namespace ReportsTest
     [TestClass]
     public class ReportTests
     {
-        private static string Template()
+        private static string Template(string more)
         {
             string path = Path.Combine(Path.GetTempPath(), "ReportsTest_" + Guid.NewGuid().ToString("N") + ".rpt");
             File.WriteAllText(path,
@@ -23,15 +23,15 @@ namespace ReportsTest
                 "<Table Name=\"Orders\" />" +
                 "<Parameter Name=\"Customer\" Prompt=\"Klient\"><Default>A</Default><Default>B</Default></Parameter>" +
                 "<Parameter Name=\"Amount\" Type=\"NumberField\" />" +
-                "<Parameter Name=\"pm-Orders.ID\" />" +
+                "<Parameter Name=\"pm-Orders.ID\" />" + more +
                 "</Report>");
             return path;
         }
 
-        private static Report NewReport(string parameters)
+        private static Report NewReport(string parameters, string more = "")
         {
             Report report = new Report();
-            report.FilePath = Template();
+            report.FilePath = Template(more);
             report.InitializeDB("127.0.0.1", "Bramero", "sa", "secret");
             report.SetParams(parameters);
             return report;
@@ -86,6 +86,26 @@ namespace ReportsTest
             Report report = NewReport("Customr=Jan;Amount=3");
             Exception ex = Assert.ThrowsException<Exception>(() => report.GetOutputStream2(IARxReport.eOutputType.PDF));
             Assert.AreEqual("Brak parametru Customer - [4]Customer", ex.Message);
+        }
+
+        [TestMethod]
+        public void LinkedShortParameterIsSkipped()
+        {
+            Report report = NewReport("Customer=Jan;Amount=3", "<Parameter Name=\"Lnk\" Linked=\"true\" />");
+            CollectionAssert.DoesNotContain(report.GetParameterNames().Select(p => p.ParamFieldName).ToArray(), "Lnk");
+            StringAssert.StartsWith(Text(report.GetOutputStream2(IARxReport.eOutputType.PDF)), "%PDF-");
+        }
+
+        [TestMethod]
+        public void ViewerExportConvertsParameters()
+        {
+            string date = "<Parameter Name=\"AsOf\" Type=\"DateField\" />";
+            string word = Text(NewReport("Customer=Jan;Amount=3;AsOf=2024-03-15", date).GetOutputStream(IARxReport.eOutputType.Word));
+            StringAssert.Contains(word, "AsOf = 03/15/2024 00:00:00");
+            Report report = NewReport("Customer=Jan;Amount=dużo;AsOf=2024-03-15", date);
+            Exception ex = Assert.ThrowsException<Exception>(() => report.GetOutputStream(IARxReport.eOutputType.PDF));
+            Assert.AreEqual(Assert.ThrowsException<Exception>(() => report.GetOutputStream2(IARxReport.eOutputType.PDF)).Message, ex.Message);
+            StringAssert.EndsWith(ex.Message, " - [4]Amount");
         }
     }
 }
