@@ -17,6 +17,40 @@ CREATE TABLE SYFiles (
 )
 GO
 
+-- Vision (004) reports and menus, as ObjectExport reads them: a report's file is SYFiles.FileID2 = RptFileID2;
+-- its selects, fields and export maps hang on ReportID; a sub-menu's MenuKey starts with its menu's MenuKey.
+CREATE TABLE SYReports (
+    ReportID nvarchar(50) NOT NULL PRIMARY KEY,
+    RptFileID2 nvarchar(50) NULL
+)
+GO
+
+CREATE TABLE SYReportSelects (
+    ReportID nvarchar(50) NOT NULL,
+    SelectID nvarchar(50) NOT NULL,
+    PRIMARY KEY (ReportID, SelectID)
+)
+GO
+
+CREATE TABLE SYReportFields (
+    ReportID nvarchar(50) NOT NULL,
+    FieldID nvarchar(50) NOT NULL,
+    PRIMARY KEY (ReportID, FieldID)
+)
+GO
+
+CREATE TABLE SYExMaps (
+    ReportID nvarchar(50) NOT NULL,
+    MapID nvarchar(50) NOT NULL,
+    PRIMARY KEY (ReportID, MapID)
+)
+GO
+
+CREATE TABLE SYMenus (
+    MenuKey nvarchar(50) NOT NULL PRIMARY KEY
+)
+GO
+
 -- ModuleCode is a module ("JPK", "FENROREX") or an owner ("VC.{ProfileID}"); '' holds global settings.
 CREATE TABLE SYSettings (
     ModuleCode nvarchar(100) NOT NULL,

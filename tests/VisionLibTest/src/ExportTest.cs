@@ -204,6 +204,28 @@ namespace VisionLibTest
             CollectionAssert.AreEqual(new[] { "A" }, Rows(freshDb, "SELECT ZoneID FROM SYS_Zones WHERE FormID = @p0", id));
         }
 
+        [TestMethod]
+        public void ReportExportedWithItsFileIsRecreatedOnAFreshDatabase()
+        {
+            string id = NewID("RPT");
+            TestShared.SqlStandIn.Sql("INSERT INTO SYFiles (FileID2, FileName, FileSize, FileContentType, img) VALUES (@p0, N'Faktura.rpt', 3, 'application/octet-stream', 0x0A0BFF)", id + "_F");
+            TestShared.SqlStandIn.Sql("INSERT INTO SYReports (ReportID, RptFileID2) VALUES (@p0, @p1)", id, id + "_F");
+            TestShared.SqlStandIn.Sql("INSERT INTO SYReportFields (ReportID, FieldID) VALUES (@p0, 'Kwota')", id);
+
+            ObjectExport export = new ObjectExport(ObjectExport.eObjectKind.REPORT, id, "TST", "admin");
+            export.doExport();
+            export.Close();
+            Run(freshDb, export.ObjDefinition);
+
+            foreach (string sql in new[] { "SELECT * FROM SYReports WHERE ReportID = @p0", "SELECT * FROM SYReportFields WHERE ReportID = @p0",
+                "SELECT * FROM SYFiles WHERE FileID2 = @p0 + '_F' AND img = 0x0A0BFF" })
+            {
+                List<string> expected = Rows(Source, sql, id);
+                Assert.AreEqual(1, expected.Count, sql);
+                CollectionAssert.AreEqual(expected, Rows(freshDb, sql, id), sql);
+            }
+        }
+
         /// <summary>What a page's button handler does: export the form, then hand the script to the browser.</summary>
         class ExportPage : Page
         {

@@ -298,6 +298,21 @@ namespace VisionLibTest
             CollectionAssert.AreEquivalent(new[] { "Bramero" }, Column(o.Dataset.Tables["TLine"], "Name"));
         }
 
+        [TestMethod]
+        public void TimeLineOfAPagedFormGivesThatPagesRows()
+        {
+            string id = "TL_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            dtVS_Forms.DB_CopyForm("DEMO_CONTACTS_TL", id, null);
+            TestShared.SqlStandIn.Sql("UPDATE VS_Forms SET AllowPagging = 1, PageSize = 1 WHERE FormID = @p0", id);
+            BaseConfigure.AllowSQLPaging = true;
+            myObject o = Open(id, "admin");
+
+            o.CurrentPage = 1;
+            o.LoadTLTable(new DateTime(2026, 3, 15));
+            Assert.IsFalse(o.myError.IsError, o.myError.Message);
+            CollectionAssert.AreEqual(new[] { "Anna Nowak" }, Column(o.Dataset.Tables["TLine"], "Name"));
+        }
+
         // ---------------- D. Rights ----------------
 
         [TestMethod]
