@@ -2560,9 +2560,10 @@ namespace Bramero.Vision.Lib
 
                     if (Bramero.Base.Configuration.Configure.AllowSQLPaging && myConfigure.Form.F_AllowPagging)
                     {
-                        SQL = string.Format(SQL, (OrderBy == "" ? PKLists.Substring(0, PKLists.Length - 1).Replace(';', ',') : OrderBy), (CurrentPage * myConfigure.Form.F_PageSize), ((CurrentPage + 1) * myConfigure.Form.F_PageSize));
-                        AddToParameter(ref Parameters, new SqlParameter("@_PAGEFROM", CurrentPage * (myConfigure.Form.F_PageSize == 0 ? 50 : myConfigure.Form.F_PageSize) + (CurrentPage == 0 ? 0 : 1)));
-                        AddToParameter(ref Parameters, new SqlParameter("@_PAGETO", (CurrentPage + 1) * (myConfigure.Form.F_PageSize == 0 ? 50 : myConfigure.Form.F_PageSize)));
+                        int F = CurrentPage * (myConfigure.Form.F_PageSize == 0 ? 50 : myConfigure.Form.F_PageSize) + (CurrentPage == 0 ? 0 : 1), T = (CurrentPage + 1) * (myConfigure.Form.F_PageSize == 0 ? 50 : myConfigure.Form.F_PageSize);
+                        SQL = string.Format(SQL, (OrderBy == "" ? PKLists.Substring(0, PKLists.Length - 1).Replace(';', ',') : OrderBy), F, T);
+                        AddToParameter(ref Parameters, new SqlParameter("@_PAGEFROM", F));
+                        AddToParameter(ref Parameters, new SqlParameter("@_PAGETO", T));
                     }
 
                     if (this.myConfigure.InDebug)

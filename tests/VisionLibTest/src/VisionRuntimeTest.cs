@@ -301,16 +301,20 @@ namespace VisionLibTest
         [TestMethod]
         public void TimeLineOfAPagedFormGivesThatPagesRows()
         {
-            string id = "TL_" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            dtVS_Forms.DB_CopyForm("DEMO_CONTACTS_TL", id, null);
-            TestShared.SqlStandIn.Sql("UPDATE VS_Forms SET AllowPagging = 1, PageSize = 1 WHERE FormID = @p0", id);
             BaseConfigure.AllowSQLPaging = true;
-            myObject o = Open(id, "admin");
+            // the form's own SELECT, and one of its own grid SELECT wrapped in RowNum >= {1} AND RowNum <= {2}
+            foreach (string gridSelect in new[] { "", "SELECT main.* FROM dbo.[VS_DemoContacts] main WHERE 1 = 1" })
+            {
+                string id = "TL_" + Guid.NewGuid().ToString("N").Substring(0, 8);
+                dtVS_Forms.DB_CopyForm("DEMO_CONTACTS_TL", id, null);
+                TestShared.SqlStandIn.Sql("UPDATE VS_Forms SET AllowPagging = 1, PageSize = 1, SQLGridSelect = @p1 WHERE FormID = @p0", id, gridSelect);
+                myObject o = Open(id, "admin");
 
-            o.CurrentPage = 1;
-            o.LoadTLTable(new DateTime(2026, 3, 15));
-            Assert.IsFalse(o.myError.IsError, o.myError.Message);
-            CollectionAssert.AreEqual(new[] { "Anna Nowak" }, Column(o.Dataset.Tables["TLine"], "Name"));
+                o.CurrentPage = 1;
+                o.LoadTLTable(new DateTime(2026, 3, 15));
+                Assert.IsFalse(o.myError.IsError, o.myError.Message);
+                CollectionAssert.AreEqual(new[] { "Anna Nowak" }, Column(o.Dataset.Tables["TLine"], "Name"), gridSelect);
+            }
         }
 
         // ---------------- D. Rights ----------------
