@@ -41,18 +41,23 @@ namespace PrinterBase
         /// </summary>
         public static string DefaultPrinterName()
         {
-            return new PrinterSettings().PrinterName;
+            lock (printingLock)
+                return new PrinterSettings().PrinterName;
         }
 
-        static readonly object installedLock = new object();
+        /// <summary>
+        /// Drukowanie Mono trzyma listę drukarek i plik bufora bieżącego zadania w stanie statycznym, więc
+        /// do niego wchodzi jeden wątek naraz. Ten sam obiekt (typ PrinterSettings, widoczny bez wzajemnych
+        /// referencji) blokuje też PdfDocument (Spire.Pdf) przy tworzeniu dokumentu, nazwie drukarki i Print().
+        /// </summary>
+        static readonly object printingLock = typeof(PrinterSettings);
 
         /// <summary>
         /// Czy drukarka o podanej nazwie jest zainstalowana (jest wśród kolejek, które widzi system).
-        /// Kolejki wylicza jeden wątek naraz: Mono nie wylicza ich równolegle z kilku profili.
         /// </summary>
         public static bool PrinterStatus(string printerName)
         {
-            lock (installedLock)
+            lock (printingLock)
                 foreach (string installed in PrinterSettings.InstalledPrinters)
                 {
                     if (installed == printerName)

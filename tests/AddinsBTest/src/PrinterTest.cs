@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -60,7 +61,7 @@ namespace AddinsBTest
             int rc, job = Command("lpstat", "-W all -o " + QueueName, out rc).Split('\n').Where(l => l.StartsWith(QueueName + "-"))
                 .Max(l => int.Parse(l.Substring(QueueName.Length + 1).Split(' ')[0]));
             for (int i = 0; i < 100 && Command("lpstat", "-o " + QueueName, out rc).Contains(QueueName + "-" + job + " "); i++) Thread.Sleep(100);
-            string output = Directory.GetFiles(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "PDF"), "*-job_" + job + ".pdf").Single();
+            string output = Directory.GetFiles(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "PDF"), "*-job_" + job + ".pdf").OrderBy(File.GetLastWriteTime).Last();
             StringAssert.Contains(Command("gs", "-q -dNOPAUSE -dBATCH -sDEVICE=txtwrite -sOutputFile=- \"" + output + "\"", out rc), "Faktura FV/RAW");
         }
 
@@ -84,6 +85,37 @@ namespace AddinsBTest
             Assert.AreEqual("FileID2='" + fileId + "' " + printed + (printed == "" ? "" : "\r\n"), mail.F_ErrorMessage);
             for (int i = 0; i < 50 && Jobs() == jobs; i++) Thread.Sleep(100);
             Assert.AreEqual(jobs + 1, Jobs(), "a job in the queue " + QueueName);
+        }
+
+        [TestMethod, Timeout(60000)]
+        public void TwoSpireProfilesPrintEveryRowOfOneCycle()
+        {
+            // the host's and the add-in's logs, from their present ends
+            Dictionary<string, long> logs = Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.log").ToDictionary(f => f, f => new FileInfo(f).Length);
+            int rc;
+            Action idle = () => { for (int i = 0; i < 100 && Command("lpstat", "-o " + QueueName, out rc).Contains(QueueName + "-"); i++) Thread.Sleep(100); };
+            idle(); // the jobs of the tests before this one are written first
+            DateTime started = DateTime.Now;
+            List<string> mailIds = new List<string>();
+            foreach (string profileId in new[] { "DRUK5", "DRUK6" })
+            {
+                Profile(profileId, "Printer", true, QueueName, false, "SPR");
+                for (int i = 1; i <= 3; i++)
+                {
+                    mailIds.Add(Queue(profileId, "", "1"));
+                    Attach(mailIds.Last(), "faktura_" + profileId + "_" + i + ".pdf", Pdf("Faktura " + profileId + "/" + i));
+                }
+            }
+
+            Run(() => mailIds.All(id => dtNL_Mails.DB_GetByID(id).F_Status != "Qued"));
+
+            Assert.IsTrue(mailIds.All(id => dtNL_Mails.DB_GetByID(id).F_Status == "Sended"));
+            idle();
+            string[] printed = Directory.GetFiles(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "PDF"), "*-job_*.pdf")
+                .Where(f => File.GetLastWriteTime(f) >= started && new FileInfo(f).Length > 0).ToArray();
+            Assert.AreEqual(6, printed.Length, "finished cups-pdf jobs");
+            foreach (string log in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.log"))
+                Assert.IsFalse(Written(log, logs.ContainsKey(log) ? logs[log] : 0).Contains("[E]"), Written(log, logs.ContainsKey(log) ? logs[log] : 0));
         }
 
         [TestMethod, Timeout(60000)]
