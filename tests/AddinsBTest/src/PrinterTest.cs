@@ -24,6 +24,8 @@ namespace AddinsBTest
     public class PrinterTest
     {
         const string QueueName = "PDF";
+        // cups-pdf writes each finished job to ~/PDF/<title>-job_<id>.pdf
+        static readonly string PrintedDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "PDF");
         static Process cupsd;
 
         [ClassInitialize]
@@ -57,11 +59,11 @@ namespace AddinsBTest
         public void RawSendsAttachmentToQueue()
         {
             PrintsAttachment("DRUK1", "RAW", "Printed");
-            // cups-pdf writes the finished job to ~/PDF/<title>-job_<id>.pdf: its page holds the PDF's text
+            // its page holds the PDF's text
             int rc, job = Command("lpstat", "-W all -o " + QueueName, out rc).Split('\n').Where(l => l.StartsWith(QueueName + "-"))
                 .Max(l => int.Parse(l.Substring(QueueName.Length + 1).Split(' ')[0]));
             for (int i = 0; i < 100 && Command("lpstat", "-o " + QueueName, out rc).Contains(QueueName + "-" + job + " "); i++) Thread.Sleep(100);
-            string output = Directory.GetFiles(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "PDF"), "*-job_" + job + ".pdf").OrderBy(File.GetLastWriteTime).Last();
+            string output = Directory.GetFiles(PrintedDir, "*-job_" + job + ".pdf").OrderBy(File.GetLastWriteTime).Last();
             StringAssert.Contains(Command("gs", "-q -dNOPAUSE -dBATCH -sDEVICE=txtwrite -sOutputFile=- \"" + output + "\"", out rc), "Faktura FV/RAW");
         }
 
@@ -111,11 +113,14 @@ namespace AddinsBTest
 
             Assert.IsTrue(mailIds.All(id => dtNL_Mails.DB_GetByID(id).F_Status == "Sended"));
             idle();
-            string[] printed = Directory.GetFiles(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "PDF"), "*-job_*.pdf")
+            string[] printed = Directory.GetFiles(PrintedDir, "*-job_*.pdf")
                 .Where(f => File.GetLastWriteTime(f) >= started && new FileInfo(f).Length > 0).ToArray();
             Assert.AreEqual(6, printed.Length, "finished cups-pdf jobs");
             foreach (string log in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.log"))
-                Assert.IsFalse(Written(log, logs.ContainsKey(log) ? logs[log] : 0).Contains("[E]"), Written(log, logs.ContainsKey(log) ? logs[log] : 0));
+            {
+                string written = Written(log, logs.ContainsKey(log) ? logs[log] : 0);
+                Assert.IsFalse(written.Contains("[E]"), written);
+            }
         }
 
         [TestMethod, Timeout(60000)]
