@@ -8,21 +8,24 @@ export MONO_IOMAP=all
 dotnet build Bramero.slnx -v q -nologo
 log=$(mktemp)
 status=0
-# WinForms needs a display: a private Xvfb on a free number, no cookie; its log is shown if it does
-# not come up, and the next number is tried
+# WinForms needs a display: a private Xvfb on a free number, no cookie. Started with SIGUSR1
+# ignored, the server sends that signal to this script once it takes connections (as xvfb-run
+# waits for it); the first start after an install can take long. Its log is shown if it does not
+# come up, and the next number is tried
 n=99
 xvfb=
+ready=
+trap 'ready=1' USR1
 trap 'kill $xvfb 2>/dev/null; rm -f "$log" "$log.x"' EXIT
 for try in 1 2 3 4 5; do
     while [ -e /tmp/.X$n-lock ] || [ -e /tmp/.X11-unix/X$n ]; do n=$((n + 1)); done
-    Xvfb :$n -screen 0 1280x1024x24 -nolisten tcp >"$log.x" 2>&1 &
+    (trap '' USR1; exec Xvfb :$n -screen 0 1280x1024x24 -nolisten tcp) >"$log.x" 2>&1 &
     xvfb=$!
-    for i in $(seq 100); do [ -S /tmp/.X11-unix/X$n ] || ! kill -0 $xvfb 2>/dev/null && break; sleep 0.1; done
-    kill -0 $xvfb 2>/dev/null && break
-    echo "Xvfb :$n did not start:"; cat "$log.x"; n=$((n + 1))
+    for i in $(seq 1200); do [ -n "$ready" ] || ! kill -0 $xvfb 2>/dev/null && break; sleep 0.1; done
+    [ -n "$ready" ] && kill -0 $xvfb 2>/dev/null && break
+    echo "Xvfb :$n did not start:"; cat "$log.x"; kill $xvfb 2>/dev/null || true; n=$((n + 1))
 done
-kill -0 $xvfb 2>/dev/null || exit 1
-[ -S /tmp/.X11-unix/X$n ] || { echo "Xvfb :$n has no socket file yet:"; cat "$log.x"; }
+[ -n "$ready" ] || exit 1
 export DISPLAY=:$n
 unset XAUTHORITY
 dotnet test Bramero.slnx --no-build -nologo 2>&1 | tee "$log" || status=$?
