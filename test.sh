@@ -23,7 +23,7 @@ for try in 1 2 3 4 5; do
     xvfb=$!
     for i in $(seq 1200); do [ -n "$ready" ] || ! kill -0 $xvfb 2>/dev/null && break; sleep 0.1; done
     [ -n "$ready" ] && kill -0 $xvfb 2>/dev/null && break
-    echo "Xvfb :$n did not start:"; cat "$log.x"; kill $xvfb 2>/dev/null || true; n=$((n + 1))
+    echo "Xvfb :$n did not start:"; cat "$log.x"; kill $xvfb 2>/dev/null || true; ready=; n=$((n + 1))
 done
 [ -n "$ready" ] || exit 1
 export DISPLAY=:$n
