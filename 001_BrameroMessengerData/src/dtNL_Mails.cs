@@ -746,7 +746,7 @@ namespace Bramero.Messenger.Data
 																new SqlParameter("@isSMS", _isSMS ),
 																new SqlParameter("@DeliveryReport", (object)_DeliveryReport??System.DBNull.Value ),
 																new SqlParameter("@ProfileID", (object)_ProfileID??System.DBNull.Value ),
-																new SqlParameter("@SendDate", _SendDate ),
+																new SqlParameter("@SendDate", _SendDate==DateTime.MinValue?System.DBNull.Value:(object)_SendDate),
 																new SqlParameter("@ErrorMessage", "" ),
 																new SqlParameter("@SendReport", System.DBNull.Value ),
 																new SqlParameter("@Options", System.DBNull.Value ),
@@ -763,14 +763,17 @@ namespace Bramero.Messenger.Data
 			Parameters[0].Direction=ParameterDirection.InputOutput;
 			Parameters[13].Direction=ParameterDirection.InputOutput;
 			Parameters[15].Direction=ParameterDirection.InputOutput;
-			// Index 15 is @UPDDATE. The parameter starts as DBNull with no type to infer a size
-			// from, so Size is set to 8, a datetime's storage size, for the returned value.
+			// Index 15 is @UPDDATE. The parameter starts as DBNull with no type to infer, so its
+			// type is set to DateTime and Size to 8, a datetime's storage size, for the returned value.
+			Parameters[15].SqlDbType=SqlDbType.DateTime;
 			Parameters[15].Size=8;
 			// Index 18 is @SendAfter, returned the same way.
 			Parameters[18].Direction=ParameterDirection.InputOutput;
+			Parameters[18].SqlDbType=SqlDbType.DateTime;
 			Parameters[18].Size=8;
 			// Index 20 is @ExpireDate, returned the same way.
 			Parameters[20].Direction=ParameterDirection.InputOutput;
+			Parameters[20].SqlDbType=SqlDbType.DateTime;
 			Parameters[20].Size=8;
 
 			SqlParameterCollection	Outputs=DataReader.MSSQL_DB_Update( "NL_Mails_Update", Parameters );
