@@ -14,6 +14,7 @@ namespace Bramero.Messenger.Interface
 
         IAMAddin pAddin;
         int startCount;
+        bool pLoadFailed;
         System.IO.StreamReader pReader;
 
         SortedDictionary<string, Control> pConfig = new SortedDictionary<string, Control>();
@@ -35,7 +36,7 @@ namespace Bramero.Messenger.Interface
             }
             catch (Exception ex)
             {
-
+                pLoadFailed = true;
             }
 
  
@@ -84,9 +85,9 @@ namespace Bramero.Messenger.Interface
 
                 if (input.Length > 0)
                 {
-                    // A label containing ';' would shift later values, since the line is split on
-                    // every semicolon.
+                    // A label containing ';' yields extra parts, which are joined back into the label.
                     String[] Dat = input.Split(';');
+                    if (Dat.Length > 6) Dat = new String[] { Dat[0], String.Join(";", Dat, 1, Dat.Length - 5), Dat[Dat.Length - 4], Dat[Dat.Length - 3], Dat[Dat.Length - 2], Dat[Dat.Length - 1] };
                     Control c = new Control();
                     c.Name = Dat[0];
                     if (Dat.Length > 1) c.Label = Dat[1];
@@ -131,7 +132,7 @@ namespace Bramero.Messenger.Interface
         {
             // Only writes when entries were added; the shown code never removes any, so a count
             // change means new fields.
-            if (pConfig.Count != startCount) SaveConfig();
+            if (!pLoadFailed && pConfig.Count != startCount) SaveConfig();
 
         }
 
