@@ -283,6 +283,11 @@ namespace Bramero.Messenger.Lib
                             exitLoop = true;
                         }
                     }
+                    else
+                    {
+                        MyStatus = eStatus.Stoped;
+                        exitLoop = true;
+                    }
 
                     // Activity messages are logged only on the first pass so the log does not
                     // repeat them every cycle.
@@ -405,11 +410,11 @@ namespace Bramero.Messenger.Lib
                     start.F_SendDate = DateTime.Now;
                     iAdd.doGet(ref start);
                     lastMessageId = lastId;
+                    // The received row is stored whether or not the plug-in is kept alive.
+                    toLog(string.Format("Addin get odebrano : \"{0}\" od \"{1}\"", start.F_HtmlBody, start.F_Recipient), Shareds.eMsgType.eDebug);
+                    start.DB_Update();
                     if (!keepAddinAlive)
                     {
-                        // The received row is stored only when the plug-in is not kept alive.
-                        toLog(string.Format("Addin get odebrano : \"{0}\" od \"{1}\"", start.F_HtmlBody, start.F_Recipient), Shareds.eMsgType.eDebug);
-                        start.DB_Update();
                         iAdd = null;
                     }
                 }
