@@ -49,8 +49,8 @@ namespace Bramero.Messenger.Lib
 		}
 
 		/// <summary>
-		/// The thread is created once in the constructor, and a Thread can be started only once, so
-		/// calling Start again on the same instance throws.
+		/// A new worker thread is created on every Start, because a Thread can be started only
+		/// once.
 		/// </summary>
 		public void Start()
 		{
@@ -65,6 +65,7 @@ namespace Bramero.Messenger.Lib
 			}
 			MyStatus = eStatus.Waiting;
 			stopInProgres = false;
+			myThread = new Thread( mainProcess );
 			myThread.Start();
 			toLog( "Uruchomiony." );
 		}
@@ -383,8 +384,10 @@ namespace Bramero.Messenger.Lib
 										toLog( "[" + MyProfileID + ".downloadFile.ex] " + ex.Message, Shareds.eMsgType.eException );
 									}
 								}
-								catch
+								catch( Exception ex )
 								{
+									toLog( string.Format( "błąd obsługi pliku {0} \n{1}", rcdFile, ex.ToString() ),
+										Shareds.eMsgType.eException );
 								}
 
 							}
@@ -577,6 +580,11 @@ namespace Bramero.Messenger.Lib
 							MyStatus = eStatus.Stoped;
 							stop = true;
 						}
+					}
+					else
+					{
+						MyStatus = eStatus.Stoped;
+						stop = true;
 					}
 				}
 				catch( Exception ex )
