@@ -211,7 +211,7 @@ namespace Bramero.Messenger.Lib
                                         if (!IPAddress.TryParse(pSettings.F_SMTPServer, out _ip))
                                         {
                                             toLog(string.Format("[{0}] niepoprawny adres IP w ustawieniach profilu <{1}>", MyProfileID, pSettings.F_SMTPServer), Shareds.eMsgType.eWarning);
-                                            return;
+                                            throw new ArgumentException(string.Format("niepoprawny adres IP w ustawieniach profilu <{0}>", pSettings.F_SMTPServer));
                                         }
                                     }
                                     if (_community == null)
@@ -459,7 +459,7 @@ namespace Bramero.Messenger.Lib
                 {
                     toLog(string.Format("[{0}] błąd: {1}", MyProfileID, vEx.Message), Shareds.eMsgType.eException);
                 }
-            } while (!ending);
+            } while (!ending && !stopInProgres);
         }
     }
 }
