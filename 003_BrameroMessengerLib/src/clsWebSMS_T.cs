@@ -248,7 +248,7 @@ namespace Bramero.Messenger.Lib
                                 postDataString.Append(@"</sender>");
                                 postDataString.Append(@"<messages>");
                                 postDataString.Append(@"<singleContent>");
-                                postDataString.Append(@"<content>").Append(Shareds.DecodeAnsi(row.F_HtmlBody, @"UTF-8", "iso8859-2")).Append(@"</content>");
+                                postDataString.Append(@"<content>").Append(System.Security.SecurityElement.Escape(Shareds.DecodeAnsi(row.F_HtmlBody, @"UTF-8", "iso8859-2"))).Append(@"</content>");
                                 if (row.F_Recipient != null)
                                 {
                                     // Recipients may be separated by ';' or ','. Blank pieces such
@@ -259,11 +259,11 @@ namespace Bramero.Messenger.Lib
                                         if (recipient.Trim().Length > 0)
                                         {
                                             postDataString.Append(@"<recipient>");
-                                            // Only the untrimmed length is tested. A
+                                            // The trimmed length is tested. A
                                             // nine-character entry gets "48" prepended, so
                                             // "600111222" is sent as "48600111222". Entries of any
                                             // other length are sent trimmed, as they are.
-                                            if (recipient.Length == 9) { postDataString.Append(@"<MSISDN>48").Append(recipient.Trim()).Append(@"</MSISDN>"); }
+                                            if (recipient.Trim().Length == 9) { postDataString.Append(@"<MSISDN>48").Append(recipient.Trim()).Append(@"</MSISDN>"); }
                                             else { postDataString.Append(@"<MSISDN>").Append(recipient.Trim()).Append(@"</MSISDN>"); }
                                             postDataString.Append(@"</recipient>");
                                         }
