@@ -387,13 +387,16 @@ namespace Bramero.Messenger.Lib
                                     {
                                         if (msisdnReady.Trim().Length > 0)
                                         {
+                                            string msisdnTrim = msisdnReady.Trim();
+                                            if (msisdnTrim.StartsWith("+") && msisdnTrim.Length != 13)
+                                                msisdnTrim = "00" + msisdnTrim.Substring(1);
                                             //uwaga - bug na Tmobile - nie potrafią zlikwidować bugu
-                                            if (msisdnReady.Length == 13) //+48 i 9 cyfr
-                                                xmlSMS.Append("<msisdn>").Append(SecurityElement.Escape(msisdnReady.Trim())).Append("</msisdn>");
-                                            else if (msisdnReady.Length == 11)
-                                                xmlSMS.Append("<msisdn>").Append("00").Append(SecurityElement.Escape(msisdnReady.Trim())).Append("</msisdn>");
+                                            if (msisdnTrim.Length == 13) //+48 i 9 cyfr
+                                                xmlSMS.Append("<msisdn>").Append(SecurityElement.Escape(msisdnTrim)).Append("</msisdn>");
+                                            else if (msisdnTrim.Length == 11)
+                                                xmlSMS.Append("<msisdn>").Append("00").Append(SecurityElement.Escape(msisdnTrim)).Append("</msisdn>");
                                             else
-                                                xmlSMS.Append("<msisdn>").Append("0048").Append(SecurityElement.Escape(msisdnReady.Trim())).Append("</msisdn>");
+                                                xmlSMS.Append("<msisdn>").Append("0048").Append(SecurityElement.Escape(msisdnTrim)).Append("</msisdn>");
                                         }
                                     }
                                 }
@@ -893,6 +896,8 @@ namespace Bramero.Messenger.Lib
                             MyStatus = eStatus.Stoped;
                             iEndvar = true;
                         }
+                    else
+                        iEndvar = true;
                 }
                 catch (Exception ex)
                 {
