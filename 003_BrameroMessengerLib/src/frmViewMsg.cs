@@ -88,6 +88,7 @@ namespace Bramero.Messenger.Lib
                 0,
                 0
                 });
+                txtLp.Minimum = Math.Min(1, pMails.Length);
                 txtLp.Enabled = true;
             }
             catch (Exception exception)
@@ -174,10 +175,17 @@ namespace Bramero.Messenger.Lib
             openFileDialog.Filter = "Wszystkie (*.*)|*.*";
             openFileDialog.FilterIndex = 1;
             openFileDialog.Multiselect = false;
-            if (openFileDialog.ShowDialog() == DialogResult.OK)
+            if (pMails != null && pMails.Length != 0 && openFileDialog.ShowDialog() == DialogResult.OK)
             {
                 // Attaches to the message at the current spinner position.
-                addSYFiles(pMails[(int)txtLp.Value - 1].F_MailID, openFileDialog.FileName);
+                try
+                {
+                    addSYFiles(pMails[(int)txtLp.Value - 1].F_MailID, openFileDialog.FileName);
+                }
+                catch (Exception exception)
+                {
+                    Shareds.Error(exception);
+                }
             }
         }
 
