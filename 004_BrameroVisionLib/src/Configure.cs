@@ -75,7 +75,7 @@ namespace Bramero.Vision.Lib {
                 OFieldName = "";
                 pValue = "";
                 Type = sQueryStringFieldType.RunTime;
-                Datatype = typeof(object);
+                Datatype = vType;
             }
 
 
