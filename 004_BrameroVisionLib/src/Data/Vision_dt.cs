@@ -335,7 +335,7 @@ namespace Bramero.Vision.Lib.Data
             string _Result = "";
             DataTable dt = DataReader.MSSQL_DBDT_Get("VS_Tabs_GetRightsByTabGRP", new SqlParameter("@FormID", _FormID), new SqlParameter("@UserID", _UserID), new SqlParameter("@TabGroup", _TabGroup), new SqlParameter("@AppCode", _AppCode));
             int __i = 0;
-            if (dt.Rows.Count > 1) {
+            if (dt.Rows.Count > 0) {
                 foreach (DataRow row in dt.Rows) {
                     // The comma goes before every value except the first, so the string never
                     // starts or ends with a separator.
@@ -363,7 +363,7 @@ namespace Bramero.Vision.Lib.Data
             string _Result = "";
             DataTable dt = DataReader.MSSQL_DBDT_Get("VS_Tabs_GetRightsByTabGRP", new SqlParameter("@FormID", _FormID), new SqlParameter("@UserID", _UserID), new SqlParameter("@TabGroup", _TabGroup));
             int __i = 0;
-            if (dt.Rows.Count > 1) {
+            if (dt.Rows.Count > 0) {
                 foreach (DataRow row in dt.Rows) {
                     _Result = _Result + ((__i > 0) ? "," : "") + row[0].ToString();
                     __i++;
