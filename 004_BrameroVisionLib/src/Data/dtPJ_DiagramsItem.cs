@@ -124,8 +124,7 @@ namespace Bramero.Vision.Lib.Data
 			if (Row[FName_CREUSER] != DBNull.Value) pF_CREUSER = (string) Row[FName_CREUSER];
 			if (Row[FName_UPDDATE] != DBNull.Value) pF_UPDDATE = DateTime.Parse(Row[FName_UPDDATE].ToString());
 			if (Row[FName_UPDUSER] != DBNull.Value) pF_UPDUSER = (string) Row[FName_UPDUSER];
-			// TStamp is not read here, so an item built from a row always has F_TStamp = 0 until
-			// it is set by hand.
+			if (Row[FName_TStamp] != DBNull.Value) pF_TStamp = int.Parse(Row[FName_TStamp].ToString());
 			if (Row[FName_RSTATUS] != DBNull.Value) pF_RSTATUS = int.Parse(Row[FName_RSTATUS].ToString());
 			if (Row[FName_DELETED] != DBNull.Value) pF_DELETED = bool.Parse(Row[FName_DELETED].ToString());
 			if (Row[FName_SourceID] != DBNull.Value) pF_SourceID = (string) Row[FName_SourceID];
