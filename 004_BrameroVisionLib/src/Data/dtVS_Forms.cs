@@ -4155,9 +4155,8 @@ namespace Bramero.Vision.Lib.Data
                                          new SqlParameter("@AppCode", _AppCode)
                                          );
             int i = 0;
-            // The rows are joined only when there are two or more. A single row gives an empty
-            // string, the same as no rows.
-            if (dt.Rows.Count > 1)
+            // The rows are joined when there is at least one. No rows give an empty string.
+            if (dt.Rows.Count > 0)
             {
                 foreach (DataRow dr in dt.Rows)
                 {
