@@ -4861,11 +4861,11 @@ namespace Bramero.Vision.Lib.Data
             ImportCreator_ImportItemName,
             ImportCreator_StartRow,
             /// <summary>
-            /// The explicit value restarts numbering here. This member is 1500, the next is 1501,
-            /// and so on, so these keys do not follow on from the preceding position. Their texts
-            /// resolve only if the tables hold an entry at that index.
+            /// The explicit value continues numbering from the preceding member, so these keys
+            /// follow on from the preceding position. Their texts resolve only if the tables hold
+            /// an entry at that index.
             /// </summary>
-            ImportCreator_SQL = 1500,
+            ImportCreator_SQL = ImportCreator_StartRow + 1,
             ImportCreator_ImportID,
             ImportCreator_ImportName,
             ImportCreator_ImportDesc,
