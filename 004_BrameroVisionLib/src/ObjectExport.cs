@@ -465,7 +465,7 @@ namespace Bramero.Vision.Lib{
             string vParams = "";
             // The parameter list, the insert columns and the exec arguments all follow the same
             // non-identity column order. The exec calls pass named parameters, but all three loops
-            // must still skip the same columns.
+            // must still skip the same identity columns.
             foreach (DataColumn dc in ds.Tables[0].Columns){
                 if (!isIdentity(ds3, dc.ColumnName))
                     vParams += (vParams == "" ? "" : ", " + Environment.NewLine + Tabs(1)) + "@" + dc.ColumnName + " " + getColumnType(dc);
@@ -474,7 +474,7 @@ namespace Bramero.Vision.Lib{
             AddToOutput(vParams, 1);
             AddToOutput(") AS");
 
-            string vWhereI;
+            string vWhereI = "";
             string vWhereU;
             string vColumns, vColumns2, vColumns3;
 
@@ -492,15 +492,15 @@ namespace Bramero.Vision.Lib{
                 }
 
                 // If the table has no primary key and no override is given, there is no IF NOT
-                // EXISTS guard. The INSERT then runs every time, and the ELSE that follows in
-                // INSERTUPDATE mode has no IF to attach to.
+                // EXISTS guard. The INSERT then runs every time, and in INSERTUPDATE mode no
+                // ELSE or UPDATE follows.
                 if (vWhereI != "")
                     AddToOutput("IF NOT EXISTS (SELECT * FROM [" + pTableName + "] WHERE " + vWhereI + ")");
 
                 vColumns = "";
                 vColumns2 = "";
                 foreach (DataColumn dc in ds.Tables[0].Columns){
-                    if (!isIdentity(ds3, dc.ColumnName)){
+                    if (!isIdentity(ds3, dc.ColumnName) && !(string.Equals(dc.ColumnName, "TStamp", StringComparison.OrdinalIgnoreCase) && dc.DataType == typeof(Byte[]))){
                         vColumns += (vColumns == "" ? "[" : ", [") + dc.ColumnName + "]";
                         vColumns2 += (vColumns2 == "" ? "" : ", ") + "@" + dc.ColumnName;
                     }
@@ -510,24 +510,24 @@ namespace Bramero.Vision.Lib{
                 AddToOutput("VALUES (" + vColumns2 + ")", 1);
             }
 
-            if (pExportType == eExportType.INSERTUPDATE)
+            if (pExportType == eExportType.INSERTUPDATE && vWhereI != "")
                 AddToOutput("ELSE");
 
-            if (pExportType == eExportType.INSERTUPDATE || pExportType == eExportType.UPDATE){
+            if ((pExportType == eExportType.INSERTUPDATE && vWhereI != "") || pExportType == eExportType.UPDATE){
                 vWhereU = "";
                 if (vWhere.Length > 0)
                     vWhereU = vWhere;
                 else{
-                    // This loop does not skip identity columns, unlike the insert condition. An
-                    // identity primary key therefore appears here as an @parameter that is never
-                    // declared.
+                    // Like the insert condition, this loop skips identity columns, which have no
+                    // @parameter in the procedure.
                     foreach (DataColumn dc in ds.Tables[0].PrimaryKey)
-                        vWhereU += (vWhereU == "" ? "[" : " AND [") + dc.ColumnName + "] = @" + dc.ColumnName;
+                        if (!isIdentity(ds3, dc.ColumnName))
+                            vWhereU += (vWhereU == "" ? "[" : " AND [") + dc.ColumnName + "] = @" + dc.ColumnName;
                 }
 
                 vColumns3 = "";
                 foreach (DataColumn dc in ds.Tables[0].Columns){
-                    if (!isIdentity(ds3, dc.ColumnName))
+                    if (!isIdentity(ds3, dc.ColumnName) && !(string.Equals(dc.ColumnName, "TStamp", StringComparison.OrdinalIgnoreCase) && dc.DataType == typeof(Byte[])))
                         vColumns3 += (vColumns3 == "" ? "[" : ", [") + dc.ColumnName + "] = @" + dc.ColumnName;
                 }
 
@@ -680,11 +680,17 @@ namespace Bramero.Vision.Lib{
                     for (int i = 0; i < Bytes.Length; ++i){ SBBytes.Append(Bytes[i].ToString("X2")); }
                     return "0x" + SBBytes.ToString();
                 case "System.DateTime":
-                    // The year-month-day format does not depend on the server's language.
+                    // The year-month-day format with a T separator does not depend on the server's language.
                     // Milliseconds are dropped.
-                    return "'" + ((DateTime)value).ToString("yyyy-MM-dd HH:mm:ss") + "'";
+                    return "'" + ((DateTime)value).ToString("yyyy-MM-dd'T'HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + "'";
                 case "System.Boolean":
                     return (value.ToString() == "True" ? "1" : "0");
+                case "System.Guid":
+                    return "'" + value.ToString() + "'";
+                case "System.Double":
+                    return ((Double)value).ToString("R", System.Globalization.CultureInfo.InvariantCulture);
+                case "System.Byte":
+                    return value.ToString();
             }
             return "??";
         }
@@ -709,12 +715,12 @@ namespace Bramero.Vision.Lib{
                 }
                 else{
                     AddToOutput("/*****************************************************************************/");
-                    // Only PROCEDURE is named here. Both functions and views are checked with
-                    // IsView and dropped as VIEW.
-                    AddToOutput("/*** " + (type == "PROCEDURE" ? "PROCEDURE " : "VIEW ") + objName + " ***/");
+                    // Views, procedures and functions are each checked and dropped as their own
+                    // object type.
+                    AddToOutput("/*** " + type + " " + objName + " ***/");
                     AddToOutput("/*****************************************************************************/");
-                    AddToOutput("IF EXISTS (SELECT * FROM dbo.sysobjects WHERE id = object_id(N'[" + objName + "]') AND OBJECTPROPERTY(id, N'" + (type == "PROCEDURE" ? "IsProcedure" : "IsView") + "') = 1)");
-                    AddToOutput("DROP " + (type == "PROCEDURE" ? "PROCEDURE" : "VIEW") + " [" + objName + "]", 1);
+                    AddToOutput("IF EXISTS (SELECT * FROM dbo.sysobjects WHERE id = object_id(N'[" + objName + "]') AND " + (type == "FUNCTION" ? "xtype IN (N'FN', N'IF', N'TF')" : "OBJECTPROPERTY(id, N'" + (type == "PROCEDURE" ? "IsProcedure" : "IsView") + "') = 1") + ")");
+                    AddToOutput("DROP " + type + " [" + objName + "]", 1);
                     AddToOutput("GO");
 
                     DataSet ds2 = new DataSet();
@@ -894,7 +900,7 @@ vSql += @"ORDER BY c.column_id ";
 
                         // EXEC with a string delays compiling this statement until it runs. The
                         // statement fills existing NULLs before the default is attached.
-                        AddToOutput("EXEC ('UPDATE [" + NazwaTabeli + "] SET [" + dc.ColumnName + "] = N" + valDef.Replace("'", "''") + " WHERE [" + dc.ColumnName + "] IS NULL')", 4);
+                        AddToOutput("EXEC ('UPDATE [" + NazwaTabeli + "] SET [" + dc.ColumnName + "] = " + valDef.Replace("'", "''") + " WHERE [" + dc.ColumnName + "] IS NULL')", 4);
                         AddToOutput("ALTER TABLE [" + NazwaTabeli + "] ADD CONSTRAINT [DF_" + NazwaTabeli + "_" + dc.ColumnName + "] DEFAULT (" + valDef + ") FOR [" + dc.ColumnName + "]", 4);
                         AddToOutput("END", 3);												
                         AddToOutput("END", 2);                           
@@ -946,7 +952,7 @@ vSql += @"ORDER BY c.column_id ";
                 for (int i = 0; i < ds2.Tables[0].Rows.Count; i++)
                     vCols += (vCols == "" ? "[" : ", [") + ds2.Tables[0].Rows[i].ToString() + "]";
 
-                if (vCols != ""){
+                if (vCols != "" && vPrim != ""){
                     AddToOutput("IF NOT EXISTS (SELECT * FROM INFORMATION_SCHEMA.CONSTRAINT_COLUMN_USAGE WHERE TABLE_NAME=N'" + NazwaTabeli + "')", 1);
                     AddToOutput("ALTER TABLE [" + NazwaTabeli + "] ADD CONSTRAINT [PK_" + NazwaTabeli + "] PRIMARY KEY NONCLUSTERED (" + vPrim + ")", 2);
                 }
