@@ -28,11 +28,10 @@ namespace Bramero.Vision.Lib
                 // A script whose text starts with VISIONSCRIPT_ID is parsed as a nested tree;
                 // anything else goes through the flat separator-based format below. The header is
                 // followed by one extra character, assumed to be the newline that line 32 skips.
-                if (CommandsStr.Substring(0, AppConstans.VISIONSCRIPT_ID.Length) == AppConstans.VISIONSCRIPT_ID)
+                if (CommandsStr.StartsWith(AppConstans.VISIONSCRIPT_ID, StringComparison.Ordinal))
                 {
                     // The +1 skips the character after the header. A string shorter than the
-                    // header makes the Substring on line 30 throw instead of falling back to the
-                    // flat format.
+                    // header falls back to the flat format.
                     CommandsStr = CommandsStr.Substring(AppConstans.VISIONSCRIPT_ID.Length+1);
                     CommandStrings = CommandsStr.Split(new string[] { "\n" }, StringSplitOptions.None);
 
@@ -381,9 +380,9 @@ namespace Bramero.Vision.Lib
                     case "numeric":
                         return "decimal";
                     case "ntext":
-                        return "nvarchar(max)";
+                        return "nvarchar";
                     case "text":
-                        return "nvarchar(max)";
+                        return "nvarchar";
                     default:
                         return pdbType;
                 }
