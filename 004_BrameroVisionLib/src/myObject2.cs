@@ -1030,7 +1030,7 @@ namespace Bramero.Vision.Lib
                         int paramFrom = 0;
                         int paramTo = 0;
 
-                        paramFrom = CurrentPage * (myConfigure.Form.F_PageSize == 0 ? 50 : myConfigure.Form.F_PageSize);
+                        paramFrom = CurrentPage * (myConfigure.Form.F_PageSize == 0 ? 50 : myConfigure.Form.F_PageSize) + 1;
                         paramTo = (CurrentPage + 1) * (myConfigure.Form.F_PageSize == 0 ? 50 : myConfigure.Form.F_PageSize);
                         soustava = (OrderBy == "" ? (myConfigure.Form.F_CustOrder.Length > 0 ? myConfigure.Form.F_CustOrder : (PKLists.Length > 0 ? PKLists.Substring(0, PKLists.Length - 1).Replace(';', ',') : myConfigure.Fields[0].F_FieldName)) : OrderBy);
 
@@ -1268,7 +1268,9 @@ namespace Bramero.Vision.Lib
                     // Paging
                     if (Bramero.Base.Configuration.Configure.AllowSQLPaging && myConfigure.Form.F_AllowPagging)
                     {
-                        sql = string.Format(sql, (OrderBy == "" ? PKLists.Substring(0, PKLists.Length - 1).Replace(';', ',') : OrderBy), CurrentPage * myConfigure.Form.F_PageSize, (CurrentPage + 1) * myConfigure.Form.F_PageSize);
+                        sql = string.Format(sql, (OrderBy == "" ? (PKLists.Length > 0 ? PKLists.Substring(0, PKLists.Length - 1).Replace(';', ',') : (myConfigure.Form.F_CustOrder.Length > 0 ? myConfigure.Form.F_CustOrder : myConfigure.Fields[0].F_FieldName)) : OrderBy), CurrentPage * myConfigure.Form.F_PageSize + 1, (CurrentPage + 1) * myConfigure.Form.F_PageSize);
+                        AddToParameter(ref pp, new SqlParameter(@"@_PAGEFROM", CurrentPage * myConfigure.Form.F_PageSize + 1));
+                        AddToParameter(ref pp, new SqlParameter(@"@_PAGETO", (CurrentPage + 1) * myConfigure.Form.F_PageSize));
                     }
 
                     if (myConfigure.InDebug) Tracer.Add(pp.ToArray(), sql, "LoadTree");
@@ -1471,7 +1473,9 @@ namespace Bramero.Vision.Lib
                     // Paging
                     if (Bramero.Base.Configuration.Configure.AllowSQLPaging && myConfigure.Form.F_AllowPagging)
                     {
-                        sql = string.Format(sql, (OrderBy == "" ? PKLists.Substring(0, PKLists.Length - 1).Replace(';', ',') : OrderBy), CurrentPage * myConfigure.Form.F_PageSize, (CurrentPage + 1) * myConfigure.Form.F_PageSize);
+                        sql = string.Format(sql, (OrderBy == "" ? (PKLists.Length > 0 ? PKLists.Substring(0, PKLists.Length - 1).Replace(';', ',') : (myConfigure.Form.F_CustOrder.Length > 0 ? myConfigure.Form.F_CustOrder : myConfigure.Fields[0].F_FieldName)) : OrderBy), CurrentPage * myConfigure.Form.F_PageSize + 1, (CurrentPage + 1) * myConfigure.Form.F_PageSize);
+                        AddToParameter(ref pp, new SqlParameter(@"@_PAGEFROM", CurrentPage * myConfigure.Form.F_PageSize + 1));
+                        AddToParameter(ref pp, new SqlParameter(@"@_PAGETO", (CurrentPage + 1) * myConfigure.Form.F_PageSize));
                     }
 
                     if (myConfigure.InDebug) Tracer.Add(pp.ToArray(), sql, "LoadGrid");
