@@ -156,13 +156,14 @@ namespace ZalnoVo {
                 }
             }
 
-            // Orders are written before lines. The two copies are not in one transaction, so if
-            // the line copy fails the orders stay in place.
+            // Orders are written before lines. The two copies share one transaction, so if
+            // the line copy fails the orders are rolled back.
             using (SqlConnection conn = new SqlConnection(ConnectionString)) {
                 conn.Open();
+                SqlTransaction tran = conn.BeginTransaction();
                 // TableLock takes a bulk update lock on each destination table for the duration of
                 // its copy.
-                SqlBulkCopy blk = new SqlBulkCopy(conn, SqlBulkCopyOptions.TableLock, null) {
+                SqlBulkCopy blk = new SqlBulkCopy(conn, SqlBulkCopyOptions.TableLock, tran) {
                     DestinationTableName = "FENROREX_Order",
                     BatchSize = BufferDataSet.Tables["Order"].Rows.Count,
                     BulkCopyTimeout = 0
@@ -173,6 +174,7 @@ namespace ZalnoVo {
                 blk.BatchSize = BufferDataSet.Tables["OrderLine"].Rows.Count;
                 blk.BulkCopyTimeout = 0;
                 blk.WriteToServer(BufferDataSet.Tables["OrderLine"]);
+                tran.Commit();
 
                 blk.Close();
                 conn.Close();
@@ -181,7 +183,7 @@ namespace ZalnoVo {
         /// <summary>
         /// Fetches ready and cancelled orders modified between ImportDate and now, sorted by order
         /// time ascending. It imports them and returns them as XML, or returns a fixed text when
-        /// there are none. On import ImportDate is moved forward to the import time.
+        /// there are none. On import ImportDate is moved forward to the end of the requested range.
         /// </summary>
         public string GetOrders(ref DateTime ImportDate, string user, string pass, string server) {
             var __result = "";
@@ -212,7 +214,8 @@ namespace ZalnoVo {
             // The range bounds are sent as local-time text, e.g. 2024-03-05 14:07:09; seconds are
             // truncated, so the next run begins at the whole second.
             timeRange.date.date_begin = ImportDate.ToString("yyyy-MM-dd HH:mm:ss");
-            timeRange.date.date_end = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            DateTime requestEnd = DateTime.Now;
+            timeRange.date.date_end = requestEnd.ToString("yyyy-MM-dd HH:mm:ss");
             timeRange.date.typeSpecified = true;
 
             #region prod
@@ -233,6 +236,7 @@ namespace ZalnoVo {
                 // Rows are imported before serialization, so if XML serialization fails the orders
                 // are already in the import tables.
                 OrderImport(response.orders, ref ImportDate);
+                ImportDate = requestEnd;
 
                 // The serializer is built from the runtime array type, so the output root element
                 // is that of an orderType array.
