@@ -50,6 +50,8 @@ namespace ZalnoVo
                 // The adapter opens and closes the connection itself for Fill. The explicit Open
                 // below keeps it open for the per-item version queries.
                 SqlConnection objConnection = new SqlConnection(ConnectionString);
+                try
+                {
                 SqlDataAdapter objSqlDataAdapter = new SqlDataAdapter("ARP_ItemGetByWebService", objConnection);
                 objSqlDataAdapter.SelectCommand.Parameters.Add("Date", SqlDbType.DateTime).Value = ImportDate;
 
@@ -227,9 +229,8 @@ namespace ZalnoVo
 
                         if (response.results == null)
                         {
-                            // The first item whose response has no results ends the whole export,
-                            // and the remaining items are not sent.
-                            return "brak zamówień";
+                            // An item whose response has no results is skipped, and the
+                            // remaining items are still sent.
                         }
                         else
                         {
@@ -247,6 +248,11 @@ namespace ZalnoVo
                     }
                 }
                 return res;
+                }
+                finally
+                {
+                    objConnection.Dispose();
+                }
             }
             #endregion
 
