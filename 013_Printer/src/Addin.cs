@@ -116,12 +116,15 @@ namespace Printer
                                         IntPtr ptrBytes = new IntPtr(0);
                                         ptrBytes = System.Runtime.InteropServices.Marshal.AllocCoTaskMem(fileInfo.F_img.Length);
                                         System.Runtime.InteropServices.Marshal.Copy(fileInfo.F_img, 0, ptrBytes, fileInfo.F_img.Length);
-                                        RawPrinterHelper.SendBytesToPrinter(_PrinterName, ptrBytes, fileInfo.F_img.Length);
+                                        bool rawSent = RawPrinterHelper.SendBytesToPrinter(_PrinterName, ptrBytes, fileInfo.F_img.Length);
                                         System.Runtime.InteropServices.Marshal.FreeCoTaskMem(ptrBytes);
-                                        // RAW counts as printed as soon as SendBytesToPrinter
-                                        // returns; its result is not checked.
-                                        item.F_ErrorMessage += string.Format("Printed\r\n");
-                                        printed = true;
+                                        // RAW counts as printed only when SendBytesToPrinter
+                                        // reports success.
+                                        if (rawSent)
+                                        {
+                                            item.F_ErrorMessage += string.Format("Printed\r\n");
+                                            printed = true;
+                                        }
                                         break;
                                     case "ACR":
                                         ms = new MemoryStream();
