@@ -2561,7 +2561,7 @@ namespace Bramero.Vision.Lib
                     if (Bramero.Base.Configuration.Configure.AllowSQLPaging && myConfigure.Form.F_AllowPagging)
                     {
                         int F = CurrentPage * (myConfigure.Form.F_PageSize == 0 ? 50 : myConfigure.Form.F_PageSize) + (CurrentPage == 0 ? 0 : 1), T = (CurrentPage + 1) * (myConfigure.Form.F_PageSize == 0 ? 50 : myConfigure.Form.F_PageSize);
-                        SQL = string.Format(SQL, (OrderBy == "" ? PKLists.Substring(0, PKLists.Length - 1).Replace(';', ',') : OrderBy), F, T);
+                        SQL = string.Format(SQL, (OrderBy == "" ? (PKLists.Length > 0 ? PKLists.Substring(0, PKLists.Length - 1).Replace(';', ',') : (myConfigure.Form.F_CustOrder.Length > 0 ? myConfigure.Form.F_CustOrder : myConfigure.Fields[0].F_FieldName)) : OrderBy), F, T);
                         AddToParameter(ref Parameters, new SqlParameter("@_PAGEFROM", F));
                         AddToParameter(ref Parameters, new SqlParameter("@_PAGETO", T));
                     }
@@ -2650,7 +2650,7 @@ namespace Bramero.Vision.Lib
 
                     if (Bramero.Base.Configuration.Configure.AllowSQLPaging && myConfigure.Form.F_AllowPagging)
                     {
-                        SQL = string.Format(SQL, (OrderBy == "" ? PKLists.Substring(0, PKLists.Length - 1).Replace(';', ',') : OrderBy), (CurrentPage * myConfigure.Form.F_PageSize), ((CurrentPage + 1) * myConfigure.Form.F_PageSize));
+                        SQL = string.Format(SQL, (OrderBy == "" ? (PKLists.Length > 0 ? PKLists.Substring(0, PKLists.Length - 1).Replace(';', ',') : (myConfigure.Form.F_CustOrder.Length > 0 ? myConfigure.Form.F_CustOrder : myConfigure.Fields[0].F_FieldName)) : OrderBy), (CurrentPage * myConfigure.Form.F_PageSize), ((CurrentPage + 1) * myConfigure.Form.F_PageSize));
                     }
 
                     if (this.myConfigure.InDebug)
