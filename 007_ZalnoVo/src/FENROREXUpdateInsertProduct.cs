@@ -88,6 +88,8 @@ namespace ZalnoVo
                 DataTable table = new DataTable();
                 adapter.Fill(table);
                 connectionTemp.Open();
+                try
+                {
                 DataRow[] OrdersRow = table.Select();
                 Dictionary<string, object> dict = new Dictionary<string, object>();
                 string serializedAsString = "";
@@ -404,8 +406,8 @@ namespace ZalnoVo
                         else
                         {
                             restype = service.update(reqType);
-                            // A null results returns at once, leaving the connection open and the
-                            // remaining products unsent. It also skips saving the store's product
+                            // A null results returns at once, leaving the remaining products
+                            // unsent. It also skips saving the store's product
                             // number for this product.
                             if (restype.results == null)
                                 return "brak produktów";
@@ -602,6 +604,11 @@ namespace ZalnoVo
                 // earlier products are overwritten inside the loop and the deletion result
                 // overwrites all of them.
                 return serializedAsString;
+                }
+                finally
+                {
+                    connectionTemp.Dispose();
+                }
             }
         }
     }
