@@ -706,6 +706,11 @@ namespace Bramero.Messenger.Lib
                             stop = true;
                         }
                     }                
+                    else
+                    {
+                        MyStatus = eStatus.Stoped;
+                        stop = true;
+                    }
                 }
                 catch(Exception ex)
                 {

@@ -336,6 +336,11 @@ namespace Bramero.Messenger.Lib
                                 exitLoop = true;
                             }
                         }
+                        else
+                        {
+                            MyStatus = eStatus.Stoped;
+                            exitLoop = true;
+                        }
                     }
                     catch (Exception e)
                     {

@@ -623,6 +623,11 @@ namespace Bramero.Messenger.Lib
                             errorMessage = true;
                         }
                     }
+                    else
+                    {
+                        MyStatus = eStatus.Stoped;
+                        errorMessage = true;
+                    }
                 }
                 catch (Exception er)
                 {

@@ -1612,6 +1612,11 @@ namespace Bramero.Messenger.Lib
                             stoped = true;
                         }
                     }
+                    else
+                    {
+                        MyStatus = eStatus.Stoped;
+                        stoped = true;
+                    }
                 }
                 catch (Exception ex)
                 {

@@ -555,6 +555,11 @@ namespace Bramero.Messenger.Lib
                             ending = true;
                         }
                     }
+                    else
+                    {
+                        MyStatus = eStatus.Stoped;
+                        ending = true;
+                    }
                 }
                 catch (Exception vEx)
                 {

@@ -860,6 +860,11 @@ namespace Bramero.Messenger.Lib
                             exit = true;
                         }
                     }
+                    else
+                    {
+                        MyStatus = eStatus.Stoped;
+                        exit = true;
+                    }
                 }
                 catch (Exception e)
                 {
