@@ -562,7 +562,7 @@ namespace Bramero.Messenger.Lib
         {
             // The loop ends only through a stop request or an interrupted sleep. Other exceptions
             // are logged and the next pass runs.
-            bool errorMessage = false;
+            bool ending = false;
             do
             {
                 try
@@ -576,7 +576,7 @@ namespace Bramero.Messenger.Lib
                         {
                             toLog("RPT zakończone");
                             MyStatus = eStatus.Stoped;
-                            errorMessage = true;
+                            ending = true;
                         }
                     }
 
@@ -589,7 +589,7 @@ namespace Bramero.Messenger.Lib
                         {
                             toLog("FTP zakończone");
                             MyStatus = eStatus.Stoped;
-                            errorMessage = true;
+                            ending = true;
                         }
                     }
                     // SQLJOB
@@ -603,7 +603,7 @@ namespace Bramero.Messenger.Lib
                         {
                             toLog("SQLJOB zakończone");
                             MyStatus = eStatus.Stoped;
-                            errorMessage = true;
+                            ending = true;
                         }
                     }
 
@@ -620,13 +620,13 @@ namespace Bramero.Messenger.Lib
                         {
                             toLog("wątek przerwany", Shareds.eMsgType.eDebug);
                             MyStatus = eStatus.Stoped;
-                            errorMessage = true;
+                            ending = true;
                         }
                     }
                     else
                     {
                         MyStatus = eStatus.Stoped;
-                        errorMessage = true;
+                        ending = true;
                     }
                 }
                 catch (Exception er)
@@ -634,7 +634,7 @@ namespace Bramero.Messenger.Lib
                     toLog($"błąd: {er.Message}", Shareds.eMsgType.eException);
                 }
             }
-            while (!errorMessage);
+            while (!ending);
         }
         // wątek
         private Thread myThread;
