@@ -258,12 +258,11 @@ namespace Bramero.Crystal.Reports
         }
 
         /// <summary>
-        /// Operators.CompareString treats null as an empty string, so a null XMLDataFile also
-        /// selects the database logon.
+        /// A null XMLDataFile, like an empty one, selects the database logon.
         /// </summary>
         internal void SetDatabaseConnection(ref ReportDocument rReportObject)
         {
-            if (Operators.CompareString(XMLDataFile, "", false) == 0)
+            if (string.IsNullOrEmpty(XMLDataFile))
             {
                 SetOLEDBLogon(ref rReportObject);
             }
@@ -357,9 +356,8 @@ namespace Bramero.Crystal.Reports
         }
 
         /// <summary>
-        /// CompareString returns 0 when the strings are equal, and ToBoolean of 0 is false. So the
-        /// else branches are the matches: "Initial Catalog" gets DBDatabase, "Data Source" gets
-        /// DBServer, and "Connect Timeout" gets 60. Any other attribute is left unchanged.
+        /// Each if tests that the name differs, so the else branches are the matches: "Initial
+        /// Catalog" gets DBDatabase, "Data Source" gets DBServer, and "Connect Timeout" gets 60. Any other attribute is left unchanged.
         /// </summary>
         private void updateAtributes(ref TableLogOnInfo cInfo)
         {
@@ -372,11 +370,11 @@ namespace Bramero.Crystal.Reports
                     foreach (NameValuePair2 connectionAttribute in (IEnumerable)NewLateBinding.LateGet(attribute.Value, null, "Collection", new object[]{}, null, null, null))
                     {
                         string attributeName = connectionAttribute.Name.ToString();
-                        if (Conversions.ToBoolean(Operators.CompareString(attributeName, "Initial Catalog", false)))
+                        if (attributeName != "Initial Catalog")
                         {
-                            if (Conversions.ToBoolean(Operators.CompareString(attributeName, "Data Source", false)))
+                            if (attributeName != "Data Source")
                             {
-                                if (Conversions.ToBoolean(Operators.CompareString(attributeName, "Connect Timeout", false)))
+                                if (attributeName != "Connect Timeout")
                                 {
                                 }
                                 else
@@ -429,7 +427,7 @@ namespace Bramero.Crystal.Reports
                     // && binds tighter than ||, so this reads as (name longer than 3 and starting
                     // with "pm-", any case) or linked. Such parameters are skipped. A name that is
                     // exactly "pm-" is not skipped.
-                    if (Conversions.ToDouble(Conversions.ToString(paramDef.ParameterFieldName.Length)) > 3d && Operators.CompareString(paramDef.ParameterFieldName.Substring(0, 3).ToLower(), "pm-", false) == 0 || paramDef.IsLinked())
+                    if (paramDef.ParameterFieldName.Length > 3 && paramDef.ParameterFieldName.Substring(0, 3).ToLower() == "pm-" || paramDef.IsLinked())
                     {
                         chkParam = false;
                     }
@@ -556,7 +554,7 @@ namespace Bramero.Crystal.Reports
             {
                 paramDef = rpt.DataDefinition.ParameterFields[(int)i];
                 bool chkParam = true;
-                if (checked((short)paramDef.ParameterFieldName.Length) > 3 && Operators.CompareString(paramDef.ParameterFieldName.Substring(0, 3).ToLower(), "pm-", false) == 0 || paramDef.IsLinked())
+                if (paramDef.ParameterFieldName.Length > 3 && paramDef.ParameterFieldName.Substring(0, 3).ToLower() == "pm-" || paramDef.IsLinked())
                 {
                     chkParam = false;
                 }
