@@ -416,7 +416,7 @@ namespace Bramero.Crystal.Reports
                 // The count is narrowed to short with overflow checking, so a report with more
                 // than 32767 parameters throws before the loop starts.
                 short loopTo = (short)(checked(((FieldDefinitions)rReportObject.DataDefinition.ParameterFields).Count - 1));
-                for (I = 0; I <= loopTo; I = (short)(checked((short)unchecked(I + 1))))
+                for (I = 0; I <= loopTo; I++)
                 {
                     vNewVal = null;
                     bool chkParam = true;
@@ -550,7 +550,7 @@ namespace Bramero.Crystal.Reports
             ReportDocument rpt = new ReportDocument();
             rpt.Load(FilePath);
             short loopTo = (short)(checked(((FieldDefinitions)rpt.DataDefinition.ParameterFields).Count - 1));
-            for (i = 0; i <= loopTo; i = (short)(checked((short)unchecked((int)i + 1))))
+            for (i = 0; i <= loopTo; i++)
             {
                 paramDef = rpt.DataDefinition.ParameterFields[(int)i];
                 bool chkParam = true;
@@ -566,7 +566,7 @@ namespace Bramero.Crystal.Reports
                     vParamVal.ParamPrompt = paramDef.PromptText;
                     short j;
                     short loopTo1 = (short)(checked(paramDef.DefaultValues.Count - 1));
-                    for (j = 0; j <= loopTo1; j = (short)(checked((short)unchecked((int)j + 1))))
+                    for (j = 0; j <= loopTo1; j++)
                     {
                         {
                             var defaultValue = (ParameterDiscreteValue)paramDef.DefaultValues[(int)j];
@@ -593,7 +593,7 @@ namespace Bramero.Crystal.Reports
             short p;
             short loopTo = (short)rCrystalReport.Database.Tables.Count;
             // The loop counts from 1 and indexes with p - 1, which covers tables 0 to Count - 1.
-            for (p = 1; p <= loopTo; p = (short)(checked((short)unchecked(p + 1))))
+            for (p = 1; p <= loopTo; p++)
             {
                 rCrystalReport.Database.Tables[checked(p - 1)].Location = XMLDataFile;
             }
@@ -615,7 +615,7 @@ namespace Bramero.Crystal.Reports
                         subReportsObject = subRepDocObject2.OpenSubreport(subRepDocObject2.SubreportName);
                         short p2;
                         short loopTo1 = (short)subReportsObject.Database.Tables.Count;
-                        for (p2 = 1; p2 <= loopTo1; p2 = (short)(checked((short)unchecked(p2 + 1))))
+                        for (p2 = 1; p2 <= loopTo1; p2++)
                         {
                             subReportsObject.Database.Tables[checked(p2 - 1)].Location = XMLDataFile;
                         }
