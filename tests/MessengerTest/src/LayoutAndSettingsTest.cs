@@ -68,5 +68,30 @@ namespace MessengerTest
             Assert.IsFalse(port.Visible);
             Assert.AreEqual(60, port.Width);
         }
+
+        [TestMethod]
+        public void LabelWithASemicolonIsReadBackWhole()
+        {
+            string file = Path.Combine(Path.GetDirectoryName(typeof(ControlCollection).Assembly.Location), "MessengerTest.Add");
+            File.Delete(file);
+            ControlCollection first = new ControlCollection(new TestAddin());
+            System.Windows.Forms.Control added = new System.Windows.Forms.Label { Name = "lblAddress", Text = "Adres; port" };
+            first.configureControl(ref added);
+            first.Save();
+
+            System.Windows.Forms.Control check = new System.Windows.Forms.Label { Name = "lblAddress" };
+            new ControlCollection(new TestAddin()).configureControl(ref check);
+            Assert.AreEqual("Adres; port", check.Text);
+        }
+
+        [TestMethod]
+        public void LayoutWithABadLineIsNotOverwritten()
+        {
+            string file = Path.Combine(Path.GetDirectoryName(typeof(ControlCollection).Assembly.Location), "MessengerTest.Add");
+            string layout = "a;A;True;1;2;3\nb;B;nope;1;2;3\nc;C;True;1;2;3\n";
+            File.WriteAllText(file, layout);
+            new ControlCollection(new TestAddin()).Save();
+            Assert.AreEqual(layout, File.ReadAllText(file));
+        }
     }
 }

@@ -260,6 +260,20 @@ namespace VisionLibTest
         }
 
         [TestMethod]
+        public void LinkedTableWithAUniqueColumnButNoPrimaryKeyIsRecreatedOnAFreshDatabase()
+        {
+            string table, proc;
+            string id = NewForm(out table, out proc);
+            string codes = id + "_Codes";
+            TestShared.SqlStandIn.Sql("CREATE TABLE [" + codes + "] ([Code] nvarchar(20) NOT NULL UNIQUE, [Name] nvarchar(100) NULL)");
+            TestShared.SqlStandIn.Sql("INSERT INTO VS_FormLinkObj (FormID, ObjectName, ObjectType) VALUES (@p0, @p1, 'TABLE')", id, codes);
+
+            Run(freshDb, Export(id, ObjectExport.eExportType.INSERTUPDATE).ObjDefinition);
+            string columns = "SELECT COLUMN_NAME, DATA_TYPE, IS_NULLABLE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = @p0";
+            CollectionAssert.AreEqual(Rows(Source, columns, codes), Rows(freshDb, columns, codes));
+        }
+
+        [TestMethod]
         public void LinkToAProcedureThatNoLongerExistsIsLeftOutAndTheRestIsExported()
         {
             string table, proc;

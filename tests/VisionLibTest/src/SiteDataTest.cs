@@ -279,8 +279,10 @@ namespace VisionLibTest
             Assert.AreEqual("Straight", dtPJ_Diagrams.DB_GetByID(d.F_DiagramID).F_DefConnector);
 
             b.F_X = 300;
+            b.F_TStamp = 7;
             b.DB_Update();
             Assert.AreEqual(300, dtPJ_DiagramsItem.DB_GetByID(d.F_DiagramID, "B").F_X);
+            Assert.AreEqual(7, dtPJ_DiagramsItem.DB_GetByID(d.F_DiagramID, "B").F_TStamp);
             dtPJ_DiagramsItem.DB_Remove(d.F_DiagramID, "C");
             Assert.AreEqual(2, dtPJ_DiagramsItem.DB_GetByDiagramID(d.F_DiagramID).Length);
 
@@ -356,6 +358,13 @@ namespace VisionLibTest
         public void UnknownAdminMessageGivesTheErrorMarkerInsteadOfThrowing()
         {
             Assert.AreEqual("<BŁĄD>", dtVS_LangMsgsAdmin.DB_GetCustomMsg("EN", (dtVS_LangMsgsAdmin.eMsg)int.MaxValue, ""));
+        }
+
+        [TestMethod]
+        public void AdminMessagesAfterTheStartRowKeyHaveTheirOwnTexts()
+        {
+            Assert.AreEqual("Zapytanie do importu", dtVS_LangMsgsAdmin.DB_GetCustomMsg("PL", dtVS_LangMsgsAdmin.eMsg.ImportCreator_SQL, ""));
+            Assert.AreEqual("Dynamiczny tekst nagłówka kolumny", dtVS_LangMsgsAdmin.DB_GetCustomMsg("PL", dtVS_LangMsgsAdmin.eMsg.Admin_CDynGridColCaptionText, ""));
         }
 
         [TestMethod]
