@@ -1,6 +1,9 @@
 using System;
 using System.Data;
+using System.Diagnostics;
 using System.Linq;
+using Newtonsoft.Json.Linq;
+using TestShared;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using static ShopTest.ShopHost;
 
@@ -48,6 +51,34 @@ namespace ShopTest
             Assert.AreEqual(2m, (decimal)lines.Rows[0]["QTY"]);
 
             Assert.IsTrue(Convert.ToDateTime(LastCheck().Rows[0][0]) >= started.AddSeconds(-1), "the import time is kept for the next run");
+        }
+
+        [TestMethod, Timeout(60000)]
+        public void OrderWhoseLineCannotBeStoredLeavesNoOrderWithoutLines()
+        {
+            // A second shop: a normal order, and one whose quantity holds a scanned 18-digit shipping code,
+            // too large for the line's QTY decimal(18,3).
+            Process shop2 = StartShop(new JArray(
+                Order("B-2001", 2001, "ready", DateTime.Now.AddDays(-1), Line(504, "SK-04", "Skarpety", 19.9, 3, "U")),
+                Order("B-2002", 2002, "ready", DateTime.Now.AddDays(-1), Line(501, "KOS-01", "Koszula lniana", 129.99, 590123412345678901, "M"))),
+                new JArray(), out string url);
+            try
+            {
+                SqlStandIn.Sql("DELETE FROM SYSettings WHERE ModuleCode = 'FENROREX' AND KeyCode = 'FENROREX.LastCheckDate'");
+                Profile("SHOP4", "FENROREXOrder", false, true, Password, url);
+
+                Run(() => Cycles("SHOP4") >= 2);
+
+                Assert.AreEqual(0, Query("SELECT o.OrderSN FROM FENROREX_Order o LEFT JOIN FENROREX_OrderLine l ON l.OrderID = o.OrderID WHERE l.OrderID IS NULL").Rows.Count,
+                    "the failed import keeps no order without its lines");
+                Assert.AreEqual(0, LastCheck().Rows.Count, "the next run starts from the same time again");
+            }
+            finally
+            {
+                shop2.Kill();
+                SqlStandIn.Sql("DELETE FROM FENROREX_Order WHERE OrderSN IN (2001, 2002)");
+                SqlStandIn.Sql("DELETE FROM FENROREX_OrderLine WHERE OrderSN IN (2001, 2002)");
+            }
         }
     }
 }

@@ -32,23 +32,27 @@ namespace ShopTest
         public static void Start(TestContext context)
         {
             SqlStandIn.Start();
+            shop = StartShop(new JArray(
+                Order("A-1001", 1001, "ready", DateTime.Now.AddDays(-1), Line(501, "KOS-01", "Koszula lniana", 129.99, 2, "M"), Line(502, "SP-02", "Spodnie", 199.5, 1, "L")),
+                Order("A-1002", 1002, "canceled", DateTime.Now.AddDays(-2), Line(501, "KOS-01", "Koszula lniana", 129.99, 1, "L")),
+                Order("A-1003", 1003, "new", DateTime.Now.AddDays(-1), Line(503, "CZ-03", "Czapka", 49, 1, "U")),
+                Order("A-0900", 900, "ready", DateTime.Now.AddMonths(-2), Line(503, "CZ-03", "Czapka", 49, 1, "U"))),
+                new JArray(new JObject { ["productId"] = 900, ["productDisplayedCode"] = "OLD-900" }), out ShopUrl);
+        }
+
+        /// <summary>Starts a shop stand-in seeded with these orders and products; gives its address, the caller kills it.</summary>
+        public static Process StartShop(JArray orders, JArray products, out string url)
+        {
             string dll = new[] { "Release", "Debug" }.Select(c => Path.Combine(SqlStandIn.Root, "stubs", "ShopApi", "bin", c, "ShopApi.dll")).FirstOrDefault(File.Exists);
             if (dll == null) throw new FileNotFoundException("build stubs/ShopApi first");
             string seed = Path.Combine(Path.GetTempPath(), "shop_seed_" + Guid.NewGuid().ToString("N") + ".json");
-            File.WriteAllText(seed, new JObject
-            {
-                ["orders"] = new JArray(
-                    Order("A-1001", 1001, "ready", DateTime.Now.AddDays(-1), Line(501, "KOS-01", "Koszula lniana", 129.99, 2, "M"), Line(502, "SP-02", "Spodnie", 199.5, 1, "L")),
-                    Order("A-1002", 1002, "canceled", DateTime.Now.AddDays(-2), Line(501, "KOS-01", "Koszula lniana", 129.99, 1, "L")),
-                    Order("A-1003", 1003, "new", DateTime.Now.AddDays(-1), Line(503, "CZ-03", "Czapka", 49, 1, "U")),
-                    Order("A-0900", 900, "ready", DateTime.Now.AddMonths(-2), Line(503, "CZ-03", "Czapka", 49, 1, "U"))),
-                ["products"] = new JArray(new JObject { ["productId"] = 900, ["productDisplayedCode"] = "OLD-900" })
-            }.ToString());
+            File.WriteAllText(seed, new JObject { ["orders"] = orders, ["products"] = products }.ToString());
             int port = SqlStandIn.FreePort();
-            shop = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port + " " + Login + " " + Password + " \"" + seed + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
-            for (string line = ""; line != "ready"; line = shop.StandardOutput.ReadLine())
+            Process p = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port + " " + Login + " " + Password + " \"" + seed + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+            for (string line = ""; line != "ready"; line = p.StandardOutput.ReadLine())
                 if (line == null) throw new InvalidOperationException("the shop stand-in did not start");
-            ShopUrl = "http://127.0.0.1:" + port;
+            url = "http://127.0.0.1:" + port;
+            return p;
         }
 
         [AssemblyCleanup]
@@ -58,7 +62,7 @@ namespace ShopTest
             SqlStandIn.Stop();
         }
 
-        static JObject Order(string id, int sn, string status, DateTime modified, params JObject[] lines)
+        public static JObject Order(string id, int sn, string status, DateTime modified, params JObject[] lines)
         {
             string when = modified.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             JObject address = new JObject
@@ -94,7 +98,7 @@ namespace ShopTest
             };
         }
 
-        static JObject Line(int productId, string code, string name, double price, int quantity, string size)
+        public static JObject Line(int productId, string code, string name, double price, double quantity, string size)
         {
             return new JObject
             {
@@ -110,12 +114,12 @@ namespace ShopTest
                 return JObject.Parse(web.DownloadString(ShopUrl + "/state"));
         }
 
-        /// <summary>An active Addin profile of this machine for the shop, checked every second.</summary>
-        public static void Profile(string id, string addin, bool send, bool get, string password)
+        /// <summary>An active Addin profile of this machine for the shop (or the one at url), checked every second.</summary>
+        public static void Profile(string id, string addin, bool send, bool get, string password, string url = null)
         {
             SqlStandIn.Sql("INSERT INTO NL_MailsProfiles (ProfileID, IsActive, ProfileType, SQLJOBQuery, CheckPeriod, CheckInterval, SMTPEnabled, SMTPServer, POP3Enabled, POP3Server, UserName, Password) "
                 + "VALUES (@p0, 1, 'Addin', @p1, 'S', 1, @p2, @p3, @p4, @p5, @p6, @p7)",
-                id, addin, send, ShopUrl, get, get ? (object)"zamowienia" : DBNull.Value, Login, password);
+                id, addin, send, url ?? ShopUrl, get, get ? (object)"zamowienia" : DBNull.Value, Login, password);
             SqlStandIn.Sql("INSERT INTO NL_MailsProfilesComp (ProfileID, CompName) VALUES (@p0, @p1)", id, Environment.MachineName);
         }
 
