@@ -90,6 +90,31 @@ namespace AddinsBTest
         }
 
         [TestMethod, Timeout(60000)]
+        public void RawToQueueNotAcceptingJobsLeavesRowQueued()
+        {
+            int rc;
+            string rejected = Command("cupsreject", QueueName, out rc);
+            Assert.AreEqual(0, rc, rejected);
+            try
+            {
+                Profile("DRUK7", "Printer", true, QueueName, false, "RAW");
+                string mailId = Queue("DRUK7", "", "1");
+                string fileId = Attach(mailId, "faktura_odrzucona.pdf", Pdf("Faktura FV/ODRZ"));
+
+                Run(() => !string.IsNullOrEmpty(dtNL_Mails.DB_GetByID(mailId).F_ErrorMessage));
+
+                dtNL_Mails mail = dtNL_Mails.DB_GetByID(mailId);
+                Assert.AreEqual("Qued", mail.F_Status, mail.F_ErrorMessage);
+                StringAssert.StartsWith(mail.F_ErrorMessage, "FileID2='" + fileId + "' ");
+                Assert.IsFalse(mail.F_ErrorMessage.Contains("Printed"), mail.F_ErrorMessage);
+            }
+            finally
+            {
+                Command("cupsaccept", QueueName, out rc);
+            }
+        }
+
+        [TestMethod, Timeout(60000)]
         public void TwoSpireProfilesPrintEveryRowOfOneCycle()
         {
             // the host's and the add-in's logs, from their present ends

@@ -60,17 +60,23 @@ namespace AddinsTest
             Assert.AreEqual(0, mail.F_ErrorCount);
         }
 
-        [TestMethod, Timeout(60000)]
-        public void GetStoresCheckedPageEachCycle()
+        [DataTestMethod, Timeout(60000)]
+        [DataRow("WWW2", false)]
+        [DataRow("WWW4", true)]
+        public void GetStoresCheckedPageEachCycle(string profileId, bool keepAddinAlive)
         {
             // doGet runs when POP3 is on (any POP3Server); the page is the template with an empty {0}.
-            Profile("WWW2", "CheckWWW", false, "http://127.0.0.1:" + port + "/status{0}.txt", true, "cykl");
+            Profile(profileId, "CheckWWW", false, "http://127.0.0.1:" + port + "/status{0}.txt", true, "cykl");
+            // one add-in instance for all cycles (the profile's setting, read when the profile starts)
+            if (keepAddinAlive)
+                SqlStandIn.Sql("INSERT INTO SYSettings (ModuleCode, KeyCode, SettingValue, Type, DataSource) VALUES (@p0, 'keepAddinAlive', 'True', 'Boolean', 'Messenger')", "VC." + profileId);
 
-            Run(() => Received("WWW2").Any(m => m.F_Status == "Delivered"));
+            Run(() => Received(profileId).Any(m => m.F_Status == "Delivered"));
 
-            dtNL_Mails got = Received("WWW2").First(m => m.F_Status == "Delivered");
+            dtNL_Mails got = Received(profileId).FirstOrDefault(m => m.F_Status == "Delivered");
+            Assert.IsNotNull(got, "no received row stored");
             Assert.AreEqual("OK", got.F_DeliveryReport);
-            Assert.AreEqual("WWW2", got.F_ProfileID);
+            Assert.AreEqual(profileId, got.F_ProfileID);
         }
 
         [TestMethod, Timeout(60000)]

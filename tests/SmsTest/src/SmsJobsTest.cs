@@ -135,6 +135,20 @@ namespace SmsTest
         }
 
         [TestMethod, Timeout(60000)]
+        public void WebSMS_T_SendEscapesTextAndPrefixesEveryRecipient()
+        {
+            Profile("T5", "WebSMS_T", url + "/t", "1234", null, null, "M", "48500100215", null, smtp: true);
+            string id = Queue("T5", "Prepared", "600111222, 600111333", null, "Odbior & zwrot <24h>");
+
+            dtNL_Mails row = RunUntil(id, r => r.F_Status != "Prepared");
+
+            Assert.AreEqual("Sent", row.F_Status, row.F_ErrorMessage);
+            string sent = Get(url + "/sent/" + row.F_ServerMailID);
+            StringAssert.Contains(sent, "to=48600111222\nto=48600111333\n");
+            StringAssert.Contains(sent, "text=Odbior & zwrot <24h>\n");
+        }
+
+        [TestMethod, Timeout(60000)]
         public void WebSMS_T_StatusCompletesDeliveredRow()
         {
             Profile("T2", "WebSMS_T", url + "/t", "1234", null, null, "M", "48500100212", null, smtp: true, sqlJob: true);
@@ -196,6 +210,18 @@ namespace SmsTest
             StringAssert.Contains(sent, "to=0048600111222\n");
             StringAssert.Contains(sent, "from=0048500100221\n");
             StringAssert.Contains(sent, "text=Faktura 7/2024\n");
+        }
+
+        [TestMethod, Timeout(60000)]
+        public void WebSMS_T2_PlusPrefixedNumberSentWith00()
+        {
+            Profile("T25", "WebSMS_T2", url + "/t2", "48500100225", null, "key-1", "N", "service-1", null, smtp: true);
+            string id = Queue("T25", "Wait", "+48600111222", null, "Faktura 8/2024");
+
+            dtNL_Mails row = RunUntil(id, r => r.F_Status != "Wait");
+
+            Assert.AreEqual("Accepted", row.F_Status, row.F_ErrorMessage);
+            StringAssert.Contains(Get(url + "/sent/" + row.F_ServerMailID), "to=0048600111222\n");
         }
 
         [TestMethod, Timeout(60000)]

@@ -123,5 +123,26 @@ namespace SnmpPushVDataTest
             Assert.AreEqual("NoSuchObject" + Environment.NewLine, mail.F_DeliveryReport);
             Assert.AreEqual(0, mail.F_ErrorCount);
         }
+
+        [TestMethod, Timeout(60000)]
+        public void ProfileAddressNotAnIpRejectsMessageAndBatchGoesOn()
+        {
+            // The profile's address is a host name; only the second message names its agent (IP=).
+            Jobs.Profile("SNMPHOST", "SNMP", "SMTPServer, UserName, SMTPPort", "'snmp-agent', 'public', @p2", port);
+            string noIpID = Jobs.Queue("SNMPHOST", "WAITING", null, "SNMP:GET", "1.3.6.1.2.1.1.5.0");
+            string ipID = Jobs.Queue("SNMPHOST", "WAITING", null, "SNMP:GET", "IP=127.0.0.1\n1.3.6.1.2.1.1.5.0");
+
+            Starter starter = new Starter();
+            starter.Start();
+            dtNL_Mails withIp = Jobs.WaitPast(ipID, "WAITING");
+            dtNL_Mails noIp = Jobs.WaitPast(noIpID, "WAITING");
+            starter.Stop();
+
+            Assert.AreEqual("SENT_SNMP", withIp.F_Status, withIp.F_ErrorMessage);
+            Assert.AreEqual(Environment.MachineName + Environment.NewLine, withIp.F_DeliveryReport);
+            Assert.AreEqual("REJECT", noIp.F_Status);
+            Assert.AreEqual(3, noIp.F_ErrorCount);
+            StringAssert.Contains(noIp.F_ErrorMessage, "<snmp-agent>");
+        }
     }
 }
