@@ -1268,9 +1268,10 @@ namespace Bramero.Vision.Lib
                     // Paging
                     if (Bramero.Base.Configuration.Configure.AllowSQLPaging && myConfigure.Form.F_AllowPagging)
                     {
-                        sql = string.Format(sql, (OrderBy == "" ? (PKLists.Length > 0 ? PKLists.Substring(0, PKLists.Length - 1).Replace(';', ',') : (myConfigure.Form.F_CustOrder.Length > 0 ? myConfigure.Form.F_CustOrder : myConfigure.Fields[0].F_FieldName)) : OrderBy), CurrentPage * myConfigure.Form.F_PageSize + 1, (CurrentPage + 1) * myConfigure.Form.F_PageSize);
-                        AddToParameter(ref pp, new SqlParameter(@"@_PAGEFROM", CurrentPage * myConfigure.Form.F_PageSize + 1));
-                        AddToParameter(ref pp, new SqlParameter(@"@_PAGETO", (CurrentPage + 1) * myConfigure.Form.F_PageSize));
+                        int paramFrom = CurrentPage * myConfigure.Form.F_PageSize + 1, paramTo = (CurrentPage + 1) * myConfigure.Form.F_PageSize;
+                        sql = string.Format(sql, (OrderBy == "" ? (PKLists.Length > 0 ? PKLists.Substring(0, PKLists.Length - 1).Replace(';', ',') : (myConfigure.Form.F_CustOrder.Length > 0 ? myConfigure.Form.F_CustOrder : myConfigure.Fields[0].F_FieldName)) : OrderBy), paramFrom, paramTo);
+                        AddToParameter(ref pp, new SqlParameter(@"@_PAGEFROM", paramFrom));
+                        AddToParameter(ref pp, new SqlParameter(@"@_PAGETO", paramTo));
                     }
 
                     if (myConfigure.InDebug) Tracer.Add(pp.ToArray(), sql, "LoadTree");
@@ -1473,9 +1474,10 @@ namespace Bramero.Vision.Lib
                     // Paging
                     if (Bramero.Base.Configuration.Configure.AllowSQLPaging && myConfigure.Form.F_AllowPagging)
                     {
-                        sql = string.Format(sql, (OrderBy == "" ? (PKLists.Length > 0 ? PKLists.Substring(0, PKLists.Length - 1).Replace(';', ',') : (myConfigure.Form.F_CustOrder.Length > 0 ? myConfigure.Form.F_CustOrder : myConfigure.Fields[0].F_FieldName)) : OrderBy), CurrentPage * myConfigure.Form.F_PageSize + 1, (CurrentPage + 1) * myConfigure.Form.F_PageSize);
-                        AddToParameter(ref pp, new SqlParameter(@"@_PAGEFROM", CurrentPage * myConfigure.Form.F_PageSize + 1));
-                        AddToParameter(ref pp, new SqlParameter(@"@_PAGETO", (CurrentPage + 1) * myConfigure.Form.F_PageSize));
+                        int paramFrom = CurrentPage * myConfigure.Form.F_PageSize + 1, paramTo = (CurrentPage + 1) * myConfigure.Form.F_PageSize;
+                        sql = string.Format(sql, (OrderBy == "" ? (PKLists.Length > 0 ? PKLists.Substring(0, PKLists.Length - 1).Replace(';', ',') : (myConfigure.Form.F_CustOrder.Length > 0 ? myConfigure.Form.F_CustOrder : myConfigure.Fields[0].F_FieldName)) : OrderBy), paramFrom, paramTo);
+                        AddToParameter(ref pp, new SqlParameter(@"@_PAGEFROM", paramFrom));
+                        AddToParameter(ref pp, new SqlParameter(@"@_PAGETO", paramTo));
                     }
 
                     if (myConfigure.InDebug) Tracer.Add(pp.ToArray(), sql, "LoadGrid");
