@@ -80,7 +80,7 @@ namespace ZalnoVo
                 System.Collections.ArrayList dict2 = new System.Collections.ArrayList();
                 // The adapters open and close the connection themselves when it is closed. The
                 // explicit Open below keeps it open for every later call in this method until the
-                // Close at the end.
+                // Dispose in the finally at the end.
                 SqlConnection connectionTemp = new SqlConnection(ConnectionString);
                 SqlDataAdapter adapter = new SqlDataAdapter("ARP_ItemGetByWebService", connectionTemp);
                 adapter.SelectCommand.Parameters.Add("Date", SqlDbType.DateTime).Value = ImportDate;
@@ -596,9 +596,6 @@ namespace ZalnoVo
                     }
 
                 }            
-
-                connectionTemp.Close();
-                connectionTemp.Dispose();
 
                 // Only the result of the last call or the last message is returned. Results for
                 // earlier products are overwritten inside the loop and the deletion result
