@@ -294,7 +294,7 @@ namespace RestAPIExe
         }
         public async Task<string> AuthenticateUrlEncoded(string userName, string password)
         {
-            var request = new RestRequest(Settings.F_FromEmail, Method.GET);
+            var request = new RestRequest(Settings.F_FromEmail, Method.POST);
             request.AddHeader("Content-Type", "application/x-www-form-urlencoded");
             request.AddParameter("grant_type", "password");
             request.AddParameter("username", Settings.F_UserName);

@@ -4,7 +4,7 @@
 //  * POST /token with JSON {"username": u, "password": p} -> {"token": t}. For a user with a passKey the
 //    password comes as Base64(AES-ECB, PKCS7, key = ASCII(passKey)) of its UTF-8 bytes, as the add-in
 //    sends it when the profile's PassKey setting is set.
-//  * GET or POST /token with grant_type=password&username=u&password=p (query or form)
+//  * POST /token with the form grant_type=password&username=u&password=p (a token request is a POST)
 //    -> {"access_token": t, "token_type": "bearer"}.
 //    A wrong user or password gets 401 {"error": "invalid_grant"}.
 //  * Any other path needs "Authorization: Bearer <t>" with a token it issued (401 otherwise):
@@ -102,8 +102,7 @@ namespace RestApiStandIn
                     Answer(ctx, 401, JsonSerializer.Serialize(new { error = "invalid_grant" }));
                 return;
             }
-            var form = HttpUtility.ParseQueryString(req.Url.Query);
-            if (req.HttpMethod == "POST") form.Add(HttpUtility.ParseQueryString(body));
+            var form = HttpUtility.ParseQueryString(req.HttpMethod == "POST" ? body : "");
             if (form["grant_type"] == "password" && Valid(form["username"] ?? "", form["password"] ?? ""))
                 Answer(ctx, 200, JsonSerializer.Serialize(new { access_token = NewToken(), token_type = "bearer" }));
             else
