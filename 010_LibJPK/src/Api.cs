@@ -75,7 +75,7 @@ namespace LibJPK
 
         public Api()
         {
-            ConnectionString = "Server=203.0.113.9; Database=jr2;User ID=sa;Password=<password>;";
+            ConnectionString = Bramero.Base.Configuration.Configure.ConnectionStringMSSQL;
             // TLS 1.2 is set process-wide here and again before every gateway call, because
             // ServicePointManager is global and other code can change it.
             ServicePointManager.SecurityProtocol = Tls12;

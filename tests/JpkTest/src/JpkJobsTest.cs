@@ -153,6 +153,15 @@ namespace JpkTest
         static Api NewApi() { return new Api { ConnectionString = CS }; }
 
         [TestMethod]
+        public void NewApi_KeepsTheDatabaseTheProgramSet()
+        {
+            Bramero.Base.Configuration.Configure.ConnectionStringMSSQL = CS;
+            Api api = new Api();
+            Assert.AreEqual(CS, Bramero.Base.Configuration.Configure.ConnectionStringMSSQL);
+            Assert.IsNotNull(api.GetTaskList(dtJPK_Task.TaskStatus.ToControl));
+        }
+
+        [TestMethod]
         public void TaskRequests_ValidFile_RequestBuiltFromEncryptedParts()
         {
             byte[] jpk = JpkFile("2024-01-01", 300);
