@@ -58,8 +58,6 @@ namespace Bramero.Vision.Lib
                         }
                         else
                         {
-                            // Without a transaction any exception is caught by the handler below
-                            // and not rethrown, so a failing command goes unreported in this mode.
                             SqlHelper.ExecuteNonQuery(connection_new, commandType, commandText, commandParameters);
                         }
                     }
@@ -76,9 +74,9 @@ namespace Bramero.Vision.Lib
                             catch (Exception)
                             {
                             }
-                            // Rethrowing with throw ex resets the stack trace to this point.
-                            throw ex;
                         }
+                        // Rethrowing with throw ex resets the stack trace to this point.
+                        throw ex;
                     }
                     finally
                     {

@@ -2753,7 +2753,7 @@ namespace Bramero.Vision.Lib
                                         {
                                             if (ffq.F_FieldID == ff.OFieldName)
                                             {
-                                                ff.Value = ffq.Value.ToString();
+                                                ff.Value = ffq.Value?.ToString();
                                                 break;
                                             }
                                         }

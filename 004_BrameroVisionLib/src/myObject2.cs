@@ -1534,7 +1534,7 @@ namespace Bramero.Vision.Lib
                                     {
                                         if (iii.F_FieldID == myConfigure.QueryStringFields[ii].OFieldName)
                                         {
-                                            myConfigure.QueryStringFields[ii].Value = iii.Value.ToString();
+                                            myConfigure.QueryStringFields[ii].Value = iii.Value?.ToString();
                                             break;
                                         }
                                     }

@@ -493,9 +493,10 @@ namespace SqlServerStandIn
             var ex = new Executor(eng, s, resp);
             switch (r.UShort())
             {
-                case 5: r.Byte(); r.Unicode(r.Byte()); ex.Begin(); break;
-                case 7: r.Unicode(r.Byte()); ex.Commit(); break;
-                case 8: r.Unicode(r.Byte()); ex.Rollback(); break;
+                // SqlClient sends the length of a transaction's name in bytes, not characters
+                case 5: r.Byte(); r.Unicode(r.Byte() / 2); ex.Begin(); break;
+                case 7: r.Unicode(r.Byte() / 2); ex.Commit(); break;
+                case 8: r.Unicode(r.Byte() / 2); ex.Rollback(); break;
                 default: throw new TsqlException(50000, "Only BEGIN, COMMIT and ROLLBACK transaction requests are supported by the stand-in.");
             }
             resp.Done(false, 0, null);

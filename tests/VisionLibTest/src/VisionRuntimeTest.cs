@@ -164,7 +164,31 @@ namespace VisionLibTest
             Assert.AreEqual("Poznań", Scalar("SELECT City FROM VS_DemoContacts WHERE ID = @p0", id));
         }
 
+        [TestMethod]
+        public void SaveInASystemTransactionTakesAnEmptyLinkedValueIntoTheLink()
+        {
+            myObject o = Open("DEMO_CONTACTS", "admin");
+            o.myConfigure.Form.F_EnableSystemTran = true;
+            o.myConfigure.Form.F_NoOverrideDefaulByLink = true;
+            Configure.sQueryStringField link = new Configure.sQueryStringField(Configure.sQueryStringFieldType.Field) { QFieldName = "notes", OFieldName = "Notes" };
+            o.myConfigure.QueryStringFields.Add(link);
+            o.LoadDefaults();
+            o.setValue("Name", "Pusta notatka");
+            o.setValue("Notes", null);
+
+            Assert.IsTrue(o.Save(null), o.myError.Message);
+            Assert.IsNull(o.myConfigure.QueryStringFields.Single().Value);
+            Assert.AreEqual(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM VS_DemoContacts WHERE Name = 'Pusta notatka'")));
+        }
+
         // ---------------- F. Errors ----------------
+
+        [TestMethod]
+        public void FailingCommandWithoutTransactionIsThrown()
+        {
+            Assert.ThrowsException<SqlException>(() =>
+                LocalHelper.ExecuteNonQuery("admin", CommandType.Text, "INSERT INTO VS_NoSuchTable (ID) VALUES (1)", null, true));
+        }
 
         [TestMethod]
         public void RequiredFieldLeftEmptyIsReportedAndLogged()
