@@ -4002,9 +4002,8 @@ namespace Bramero.Vision.Lib.Data
                             case "f8":
                             case "f9":
                                 // The digit count after the comma comes from the format text. For
-                                // "F2", the rule allows up to 2 decimals: ...([0-9]{0,2}). Only an
-                                // upper-case "F" is removed by Replace.
-                                rSb.Append("regex:'" + "(\\s)*([0-9\\s]*)(\\,?)([0-9]{0," + c.v4Format.Replace("F", "") + "})" + "',");
+                                // "F2" or "f2", the rule allows up to 2 decimals: ...([0-9]{0,2}).
+                                rSb.Append("regex:'" + "(\\s)*([0-9\\s]*)(\\,?)([0-9]{0," + c.v4Format.ToLower().Replace("f", "") + "})" + "',");
                                 mSb.Append("regex:'" + (!string.IsNullOrEmpty(F_ValidateErrMessage) ? F_ValidateErrMessage : "Błędnie wprowadzone dane") + "',");
                                 break;
                             default:

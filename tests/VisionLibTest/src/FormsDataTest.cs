@@ -420,6 +420,8 @@ namespace VisionLibTest
             StringAssert.Contains(rules.ValidMessages, "regex:'Podaj ilość',");
             Assert.AreEqual("ctl00$Main$Qty_Total", rules.ControlName);
             Assert.AreEqual(id, rules.FormID);
+            box.v4Format = "f3";
+            StringAssert.Contains(qty.getValidator(box).ValidRules, "([0-9]{0,3})',");
             box.v4ReadOnly = true;
             Assert.IsNull(qty.getValidator(box), "a read-only control gets no rules");
         }
