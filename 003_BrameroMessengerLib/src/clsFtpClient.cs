@@ -108,8 +108,8 @@ namespace Bramero.Messenger.Lib
             {
                 MyStatus = eStatus.Waiting;
                 stopInProgres = false;
-                // A Thread object can only be started once, and the thread is created only in the
-                // constructor.
+                // A Thread object can only be started once, so each Start makes a new one.
+                myThread = new Thread(mainProcess);
                 myThread.Start();
                 toLog("Uruchomiony.");
             }
@@ -242,11 +242,9 @@ namespace Bramero.Messenger.Lib
                                                 fs = new MemoryStream();
                                                 fs.Write(pFile.F_img, 0, pFile.F_img.Length);
                                                 string aFileName = pFile.F_FileName;
-                                                // LastIndexOf returns -1 for a name without a dot,
-                                                // and Substring(-1) throws. The catch for this
-                                                // message then counts it as a failure.
-                                                string FileExtension = pFile.F_FileName.Substring(pFile.F_FileName.LastIndexOf("."));
-                                                string FileNameWithoutExtension = pFile.F_FileName.Substring(0, pFile.F_FileName.LastIndexOf("."));
+                                                // A name without a dot has an empty extension.
+                                                string FileExtension = Path.GetExtension(pFile.F_FileName);
+                                                string FileNameWithoutExtension = Path.GetFileNameWithoutExtension(pFile.F_FileName);
                                                 int I = 1;
                                                 // On a name clash a counter is added before the
                                                 // extension until the name is free. For example,
@@ -413,7 +411,10 @@ namespace Bramero.Messenger.Lib
                                             }
                                             catch (Exception er)
                                             {
+                                                // The pass ends here, so the file stays on the
+                                                // server and the next pass reads it again.
                                                 toLog($"[downloadFile] błąd \n{er}");
+                                                throw;
                                             }
                                             finally
                                             {
@@ -455,6 +456,7 @@ namespace Bramero.Messenger.Lib
                                         catch (Exception er)
                                         {
                                             toLog("[downloadFile.ex] " + er.Message, Shareds.eMsgType.eException);
+                                            throw;
                                         }
                                     } // pobranie do treści listu
                                     break;

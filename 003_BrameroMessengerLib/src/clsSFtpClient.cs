@@ -44,8 +44,7 @@ namespace Bramero.Messenger.Lib
         System.Threading.Thread myThread;
 
         /// <summary>
-        /// The thread is created here but started only by Start, and a Thread object can be started
-        /// once, so a stopped instance cannot be started again.
+        /// A Thread object can be started once, so Start makes a new one each time.
         /// </summary>
         public clsSFtpClient(dtNL_MailsProfiles rSettings)
         {
@@ -138,6 +137,7 @@ namespace Bramero.Messenger.Lib
             {
                 MyStatus = eStatus.Waiting;
                 stopInProgres = false;
+                myThread = new Thread(mainProcess);
                 myThread.Start();
                 toLog("Uruchomiony.");
               
@@ -399,7 +399,10 @@ namespace Bramero.Messenger.Lib
                                         }
                                         catch (Exception vEx)
                                         {
+                                            // The pass ends here, so the file stays on the server
+                                            // and the next pass imports it again.
                                             toLog("[downloadFile.ex] " + vEx.Message, Shareds.eMsgType.eException);
+                                            throw;
                                         }
                                 }
                                 // Deletion applies to every file in the folder, whether it was

@@ -52,8 +52,9 @@ namespace FilesTest
             File.WriteAllText(Path.Combine(home, "out", "Faktury", "faktura.txt"), "stara");
             Jobs.Profile("FTPOUT", "Ftp", "127.0.0.1", "/out/", "/in", User, Password, send: true, receive: false, leaveMsg: true);
             string mailID = Jobs.Queue("FTPOUT", "Nowy", "Faktury", "faktura.txt", "FV 1/2024");
+            string noDot = Jobs.Queue("FTPOUT", "Nowy", "Faktury", "umowa", "U 1/2024");
 
-            Jobs.Run(() => dtNL_Mails.DB_GetByID(mailID).F_Status != "Nowy");
+            Jobs.Run(() => dtNL_Mails.DB_GetByID(mailID).F_Status != "Nowy" && dtNL_Mails.DB_GetByID(noDot).F_Status != "Nowy");
 
             dtNL_Mails mail = dtNL_Mails.DB_GetByID(mailID);
             Assert.AreEqual("Przetworzony", mail.F_Status, mail.F_ErrorMessage);
@@ -61,6 +62,8 @@ namespace FilesTest
             Assert.AreEqual("FV 1/2024", File.ReadAllText(Path.Combine(home, "out", "Faktury", "faktura_1.txt")));
             Assert.AreEqual("stara", File.ReadAllText(Path.Combine(home, "out", "Faktury", "faktura.txt")));
             StringAssert.EndsWith(dtSYFiles.DB_GetByID2(mailID + "_f").F_FilePath, "faktura_1.txt");
+            Assert.AreEqual("Przetworzony", dtNL_Mails.DB_GetByID(noDot).F_Status, dtNL_Mails.DB_GetByID(noDot).F_ErrorMessage);
+            Assert.AreEqual("U 1/2024", File.ReadAllText(Path.Combine(home, "out", "Faktury", "umowa")));
         }
 
         [TestMethod, Timeout(60000)]
