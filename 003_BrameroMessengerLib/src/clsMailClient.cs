@@ -285,12 +285,12 @@ namespace Bramero.Messenger.Lib
 
                             if (d.F_CC != null && d.F_CC.Length > 0)
                             {
-                                foreach (string eMailCC in d.F_CC.Split(";,".ToCharArray()))
+                                foreach (string eMailCC in d.F_CC.ToLower().Split(";,".ToCharArray()))
                                 {
                                     lMatchTest = lEmailTest.Match(eMailCC.Trim());
                                     if (lMatchTest.Value != "")
                                         msg.CC.Add(lMatchTest.Value);
-                                    else
+                                    else if (eMailCC.Trim().Length > 0)
                                     {
                                         this.toLog(string.Format("[{0}].sendMails] Błędny adres CC [{1}] ID wiadomości [{2}]", this.MyProfileID, eMailCC.Trim(), d.F_MailID), Shareds.eMsgType.eWarning);
                                         strEmailError += string.Format("błędny adres CC [{0}]{1}", eMailCC.Trim(), Environment.NewLine);
@@ -300,12 +300,12 @@ namespace Bramero.Messenger.Lib
 
                             if (d.F_BCC != null && d.F_BCC.Length > 0)
                             {
-                                foreach (string eMailBCC in d.F_BCC.Split(";,".ToCharArray()))
+                                foreach (string eMailBCC in d.F_BCC.ToLower().Split(";,".ToCharArray()))
                                 {
                                     lMatchTest = lEmailTest.Match(eMailBCC.Trim());
                                     if (lMatchTest.Value != "")
                                         msg.Bcc.Add(lMatchTest.Value);
-                                    else
+                                    else if (eMailBCC.Trim().Length > 0)
                                     {
                                         this.toLog(string.Format("[{0}].sendMails] Błędny adres BCC [{1}] ID wiadomości [{2}]", this.MyProfileID, eMailBCC.Trim(), d.F_MailID), Shareds.eMsgType.eWarning);
                                         strEmailError += string.Format("błędny adres BCC [{0}]{1}", eMailBCC.Trim(), Environment.NewLine);
@@ -492,12 +492,12 @@ namespace Bramero.Messenger.Lib
                             }
                             if (d.F_CC != null && d.F_CC.Length > 0)
                             {
-                                foreach (string eMailCC in d.F_CC.Split(";,".ToCharArray()))
+                                foreach (string eMailCC in d.F_CC.ToLower().Split(";,".ToCharArray()))
                                 {
                                     lMatchTest = lEmailTest.Match(eMailCC.Trim());
                                     if (lMatchTest.Value != "")
                                         msg.Cc.Add(new MimeKit.MailboxAddress(lMatchTest.Value, lMatchTest.Value));
-                                    else
+                                    else if (eMailCC.Trim().Length > 0)
                                     {
                                         this.toLog(string.Format("[{0}].sendMailsKit] Błędny adres CC [{1}] ID wiadomości [{2}]", this.MyProfileID, eMailCC.Trim(), d.F_MailID), Shareds.eMsgType.eWarning);
                                         strEmailError += string.Format("błędny adres CC [{0}]{1}", eMailCC.Trim(), Environment.NewLine);
@@ -506,12 +506,12 @@ namespace Bramero.Messenger.Lib
                             }
                             if (d.F_BCC != null && d.F_BCC.Length > 0)
                             {
-                                foreach (string eMailBCC in d.F_BCC.Split(";,".ToCharArray()))
+                                foreach (string eMailBCC in d.F_BCC.ToLower().Split(";,".ToCharArray()))
                                 {
                                     lMatchTest = lEmailTest.Match(eMailBCC.Trim());
                                     if (lMatchTest.Value != "")
                                         msg.Bcc.Add(new MimeKit.MailboxAddress(lMatchTest.Value, lMatchTest.Value));
-                                    else
+                                    else if (eMailBCC.Trim().Length > 0)
                                     {
                                         this.toLog(string.Format("[{0}].sendMailsKit] Błędny adres BCC [{1}] ID wiadomości [{2}]", this.MyProfileID, eMailBCC.Trim(), d.F_MailID), Shareds.eMsgType.eWarning);
                                         strEmailError += string.Format("błędny adres BCC [{0}]{1}", eMailBCC.Trim(), Environment.NewLine);
@@ -631,19 +631,6 @@ namespace Bramero.Messenger.Lib
                             msg.Body = mBody.ToMessageBody();
 
 
-                            if (pSettings.F_DKIMEnabled == true && DKIMSigner != null)
-                            {
-                                try
-                                {
-                                    msg.Prepare(MimeKit.EncodingConstraint.EightBit);
-                                    DKIMSigner.Sign(msg, headersToSign);
-                                }
-                                catch (Exception komm)
-                                {
-                                    toLog(string.Format("[{0}.sendMailsKit.DKIM] {1}", this.MyProfileID, komm.Message), Shareds.eMsgType.eException);
-                                }
-                            }
-
                             if (string.IsNullOrEmpty(pSettings.F_SMIMECertyficateID) == false)
                             {
                                 try
@@ -677,6 +664,20 @@ namespace Bramero.Messenger.Lib
                                 catch (Exception komm)
                                 {
                                     toLog(string.Format("[{0}.sendMailsKit.SMIME] {1}", this.MyProfileID, komm.Message), Shareds.eMsgType.eException);
+                                }
+                            }
+
+                            // DKIM signs the body as sent, so it comes after S/MIME.
+                            if (pSettings.F_DKIMEnabled == true && DKIMSigner != null)
+                            {
+                                try
+                                {
+                                    msg.Prepare(MimeKit.EncodingConstraint.EightBit);
+                                    DKIMSigner.Sign(msg, headersToSign);
+                                }
+                                catch (Exception komm)
+                                {
+                                    toLog(string.Format("[{0}.sendMailsKit.DKIM] {1}", this.MyProfileID, komm.Message), Shareds.eMsgType.eException);
                                 }
                             }
 

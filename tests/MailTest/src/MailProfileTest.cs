@@ -12,10 +12,16 @@ using Bramero.Messenger.Lib;
 using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.VisualStudio.TestTools.UnitTesting;
 using MimeKit;
+using MimeKit.Cryptography;
+using Org.BouncyCastle.Asn1.X509;
 using Org.BouncyCastle.Crypto;
 using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto.Operators;
+using Org.BouncyCastle.Math;
 using Org.BouncyCastle.OpenSsl;
+using Org.BouncyCastle.Pkcs;
 using Org.BouncyCastle.Security;
+using Org.BouncyCastle.X509;
 using TestShared;
 
 namespace MailTest
@@ -104,19 +110,14 @@ namespace MailTest
         public void SendsQueuedMailsWithAttachmentZipAndReturnReceipt()
         {
             // DKIM key for the profile: the signature must name the profile's domain and selector.
-            RsaKeyPairGenerator generator = new RsaKeyPairGenerator();
-            generator.Init(new KeyGenerationParameters(new SecureRandom(), 1024));
-            StringWriter pem = new StringWriter();
-            PemWriter pemWriter = new PemWriter(pem);
-            pemWriter.WriteObject(generator.GenerateKeyPair().Private);
-            pemWriter.Writer.Flush();
-            Profile("MS", false, null, null, true, pem.ToString());
+            DkimKey(out string pem);
+            Profile("MS", false, null, null, true, pem);
 
             string tag = Guid.NewGuid().ToString("N");
             byte[] invoice = Encoding.UTF8.GetBytes("Faktura FV/1/2024 " + tag);
             SqlStandIn.Sql("INSERT INTO SYFiles (FileID2, FileName, FileSize, FileContentType, img) VALUES ('F1' + @p0, 'faktura.txt', @p1, 'text/plain', @p2)", tag, invoice.Length, invoice);
             SqlStandIn.Sql("INSERT INTO SYFiles (FileID2, FileName, FileSize, FileContentType, img) VALUES ('F2' + @p0, 'faktura.txt', @p1, 'text/plain', @p2)", tag, invoice.Length, invoice);
-            SqlStandIn.Sql("INSERT INTO NL_Mails (MailID, ProfileID, Status, Recipient, Subject, HtmlBody) VALUES ('M1' + @p0, 'MS', 'ToSend', 'Jan@Example.com; ola@example.com', 'Faktura ' + @p0, '<p>Dzień dobry</p>')", tag);
+            SqlStandIn.Sql("INSERT INTO NL_Mails (MailID, ProfileID, Status, Recipient, CC, Subject, HtmlBody) VALUES ('M1' + @p0, 'MS', 'ToSend', 'Jan@Example.com; ola@example.com', 'Ala@Example.com;', 'Faktura ' + @p0, '<p>Dzień dobry</p>')", tag);
             SqlStandIn.Sql("INSERT INTO NL_Mails (MailID, ProfileID, Status, Recipient, Subject, HtmlBody, ReturnReceipt, ReplyTo, ZipEngine, ZipFileName, ZipPassword) VALUES ('M2' + @p0, 'MS', 'ToSend', 'jan@example.com', 'Spakowane ' + @p0, '<p>W załączniku</p>', 1, 'biuro@example.com', 'ZIP', 'pliki', 'tajne')", tag);
             SqlStandIn.Sql("INSERT INTO NL_MailsAttach (MailID, FileID2) VALUES ('M1' + @p0, 'F1' + @p0)", tag);
             SqlStandIn.Sql("INSERT INTO NL_MailsAttach (MailID, FileID2) VALUES ('M2' + @p0, 'F2' + @p0)", tag);
@@ -138,7 +139,8 @@ namespace MailTest
             Assert.IsTrue(plain.F_SendDate >= before);
 
             MimeMessage first = Sent(m => m.Subject == "Faktura " + tag);
-            Assert.AreEqual("jan@example.com, ola@example.com", first.Headers["X-RcptTo"]);
+            Assert.AreEqual("jan@example.com, ola@example.com, ala@example.com", first.Headers["X-RcptTo"]);
+            Assert.AreEqual(0, plain.F_ErrorCount, plain.F_ErrorMessage);
             StringAssert.Contains(first.HtmlBody, "Dzień dobry");
             MimePart attachment = first.Attachments.OfType<MimePart>().Single();
             Assert.AreEqual("faktura.txt", attachment.FileName);
@@ -159,6 +161,50 @@ namespace MailTest
                 archive.GetInputStream(entry).CopyTo(content);
                 CollectionAssert.AreEqual(invoice, content.ToArray());
             }
+        }
+
+        [TestMethod, Timeout(90000)]
+        public void DkimSignatureHoldsForAnSmimeSignedMail()
+        {
+            // One key for DKIM and for the S/MIME certificate, a pfx in SYFiles that SYS_Certyficate names.
+            AsymmetricCipherKeyPair keys = DkimKey(out string pem);
+            X509V3CertificateGenerator cert = new X509V3CertificateGenerator();
+            cert.SetSerialNumber(BigInteger.One);
+            cert.SetIssuerDN(new X509Name("CN=messenger@example.com"));
+            cert.SetSubjectDN(new X509Name("CN=messenger@example.com"));
+            cert.SetNotBefore(DateTime.UtcNow.AddDays(-1));
+            cert.SetNotAfter(DateTime.UtcNow.AddDays(1));
+            cert.SetPublicKey(keys.Public);
+            Pkcs12Store store = new Pkcs12StoreBuilder().Build();
+            store.SetKeyEntry("vc", new AsymmetricKeyEntry(keys.Private), new[] { new X509CertificateEntry(cert.Generate(new Asn1SignatureFactory("SHA256WITHRSA", keys.Private))) });
+            MemoryStream pfx = new MemoryStream();
+            store.Save(pfx, "pfx-haslo".ToCharArray(), new SecureRandom());
+            string tag = Guid.NewGuid().ToString("N");
+            SqlStandIn.Sql("INSERT INTO SYFiles (FileID2, FileName, FileSize, img) VALUES ('P' + @p0, 'vc.pfx', @p1, @p2)", tag, (int)pfx.Length, pfx.ToArray());
+            SqlStandIn.Sql("INSERT INTO SYS_Certyficate (CertyficateID, StoreType, CertFileID, pwd) VALUES ('C' + @p0, 'pfxFile', 'P' + @p0, 'pfx-haslo')", tag);
+            Profile("MSD", false, null, null, true, pem);
+            SqlStandIn.Sql("UPDATE NL_MailsProfiles SET SMIMECertyficateID = 'C' + @p0 WHERE ProfileID = 'MSD'", tag);
+            SqlStandIn.Sql("INSERT INTO NL_Mails (MailID, ProfileID, Status, Recipient, Subject, HtmlBody) VALUES ('S' + @p0, 'MSD', 'ToSend', 'jan@example.com', 'Podpisana ' + @p0, '<p>Podpis</p>')", tag);
+
+            Starter starter = new Starter();
+            starter.Start();
+            for (int i = 0; i < 100 && dtNL_Mails.DB_GetByID("S" + tag).F_Status == "ToSend"; i++)
+                Thread.Sleep(200);
+            starter.Stop();
+
+            MimeMessage signed = Sent(m => m.Subject == "Podpisana " + tag);
+            Assert.IsInstanceOfType(signed.Body, typeof(MultipartSigned));
+            Header dkim = signed.Headers[signed.Headers.IndexOf(HeaderId.DkimSignature)];
+            Assert.IsTrue(new DkimVerifier(new KeyLocator(keys.Public)).Verify(signed, dkim), "the DKIM signature holds for the body as sent");
+        }
+
+        /// <summary>The profile's DKIM public key, in place of its DNS record.</summary>
+        class KeyLocator : IDkimPublicKeyLocator
+        {
+            readonly AsymmetricKeyParameter key;
+            public KeyLocator(AsymmetricKeyParameter key) { this.key = key; }
+            public AsymmetricKeyParameter LocatePublicKey(string methods, string domain, string selector, CancellationToken cancellationToken = default) { return key; }
+            public System.Threading.Tasks.Task<AsymmetricKeyParameter> LocatePublicKeyAsync(string methods, string domain, string selector, CancellationToken cancellationToken = default) { return System.Threading.Tasks.Task.FromResult(key); }
         }
 
         [TestMethod, Timeout(90000)]
@@ -270,6 +316,20 @@ namespace MailTest
             StringAssert.Contains(LogSince(from), "[MW.getMailsKit.exPOP3] MailKit.Security.AuthenticationException");
             Assert.AreEqual(0, dtNL_Mails.DB_GetByProfileID("MW").Length);
             Assert.AreEqual(1, MailboxFiles("bad"));
+        }
+
+        /// <summary>A new RSA key for a profile's DKIM signature; pem is its private key as the profile keeps it.</summary>
+        static AsymmetricCipherKeyPair DkimKey(out string pem)
+        {
+            RsaKeyPairGenerator generator = new RsaKeyPairGenerator();
+            generator.Init(new KeyGenerationParameters(new SecureRandom(), 1024));
+            AsymmetricCipherKeyPair keys = generator.GenerateKeyPair();
+            StringWriter text = new StringWriter();
+            PemWriter pemWriter = new PemWriter(text);
+            pemWriter.WriteObject(keys.Private);
+            pemWriter.Writer.Flush();
+            pem = text.ToString();
+            return keys;
         }
 
         /// <summary>An active Mail profile of this machine on the test servers, checked every second.</summary>
