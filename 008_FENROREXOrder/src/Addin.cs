@@ -50,8 +50,7 @@ namespace FENROREXOrder
 		}
 		public void doGet(ref dtNL_Mails item)
 		{
-			// Every exception is swallowed, so a failed fetch leaves no trace to the caller and
-			// the item stays unchanged.
+			// A failed fetch is not thrown: the item is stored with status ERROR and the error text.
 			try
 			{
 				FENROREXConnector fenrorexCon = new FENROREXConnector();
@@ -72,16 +71,18 @@ namespace FENROREXOrder
 				DefaultCheckDate = DefaultCheckDate.AddMonths(-1);
 				// The fallback is formatted and parsed back with the current culture, so a stored
 				// value written under another culture may fail to parse. A failure here ends the
-				// run, since the catch below discards it.
+				// run, and the catch below reports it on the item.
 				LastCheckDate = Convert.ToDateTime(dtSYSettings.GetValue(sName, DefaultCheckDate.ToString(), "FENROREX"));
 
 				// stažení objednávek
 				fenrorexCon.GetOrders(ref LastCheckDate, FENROREXUserName, FENROREXPassword, IAISMTP);
 				dtSYSettings.SetValue(sName, LastCheckDate.ToString(), "FENROREX");
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
 				// zatím nebudu vyhazovat chybu
+				item.F_Status = dtNL_Mails.Status.ERROR.ToString();
+				item.F_ErrorMessage = ex.Message;
 			}
 		}
 		public void doSend(ref dtNL_Mails item)

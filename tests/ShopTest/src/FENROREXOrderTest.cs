@@ -72,6 +72,9 @@ namespace ShopTest
                 Assert.AreEqual(0, Query("SELECT o.OrderSN FROM FENROREX_Order o LEFT JOIN FENROREX_OrderLine l ON l.OrderID = o.OrderID WHERE l.OrderID IS NULL").Rows.Count,
                     "the failed import keeps no order without its lines");
                 Assert.AreEqual(0, LastCheck().Rows.Count, "the next run starts from the same time again");
+                DataRow cycle = Query("SELECT Status, ErrorMessage FROM NL_Mails WHERE ProfileID = 'SHOP4' AND MailID LIKE 'get_%'").Rows[0];
+                Assert.AreEqual("ERROR", cycle["Status"], "the failed fetch is reported on its row");
+                Assert.AreNotEqual("", cycle["ErrorMessage"].ToString());
             }
             finally
             {
